@@ -9,7 +9,6 @@ using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.HtmlControls;
 using System.Data.SqlClient;
 using DevExpress.Web.ASPxGridView;
-using DevExpress.Web.ASPxGridView.Helpers;
 using DevExpress.Web.ASPxGridView.Rendering;
 using System.Collections.Generic;
 using DevExpress.Web.ASPxEditors;

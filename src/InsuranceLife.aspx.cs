@@ -7,12 +7,10 @@ using System.Web.UI;
 using System.Web.UI.HtmlControls;
 using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
-using DevExpress.Web.ASPxTreeList;
 using System.Data.SqlClient;
 using DevExpress.Web.ASPxGridView;
 using DevExpress.Web.Data;
 using DevExpress.Web.ASPxClasses;
-using DevExpress.Web.ASPxCallback;
 using DevExpress.Web.ASPxTabControl;
 
 public partial class management_InsuranceLife : System.Web.UI.Page

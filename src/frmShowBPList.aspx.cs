@@ -11,7 +11,6 @@ using DevExpress.Web.ASPxGridView;
 using System.Data.OleDb;
 
 
-using BusinessLogicLayer;
 public partial class management_frmShowBPList : System.Web.UI.Page, System.Web.SessionState.IRequiresSessionState
 {
     DBEngine oDBEngine = new DBEngine(string.Empty);

@@ -2,6 +2,31 @@ using System;
 
 public partial class management_ObligationStatementFO : System.Web.UI.Page, System.Web.SessionState.IRequiresSessionState, System.Web.UI.ICallbackEventHandler
 {
+    DBEngine oDBEngine = new DBEngine(System.Configuration.ConfigurationManager.AppSettings["DBConnectionDefault"]);
+    Converter oconverter = new Converter();
+    System.Data.DataSet ds = new System.Data.DataSet();
+    System.Data.DataTable dtgroup = new System.Data.DataTable();
+    string data;
+
+    /// <summary>
+    /// Expects "Type~id;name,id;name" and answers "Type~id,id", as the other report pages do.
+    /// </summary>
+    void System.Web.UI.ICallbackEventHandler.RaiseCallbackEvent(string eventArgument)
+    {
+        string[] typearr = eventArgument.Split('~');
+        string ids = "";
+        foreach (string item in typearr[1].Split(','))
+        {
+            ids = (ids == "" ? "" : ids + ",") + item.Split(';')[0];
+        }
+        data = typearr[0] + "~" + ids;
+    }
+
+    string System.Web.UI.ICallbackEventHandler.GetCallbackResult()
+    {
+        return data;
+    }
+
     #region ObligationStatementFO shows
 
     private void bind_Print()

@@ -1,0 +1,94 @@
+// Stand-in for DevExpress's editors (not the vendor's library): text, memo, date and combo box
+// editors holding the values that the site's code reads and writes.
+using System;
+using System.Collections.Generic;
+using System.Web.UI.WebControls;
+using DevExpress.Web.ASPxClasses;
+
+namespace DevExpress.Web.ASPxEditors
+{
+    public class ASPxEditBase : WebControl
+    {
+        public virtual object Value
+        {
+            get { return ViewState["Value"]; }
+            set { ViewState["Value"] = value; }
+        }
+    }
+
+    public class ASPxTextBox : ASPxEditBase
+    {
+        public string Text
+        {
+            get { return Convert.ToString(Value); }
+            set { Value = value; }
+        }
+    }
+
+    public class ASPxMemo : ASPxTextBox
+    {
+    }
+
+    public class ASPxDateEdit : ASPxEditBase
+    {
+        public string EditFormatString
+        {
+            get { return (string)ViewState["EditFormatString"] ?? "d"; }
+            set { ViewState["EditFormatString"] = value; }
+        }
+
+        public DateTime Date
+        {
+            get { return Value == null ? DateTime.MinValue : Convert.ToDateTime(Value); }
+            set { Value = value; }
+        }
+    }
+
+    public class ListEditItem
+    {
+        public ListEditItem(string text, object value) { Text = text; Value = value; }
+        public string Text { get; set; }
+        public object Value { get; set; }
+    }
+
+    public class ListEditItemCollection : List<ListEditItem>
+    {
+        public ListEditItem Add(string text, object value)
+        {
+            ListEditItem item = new ListEditItem(text, value);
+            Add(item);
+            return item;
+        }
+    }
+
+    public class ASPxComboBox : ASPxEditBase
+    {
+        private readonly ListEditItemCollection items = new ListEditItemCollection();
+
+        public event CallbackEventHandlerBase Callback;
+        public event EventHandler SelectedIndexChanged;
+
+        public ListEditItemCollection Items { get { return items; } }
+
+        public int SelectedIndex
+        {
+            get { return ViewState["SelectedIndex"] == null ? -1 : (int)ViewState["SelectedIndex"]; }
+            set { ViewState["SelectedIndex"] = value; }
+        }
+
+        public ListEditItem SelectedItem
+        {
+            get { return SelectedIndex >= 0 && SelectedIndex < items.Count ? items[SelectedIndex] : null; }
+        }
+
+        protected virtual void OnCallback(CallbackEventArgsBase e)
+        {
+            if (Callback != null) Callback(this, e);
+        }
+
+        protected virtual void OnSelectedIndexChanged(EventArgs e)
+        {
+            if (SelectedIndexChanged != null) SelectedIndexChanged(this, e);
+        }
+    }
+}
