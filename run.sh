@@ -1,13 +1,19 @@
 #!/usr/bin/env bash
 # Starts the back office on this machine, or builds and runs its tests against it.
-#   ./run.sh start   build, then start the site (nginx + fastcgi-mono-server4 on src/); Ctrl-C stops it
+#   ./run.sh start   build, then start a throwaway PostgreSQL loaded from db/, the SQL Server
+#                    stand-in (stubs/SqlServer) and the site (nginx + fastcgi-mono-server4 on src/);
+#                    Ctrl-C stops them
 #   ./run.sh test    build, start the same in the background, run tests/, stop what it started
-# Settings (environment): SITE_PORT (the site, on 127.0.0.1), FCGI_PORT (nginx -> Mono), RUN_DIR.
+# Settings (environment): SITE_PORT (the site, on 127.0.0.1), FCGI_PORT (nginx -> Mono),
+# PG_PORT (PostgreSQL), TDS_PORT (the stand-in; src/web.config names it too), RUN_DIR.
 set -euo pipefail
 cd "$(dirname "$0")"
 ROOT=$(pwd)
 SITE_PORT=${SITE_PORT:-8080}
 FCGI_PORT=${FCGI_PORT:-9090}
+PG_PORT=${PG_PORT:-54329}
+TDS_PORT=${TDS_PORT:-14330}
+DB_NAME=backoffice     # database, user and password of src/web.config's connection string
 RUN_DIR=${RUN_DIR:-/tmp/backoffice-run}
 export MONO_IOMAP=all
 PIDS=()
@@ -16,6 +22,7 @@ install_packages() {
   local missing=()
   command -v fastcgi-mono-server4 >/dev/null || missing+=(mono-fastcgi-server4)
   command -v nginx >/dev/null || missing+=(nginx-light)
+  ls /usr/lib/postgresql/*/bin/initdb >/dev/null 2>&1 || missing+=(postgresql)
   if [ ${#missing[@]} -gt 0 ]; then
     apt-get update -qq
     DEBIAN_FRONTEND=noninteractive apt-get install -y -qq "${missing[@]}" >/dev/null
@@ -24,11 +31,33 @@ install_packages() {
 
 build() {
   dotnet build src/Web.csproj -nologo -v q
+  dotnet build stubs/SqlServer/SqlServer.csproj -nologo -v q -o "$RUN_DIR/sqlserver"
 }
 
 stop_all() {
+  [ -f "$RUN_DIR/pg/data/postmaster.pid" ] && PIDS+=("$(head -1 "$RUN_DIR/pg/data/postmaster.pid")")
   for pid in "${PIDS[@]}"; do kill "$pid" 2>/dev/null || true; done
   for pid in "${PIDS[@]}"; do wait "$pid" 2>/dev/null || true; done
+}
+
+start_database() {
+  local bin pg="$RUN_DIR/pg"
+  bin=$(dirname "$(ls /usr/lib/postgresql/*/bin/initdb | tail -1)")
+  rm -rf "$pg"
+  mkdir -p "$pg"
+  chmod 755 "$RUN_DIR"
+  chown postgres "$pg"
+  runuser -u postgres -- "$bin/initdb" -D "$pg/data" -U postgres --auth-local=trust --auth-host=scram-sha-256 >"$RUN_DIR/initdb.log"
+  runuser -u postgres -- "$bin/postgres" -D "$pg/data" -p "$PG_PORT" -k "$pg" -c listen_addresses=127.0.0.1 \
+    -c fsync=off -c max_connections=200 >"$RUN_DIR/postgres.log" 2>&1 &
+  PIDS+=($!)
+  for _ in $(seq 1 30); do "$bin/pg_isready" -q -U postgres -h "$pg" -p "$PG_PORT" && break; sleep 1; done
+  psql -q -h "$pg" -p "$PG_PORT" -U postgres -c "create role $DB_NAME login password '$DB_NAME'" \
+    -c "create database $DB_NAME owner $DB_NAME" >/dev/null
+  psql -q -v ON_ERROR_STOP=1 -h "$pg" -p "$PG_PORT" -U "$DB_NAME" -d "$DB_NAME" \
+    -f stubs/SqlServer/tsql.sql -f db/schema.sql -f db/procedures.sql -f db/seed.sql >/dev/null
+  dotnet "$RUN_DIR/sqlserver/SqlServer.dll" "127.0.0.1:$TDS_PORT" "Host=127.0.0.1;Port=$PG_PORT" >"$RUN_DIR/sqlserver.log" 2>&1 &
+  PIDS+=($!)
 }
 
 start_site() {
@@ -71,11 +100,13 @@ CONF
   return 1
 }
 
+mkdir -p "$RUN_DIR"
 case "${1:-}" in
   start)
     install_packages
     build
     trap stop_all EXIT INT TERM
+    start_database
     start_site
     wait
     ;;
@@ -83,8 +114,13 @@ case "${1:-}" in
     install_packages
     build
     trap stop_all EXIT
+    start_database
     start_site
-    SITE_URL="http://127.0.0.1:$SITE_PORT/" dotnet test tests/Site.Tests/Site.Tests.csproj -nologo
+    status=0
+    SITE_URL="http://127.0.0.1:$SITE_PORT/" dotnet test tests/Site.Tests/Site.Tests.csproj -nologo \
+      | tee "$RUN_DIR/test.log" || status=$?
+    sed -n 's/.*Failed: *\([0-9]*\), Passed: *\([0-9]*\), Skipped: *\([0-9]*\).*/tests: \2 passed, \1 failed, \3 skipped/p' "$RUN_DIR/test.log"
+    exit $status
     ;;
   *)
     echo "usage: $0 start|test" >&2

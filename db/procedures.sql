@@ -1,0 +1,2 @@
+-- The stored procedures that the code calls, as PostgreSQL functions of the same names. The SQL
+-- Server stand-in calls procedure Name(@A, @B) as: select * from name("a" => $1, "b" => $2).

@@ -1,0 +1,102 @@
+using System.Net;
+using System.Text.RegularExpressions;
+
+namespace Site.Tests;
+
+/// <summary>A page as the browser received it: its address, status, HTML and form fields.</summary>
+public sealed class WebPage
+{
+    public Uri Url { get; init; }
+    public HttpStatusCode Status { get; init; }
+    public string Html { get; init; }
+
+    /// <summary>
+    /// The values the form would post: hidden and text inputs, checked boxes and radio buttons,
+    /// each list's selected option (or its first).
+    /// </summary>
+    public Dictionary<string, string> Fields()
+    {
+        var fields = new Dictionary<string, string>();
+        foreach (Match input in Regex.Matches(Html, @"<input\b[^>]*>", RegexOptions.IgnoreCase))
+        {
+            string name = Attribute(input.Value, "name"), type = Attribute(input.Value, "type") ?? "text";
+            if (name == null || type is "submit" or "button" or "image" or "file") continue;
+            if (type is "checkbox" or "radio" && !Regex.IsMatch(input.Value, @"\schecked\b", RegexOptions.IgnoreCase)) continue;
+            fields[name] = WebUtility.HtmlDecode(Attribute(input.Value, "value") ?? (type is "checkbox" or "radio" ? "on" : ""));
+        }
+        foreach (Match select in Regex.Matches(Html, @"<select\b([^>]*)>(.*?)</select>", RegexOptions.IgnoreCase | RegexOptions.Singleline))
+        {
+            var options = Regex.Matches(select.Groups[2].Value, @"<option\b[^>]*>", RegexOptions.IgnoreCase);
+            var chosen = options.FirstOrDefault(o => Regex.IsMatch(o.Value, @"\sselected\b", RegexOptions.IgnoreCase)) ?? options.FirstOrDefault();
+            if (chosen != null) fields[Attribute(select.Groups[1].Value, "name")] = WebUtility.HtmlDecode(Attribute(chosen.Value, "value"));
+        }
+        return fields;
+    }
+
+    /// <summary>The text of the element with this id, tags removed.</summary>
+    public string Text(string id)
+    {
+        var m = Regex.Match(Html, "<(\\w+)[^>]*\\sid=\"" + Regex.Escape(id) + "\"[^>]*>(.*?)</\\1>", RegexOptions.Singleline);
+        return m.Success ? WebUtility.HtmlDecode(Regex.Replace(m.Groups[2].Value, "<[^>]*>", "")).Trim() : null;
+    }
+
+    static string Attribute(string tag, string name)
+    {
+        var m = Regex.Match(tag, @"\s" + name + "=\"([^\"]*)\"", RegexOptions.IgnoreCase);
+        return m.Success ? m.Groups[1].Value : null;
+    }
+}
+
+/// <summary>
+/// Drives the running site as a browser would: keeps cookies, follows redirects, posts a page back
+/// with its own fields and the values a user changed, and makes client callbacks.
+/// </summary>
+public sealed class Browser : IDisposable
+{
+    public static readonly Uri Site = new(Environment.GetEnvironmentVariable("SITE_URL") ?? "http://127.0.0.1:8080/");
+    readonly HttpClient http = new(new HttpClientHandler { CookieContainer = new CookieContainer() }) { BaseAddress = Site, Timeout = TimeSpan.FromMinutes(2) };
+
+    public WebPage Get(string path) => Send(new HttpRequestMessage(HttpMethod.Get, path));
+
+    /// <summary>Posts the page back; <paramref name="changes"/> are what the user typed or chose (a null value removes a field).</summary>
+    public WebPage PostBack(WebPage page, IDictionary<string, string> changes = null, string eventTarget = "", string eventArgument = "")
+    {
+        var fields = page.Fields();
+        fields["__EVENTTARGET"] = eventTarget;
+        fields["__EVENTARGUMENT"] = eventArgument;
+        foreach (var change in changes ?? new Dictionary<string, string>())
+        {
+            if (change.Value == null) fields.Remove(change.Key); else fields[change.Key] = change.Value;
+        }
+        return Send(new HttpRequestMessage(HttpMethod.Post, page.Url) { Content = new FormUrlEncodedContent(fields) });
+    }
+
+    /// <summary>A client callback (ICallbackEventHandler) of the page: the server's answer.</summary>
+    public string Callback(WebPage page, string target, string argument)
+    {
+        var fields = page.Fields();
+        fields["__CALLBACKID"] = target;
+        fields["__CALLBACKPARAM"] = argument;
+        return Send(new HttpRequestMessage(HttpMethod.Post, page.Url) { Content = new FormUrlEncodedContent(fields) }).Html;
+    }
+
+    /// <summary>Signs in on the sign-in page and returns the page it answers with.</summary>
+    public WebPage SignIn(string user, string password)
+    {
+        var login = Get("Login.aspx");
+        return PostBack(login, new Dictionary<string, string> { ["txtUserId"] = user, ["txtPassword"] = password, ["btnLogin"] = "Sign in" });
+    }
+
+    WebPage Send(HttpRequestMessage request)
+    {
+        using var response = http.Send(request);
+        return new WebPage
+        {
+            Url = response.RequestMessage.RequestUri,
+            Status = response.StatusCode,
+            Html = response.Content.ReadAsStringAsync().Result
+        };
+    }
+
+    public void Dispose() => http.Dispose();
+}
