@@ -30,3 +30,58 @@ create table tbl_trans_pageaccess (
     pga_access varchar(10) not null,
     primary key (pga_userid, pga_page)
 );
+
+-- NSDL business partners (depository participants, clearing members) and beneficiary clients.
+create table master_nsdlbp (
+    nsdlbp_bpid       varchar(8) primary key,
+    nsdlbp_name       varchar(100) not null,
+    nsdlbp_role       varchar(30) not null,
+    nsdlbp_city       varchar(50),
+    nsdlbp_status     varchar(10) not null
+);
+
+-- NSDL's code lists: BenStatus, StandingInstruction, AccCategory, BenType, BenSubType.
+create table master_nsdlcodes (
+    code_type   varchar(30) not null,
+    code        varchar(5) not null,
+    description varchar(100) not null,
+    primary key (code_type, code)
+);
+
+create table master_nsdlclients (
+    nsdlclients_benaccountid                 varchar(16) primary key,
+    nsdlclients_activationdatetime           timestamp,
+    nsdlclients_firstholderpan               varchar(10),
+    nsdlclients_beneficiarystatus            varchar(5),
+    nsdlclients_firstholdermapin             varchar(20),
+    nsdlclients_statuschangereason           varchar(100),
+    nsdlclients_standinginstruction          varchar(5),
+    nsdlclients_accountclosuredate           timestamp,
+    nsdlclients_bensebiregn                  varchar(20),
+    nsdlclients_benacccategory               varchar(5),
+    nsdlclients_bentaxdeductionstatus        varchar(30),
+    nsdlclients_bentype                      varchar(5),
+    nsdlclients_bensubtype                   varchar(5),
+    nsdlclients_firstholderemail             varchar(100),
+    nsdlclients_firstholdermobile            varchar(15),
+    nsdlclients_correspondingbpid            varchar(8),
+    nsdlclients_firstholdersmsflag           varchar(1),
+    nsdlclients_shortname                    varchar(30),
+    nsdlclients_firstholderpoaflag           varchar(1),
+    nsdlclients_firstholderdob               timestamp,
+    nsdlclients_benfirstholdername           varchar(100),
+    nsdlclients_addpreferenceflag            varchar(1),
+    nsdlclients_benoccupation                varchar(30),
+    nsdlclients_firstholderfatherhusbandname varchar(100),
+    nsdlclients_firstholderphone             varchar(20),
+    nsdlclients_receiveestatement            varchar(1),
+    nsdlclients_firstholderfax               varchar(20)
+);
+
+create table master_nsdlclientsaddress (
+    nsdladdress_benaccountid varchar(16) primary key,
+    nsdladdress_line1        varchar(50),
+    nsdladdress_line2        varchar(50),
+    nsdladdress_city         varchar(50),
+    nsdladdress_pin          varchar(10)
+);

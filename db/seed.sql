@@ -18,3 +18,28 @@ from unnest(array['admin', 'clerk']) u,
                   'frmImportNMCEClosingRates.aspx', 'depPerticipent.aspx', 'ClientNetWorth.aspx',
                   'DDPITransferForSale.aspx', 'GeneratePayout_FO.aspx', 'ObligationStatementFO.aspx']) p
 where not (u = 'clerk' and p = 'frmShowBPList.aspx');
+
+insert into master_nsdlbp values
+    ('IN300214', 'Eastern Securities Ltd', 'Depository Participant', 'Kolkata', 'Active'),
+    ('IN301127', 'Western Capital Services', 'Depository Participant', 'Mumbai', 'Active'),
+    ('IN550032', 'National Clearing House', 'Clearing Member', 'Mumbai', 'Active'),
+    ('IN302902', 'Northern Shares Pvt Ltd', 'Depository Participant', 'Delhi', 'Closed');
+
+insert into master_nsdlcodes values
+    ('BenStatus', '01', 'Active'), ('BenStatus', '02', 'Suspended'), ('BenStatus', '05', 'Closed'),
+    ('StandingInstruction', 'Y', 'Yes'), ('StandingInstruction', 'N', 'No'),
+    ('AccCategory', '1', 'House'), ('AccCategory', '2', 'Beneficiary'),
+    ('BenType', '01', 'Resident'), ('BenType', '04', 'Corporate'),
+    ('BenSubType', '01', 'Ordinary'), ('BenSubType', '12', 'Private Limited');
+
+insert into master_nsdlclients values
+    ('IN30021410000001', '2020-04-15 10:30', 'ABCPD1234E', '01', 'MAP0012345', null, 'Y', null,
+     null, '2', 'Resident Individual', '01', '01', 'anita.das@example.com', '9830012345', 'IN300214',
+     'Y', 'ANITA', 'N', '1984-07-02', 'Anita Das', 'C', 'Service', 'Subir Das', '033-24567890', 'Y', null),
+    ('IN30021410000002', '2021-09-01 12:00', 'AAECS4321K', '02', null, 'Pending KYC', 'N', null,
+     'INZ000123', '2', 'Corporate', '04', '12', 'accounts@sengupta.example.com', '9831100220', 'IN300214',
+     'N', 'SENGUPTA', 'Y', null, 'Sengupta Traders Pvt Ltd', 'P', 'Business', null, '033-22001100', 'N', '033-22001101');
+
+insert into master_nsdlclientsaddress values
+    ('IN30021410000001', '12 Lake Road', 'Ballygunge', 'Kolkata', '700019'),
+    ('IN30021410000002', '4 Brabourne Road', null, 'Kolkata', '700001');

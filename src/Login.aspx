@@ -12,6 +12,7 @@
     <asp:Panel ID="pnlPages" runat="server">
         <ul>
             <li><a href="management/frmShowBPList.aspx">Business partners</a></li>
+            <li><a href="management/frmNsdlClients_General.aspx?Id=IN30021410000001">NSDL client IN30021410000001</a></li>
             <li><a href="management/InsuranceLife.aspx">Life insurance products</a></li>
             <li><a href="management/frmImportNMCEClosingRates.aspx">Import NMCE closing rates</a></li>
             <li><a href="management/depPerticipent.aspx">Depository participants</a></li>

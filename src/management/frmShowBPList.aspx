@@ -9,7 +9,22 @@
 <body>
 <form id="form1" runat="server">
     <h2>Business partners</h2>
-    <dxwgv:ASPxGridView ID="gridProduct" runat="server" OnCustomCallback="gridEquity_CustomCallback" />
+    <p>
+        <a href="javascript:void(0)" onclick="gridProduct.PerformCallback('s')">Filter</a> |
+        <a href="javascript:void(0)" onclick="gridProduct.PerformCallback('All')">All records</a>
+    </p>
+    <dxwgv:ASPxGridView ID="gridProduct" runat="server" ClientInstanceName="gridProduct" DataSourceID="BPList"
+        KeyFieldName="nsdlbp_bpid" OnCustomCallback="gridEquity_CustomCallback">
+        <Columns>
+            <dxwgv:GridViewDataTextColumn FieldName="nsdlbp_bpid" Caption="BP ID" />
+            <dxwgv:GridViewDataTextColumn FieldName="nsdlbp_name" Caption="Name" />
+            <dxwgv:GridViewDataTextColumn FieldName="nsdlbp_role" Caption="Role" />
+            <dxwgv:GridViewDataTextColumn FieldName="nsdlbp_city" Caption="City" />
+            <dxwgv:GridViewDataTextColumn FieldName="nsdlbp_status" Caption="Status" />
+        </Columns>
+    </dxwgv:ASPxGridView>
+    <asp:SqlDataSource ID="BPList" runat="server" ConnectionString="<%$ AppSettings:DBConnectionDefault %>"
+        SelectCommand="select nsdlbp_bpid, nsdlbp_name, nsdlbp_role, nsdlbp_city, nsdlbp_status from master_nsdlbp order by nsdlbp_name" />
 </form>
 </body>
 </html>

@@ -2,17 +2,55 @@
 // editors holding the values that the site's code reads and writes.
 using System;
 using System.Collections.Generic;
+using System.Collections.Specialized;
+using System.Web;
+using System.Web.UI;
 using System.Web.UI.WebControls;
 using DevExpress.Web.ASPxClasses;
 
 namespace DevExpress.Web.ASPxEditors
 {
-    public class ASPxEditBase : WebControl
+    /// <summary>An editor whose value is posted back under its UniqueID.</summary>
+    public class ASPxEditBase : WebControl, IPostBackDataHandler
     {
         public virtual object Value
         {
             get { return ViewState["Value"]; }
             set { ViewState["Value"] = value; }
+        }
+
+        public bool ReadOnly
+        {
+            get { return ViewState["ReadOnly"] != null && (bool)ViewState["ReadOnly"]; }
+            set { ViewState["ReadOnly"] = value; }
+        }
+
+        /// <summary>The value as the input shows it, and back.</summary>
+        protected virtual string PostedText
+        {
+            get { return Convert.ToString(Value); }
+            set { Value = value; }
+        }
+
+        public bool LoadPostData(string postDataKey, NameValueCollection postCollection)
+        {
+            if (ReadOnly || postCollection[postDataKey] == null) return false;
+            PostedText = postCollection[postDataKey];
+            return false;
+        }
+
+        public void RaisePostDataChangedEvent()
+        {
+        }
+
+        protected string InputAttributes()
+        {
+            return " id=\"" + ClientID + "\" name=\"" + UniqueID + "\"" + (ReadOnly ? " readonly=\"readonly\"" : "");
+        }
+
+        protected override void Render(HtmlTextWriter writer)
+        {
+            writer.Write("<input type=\"text\"" + InputAttributes() + " value=\"" + HttpUtility.HtmlAttributeEncode(PostedText) + "\" />");
         }
     }
 
@@ -27,6 +65,10 @@ namespace DevExpress.Web.ASPxEditors
 
     public class ASPxMemo : ASPxTextBox
     {
+        protected override void Render(HtmlTextWriter writer)
+        {
+            writer.Write("<textarea" + InputAttributes() + ">" + HttpUtility.HtmlEncode(PostedText) + "</textarea>");
+        }
     }
 
     public class ASPxDateEdit : ASPxEditBase

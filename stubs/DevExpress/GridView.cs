@@ -4,6 +4,10 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
+using System.Collections.Specialized;
+using System.Data;
+using System.Text;
+using System.Web;
 using System.Web.UI;
 using System.Web.UI.WebControls;
 using DevExpress.Web.Data;
@@ -22,6 +26,10 @@ namespace DevExpress.Web.ASPxGridView
     public class GridViewDataColumn : GridViewColumn
     {
         public string FieldName { get; set; }
+    }
+
+    public class GridViewDataTextColumn : GridViewDataColumn
+    {
     }
 
     public class GridViewCommandColumn : GridViewColumn
@@ -86,7 +94,11 @@ namespace DevExpress.Web.ASPxGridView
         public TableRow Row { get; private set; }
     }
 
-    public class ASPxGridView : DataBoundControl
+    /// <summary>
+    /// Renders a plain HTML table: a header, the filter row when it is shown, one row per data
+    /// row, one cell per visible column. Its client object posts back instead of calling back.
+    /// </summary>
+    public class ASPxGridView : DataBoundControl, IPostBackEventHandler, IPostBackDataHandler
     {
         private readonly GridViewColumnCollection columns = new GridViewColumnCollection();
         private readonly Dictionary<string, object> jsProperties = new Dictionary<string, object>();
@@ -111,6 +123,12 @@ namespace DevExpress.Web.ASPxGridView
 
         public Dictionary<string, object> JSProperties { get { return jsProperties; } }
 
+        public string ClientInstanceName
+        {
+            get { return (string)ViewState["ClientInstanceName"] ?? ClientID; }
+            set { ViewState["ClientInstanceName"] = value; }
+        }
+
         public string KeyFieldName
         {
             get { return (string)ViewState["KeyFieldName"] ?? string.Empty; }
@@ -120,7 +138,19 @@ namespace DevExpress.Web.ASPxGridView
         public string FilterExpression
         {
             get { return (string)ViewState["FilterExpression"] ?? string.Empty; }
-            set { ViewState["FilterExpression"] = value; }
+            set
+            {
+                ViewState["FilterExpression"] = value;
+                if (string.IsNullOrEmpty(value)) ViewState["FilterValues"] = null;
+                if (IsBoundUsingDataSourceID) RequiresDataBinding = true;
+            }
+        }
+
+        /// <summary>What was typed into the filter row, by column index.</summary>
+        private string[] FilterValues
+        {
+            get { return (string[])ViewState["FilterValues"] ?? new string[columns.Count]; }
+            set { ViewState["FilterValues"] = value; }
         }
 
         public bool IsNewRowEditing
@@ -175,6 +205,12 @@ namespace DevExpress.Web.ASPxGridView
             return values;
         }
 
+        protected override void OnLoad(EventArgs e)
+        {
+            base.OnLoad(e);
+            if (IsBoundUsingDataSourceID) RequiresDataBinding = true;
+        }
+
         protected override void PerformSelect()
         {
             if (BeforePerformDataSelect != null) BeforePerformDataSelect(this, EventArgs.Empty);
@@ -185,7 +221,118 @@ namespace DevExpress.Web.ASPxGridView
         {
             rows.Clear();
             if (data == null) return;
+            DataView view = data as DataView;
+            if (view != null && FilterExpression.Length > 0)
+                data = new DataView(view.Table, FilterExpression, view.Sort, DataViewRowState.CurrentRows);
             foreach (object row in data) rows.Add(row);
+        }
+
+        public void RaisePostBackEvent(string eventArgument)
+        {
+            if (eventArgument.StartsWith("CB|") && CustomCallback != null)
+                CustomCallback(this, new ASPxGridViewCustomCallbackEventArgs(eventArgument.Substring(3)));
+        }
+
+        /// <summary>Reads the filter row: each typed value keeps the rows whose text contains it.</summary>
+        public bool LoadPostData(string postDataKey, NameValueCollection postCollection)
+        {
+            string[] values = FilterValues;
+            List<string> conditions = new List<string>();
+            for (int i = 0; i < columns.Count; i++)
+            {
+                GridViewDataColumn column = columns[i] as GridViewDataColumn;
+                if (column == null) continue;
+                values[i] = postCollection[UniqueID + "$F" + i] ?? values[i];
+                if (!string.IsNullOrEmpty(values[i]))
+                    conditions.Add("Convert([" + column.FieldName + "], 'System.String') LIKE '%" + EscapeLike(values[i]) + "%'");
+            }
+            FilterExpression = string.Join(" AND ", conditions.ToArray());
+            FilterValues = values;
+            return false;
+        }
+
+        public void RaisePostDataChangedEvent()
+        {
+        }
+
+        private static string EscapeLike(string value)
+        {
+            StringBuilder sb = new StringBuilder();
+            foreach (char c in value)
+            {
+                if (c == '*' || c == '%' || c == '[' || c == ']') sb.Append('[').Append(c).Append(']');
+                else if (c == '\'') sb.Append("''");
+                else sb.Append(c);
+            }
+            return sb.ToString();
+        }
+
+        protected override void OnPreRender(EventArgs e)
+        {
+            base.OnPreRender(e);
+            if (Settings.ShowFilterRow) Page.RegisterRequiresPostBack(this);
+            if (CustomJSProperties != null) CustomJSProperties(this, new ASPxGridViewClientJSPropertiesEventArgs(jsProperties));
+        }
+
+        private static string Encode(object value)
+        {
+            return HttpUtility.HtmlEncode(Convert.ToString(value));
+        }
+
+        protected override void Render(HtmlTextWriter writer)
+        {
+            Page.ClientScript.GetPostBackClientHyperlink(this, string.Empty);
+            List<GridViewColumn> visible = new List<GridViewColumn>();
+            foreach (GridViewColumn column in columns) if (column.Visible) visible.Add(column);
+            writer.Write("<div id=\"" + ClientID + "\"><table class=\"dxgvTable\" border=\"1\" cellspacing=\"0\" cellpadding=\"3\">");
+            Table table = new Table();
+            TableRow header = new TableRow();
+            foreach (GridViewColumn column in visible)
+            {
+                GridViewDataColumn data = column as GridViewDataColumn;
+                header.Cells.Add(new TableHeaderCell { Text = Encode(column.Caption ?? (data == null ? "" : data.FieldName)) });
+            }
+            table.Rows.Add(header);
+            if (Settings.ShowFilterRow)
+            {
+                TableRow filter = new TableRow();
+                string[] values = FilterValues;
+                foreach (GridViewColumn column in visible)
+                {
+                    int index = columns.IndexOf(column);
+                    filter.Cells.Add(new TableCell
+                    {
+                        Text = column is GridViewDataColumn
+                            ? "<input type=\"text\" name=\"" + UniqueID + "$F" + index + "\" value=\"" + Encode(values[index]) + "\" onchange=\"__doPostBack('" + UniqueID + "','F')\" />"
+                            : ""
+                    });
+                }
+                table.Rows.Add(filter);
+            }
+            for (int i = 0; i < rows.Count; i++)
+            {
+                TableRow row = new TableRow();
+                foreach (GridViewColumn column in visible)
+                {
+                    GridViewDataColumn data = column as GridViewDataColumn;
+                    row.Cells.Add(new TableCell { Text = data == null ? "" : Encode(DataBinder.Eval(rows[i], data.FieldName)) });
+                }
+                if (HtmlRowCreated != null)
+                    HtmlRowCreated(this, new ASPxGridViewTableRowEventArgs(i, KeyFieldName.Length == 0 ? null : DataBinder.Eval(rows[i], KeyFieldName), GridViewRowType.Data, row));
+                table.Rows.Add(row);
+            }
+            if (rows.Count == 0)
+            {
+                TableRow empty = new TableRow();
+                empty.Cells.Add(new TableCell { Text = "No data to display", ColumnSpan = Math.Max(visible.Count, 1) });
+                table.Rows.Add(empty);
+            }
+            foreach (TableRow row in table.Rows) row.RenderControl(writer);
+            writer.Write("</table></div><script type=\"text/javascript\">window['" + ClientInstanceName + "'] = { PerformCallback: function (arg) { __doPostBack('"
+                + UniqueID + "', 'CB|' + arg); }");
+            foreach (KeyValuePair<string, object> property in jsProperties)
+                writer.Write(", " + property.Key + ": " + (property.Value == null ? "null" : HttpUtility.JavaScriptStringEncode(property.Value.ToString(), true)));
+            writer.Write(" };</script>");
         }
     }
 }
