@@ -1,4 +1,5 @@
 <%@ Page Language="C#" AutoEventWireup="true" CodeBehind="Login.aspx.cs" Inherits="Login" %>
+<%-- Sign-in stand-in (not a real sign-in service): see the README. --%>
 <!DOCTYPE html>
 <html>
 <head runat="server"><title>Sign in</title></head>

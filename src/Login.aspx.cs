@@ -1,3 +1,4 @@
+// Sign-in stand-in (not a real sign-in service): see the README.
 using System;
 using System.Collections.Generic;
 using System.Configuration;
