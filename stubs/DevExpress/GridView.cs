@@ -285,14 +285,14 @@ namespace DevExpress.Web.ASPxGridView
             List<GridViewColumn> visible = new List<GridViewColumn>();
             foreach (GridViewColumn column in columns) if (column.Visible) visible.Add(column);
             writer.Write("<div id=\"" + ClientID + "\"><table class=\"dxgvTable\" border=\"1\" cellspacing=\"0\" cellpadding=\"3\">");
-            Table table = new Table();
+            List<TableRow> table = new List<TableRow>();
             TableRow header = new TableRow();
             foreach (GridViewColumn column in visible)
             {
                 GridViewDataColumn data = column as GridViewDataColumn;
                 header.Cells.Add(new TableHeaderCell { Text = Encode(column.Caption ?? (data == null ? "" : data.FieldName)) });
             }
-            table.Rows.Add(header);
+            table.Add(header);
             if (Settings.ShowFilterRow)
             {
                 TableRow filter = new TableRow();
@@ -307,7 +307,7 @@ namespace DevExpress.Web.ASPxGridView
                             : ""
                     });
                 }
-                table.Rows.Add(filter);
+                table.Add(filter);
             }
             for (int i = 0; i < rows.Count; i++)
             {
@@ -319,15 +319,15 @@ namespace DevExpress.Web.ASPxGridView
                 }
                 if (HtmlRowCreated != null)
                     HtmlRowCreated(this, new ASPxGridViewTableRowEventArgs(i, KeyFieldName.Length == 0 ? null : DataBinder.Eval(rows[i], KeyFieldName), GridViewRowType.Data, row));
-                table.Rows.Add(row);
+                table.Add(row);
             }
             if (rows.Count == 0)
             {
                 TableRow empty = new TableRow();
                 empty.Cells.Add(new TableCell { Text = "No data to display", ColumnSpan = Math.Max(visible.Count, 1) });
-                table.Rows.Add(empty);
+                table.Add(empty);
             }
-            foreach (TableRow row in table.Rows) row.RenderControl(writer);
+            foreach (TableRow row in table) row.RenderControl(writer);
             writer.Write("</table></div><script type=\"text/javascript\">window['" + ClientInstanceName + "'] = { PerformCallback: function (arg) { __doPostBack('"
                 + UniqueID + "', 'CB|' + arg); }");
             foreach (KeyValuePair<string, object> property in jsProperties)
