@@ -122,15 +122,5 @@ namespace DevExpress.Web.ASPxEditors
         {
             get { return SelectedIndex >= 0 && SelectedIndex < items.Count ? items[SelectedIndex] : null; }
         }
-
-        protected virtual void OnCallback(CallbackEventArgsBase e)
-        {
-            if (Callback != null) Callback(this, e);
-        }
-
-        protected virtual void OnSelectedIndexChanged(EventArgs e)
-        {
-            if (SelectedIndexChanged != null) SelectedIndexChanged(this, e);
-        }
     }
 }

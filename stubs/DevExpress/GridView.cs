@@ -14,7 +14,7 @@ using DevExpress.Web.Data;
 
 namespace DevExpress.Web.ASPxGridView
 {
-    public enum GridViewRowType { Data, Header, Filter, EditForm }
+    public enum GridViewRowType { Data }
 
     public class GridViewColumn
     {
@@ -159,16 +159,9 @@ namespace DevExpress.Web.ASPxGridView
             private set { ViewState["IsNewRowEditing"] = value; }
         }
 
-        public int EditingRowVisibleIndex
-        {
-            get { return ViewState["EditingRow"] == null ? -1 : (int)ViewState["EditingRow"]; }
-            private set { ViewState["EditingRow"] = value; }
-        }
-
         public void CancelEdit()
         {
             IsNewRowEditing = false;
-            EditingRowVisibleIndex = -1;
         }
 
         public Control FindEditFormTemplateControl(string id)
