@@ -25,3 +25,14 @@ begin
         where c.nsdlclients_benaccountid = ben_acc_id;
     return next general;
 end $$;
+
+-- Adds a life-insurance product; result is its new id. The dates come as text, empty when not
+-- given.
+create function InsuLifeInsert(description varchar, nameofcompany varchar, iplantype varchar,
+    irdauin varchar, otilldate varchar, tilldate varchar, createuser varchar, out result varchar)
+language sql as $$
+    insert into tbl_master_insurancelife (description, nameofcompany, iplantype, irdauin, otilldate, tilldate, createuser)
+    values (description, nameofcompany, iplantype, irdauin, nullif(otilldate, '')::timestamp,
+            nullif(tilldate, '')::timestamp, createuser)
+    returning id::varchar
+$$;

@@ -85,3 +85,43 @@ create table master_nsdlclientsaddress (
     nsdladdress_city         varchar(50),
     nsdladdress_pin          varchar(10)
 );
+
+-- Life-insurance products, their companies and plan types, and the documents kept of them
+-- (doc_contactId holds the product's id; doc_buildingid 0 means not kept at a building).
+create table tbl_master_insurancelife (
+    id            serial primary key,
+    description   varchar(200) not null,
+    nameofcompany varchar(100) not null,
+    iplantype     varchar(50) not null,
+    irdauin       varchar(30),
+    otilldate     timestamp,
+    tilldate      timestamp,
+    createuser    varchar(20)
+);
+
+create table tbl_master_insurancecompany (ic_name varchar(100) primary key);
+
+create table tbl_master_insuranceplantype (ipt_name varchar(50) primary key);
+
+create table tbl_master_documentType (
+    dty_id           int primary key,
+    dty_documentType varchar(50) not null
+);
+
+create table tbl_master_building (
+    bui_id   int primary key,
+    bui_name varchar(100) not null
+);
+
+create table tbl_master_document (
+    doc_id             serial primary key,
+    doc_contactId      varchar(20) not null,
+    doc_documentTypeId int not null references tbl_master_documentType,
+    doc_documentName   varchar(100) not null,
+    doc_source         varchar(200),
+    doc_buildingid     int not null default 0,
+    doc_Floor          varchar(10),
+    doc_RoomNo         varchar(10),
+    doc_CellNo         varchar(10),
+    doc_FileNo         varchar(10)
+);

@@ -43,3 +43,14 @@ insert into master_nsdlclients values
 insert into master_nsdlclientsaddress values
     ('IN30021410000001', '12 Lake Road', 'Ballygunge', 'Kolkata', '700019'),
     ('IN30021410000002', '4 Brabourne Road', null, 'Kolkata', '700001');
+
+insert into tbl_master_insurancecompany values ('Life Insurance Corporation'), ('Bharat Life Assurance');
+insert into tbl_master_insuranceplantype values ('Endowment'), ('Term'), ('Money Back');
+insert into tbl_master_insurancelife (description, nameofcompany, iplantype, irdauin, otilldate, tilldate, createuser) values
+    ('Jeevan Suraksha', 'Life Insurance Corporation', 'Endowment', '512N0101', '2025-03-31', '2030-03-31', 'admin'),
+    ('Term Shield', 'Bharat Life Assurance', 'Term', '133N0202', null, '2028-12-31', 'admin');
+insert into tbl_master_documentType values (1, 'Policy Wording'), (2, 'Brochure');
+insert into tbl_master_building values (1, 'Park Street House');
+insert into tbl_master_document (doc_contactId, doc_documentTypeId, doc_documentName, doc_source, doc_buildingid, doc_Floor, doc_RoomNo, doc_CellNo, doc_FileNo) values
+    ('1', 1, 'Jeevan Suraksha wording.pdf', 'Documents/js-wording.pdf', 1, '3', '304', 'C2', 'F17'),
+    ('1', 2, 'Jeevan Suraksha brochure.pdf', 'Documents/js-brochure.pdf', 0, null, null, null, null);

@@ -3,6 +3,7 @@
 using System;
 using System.Collections.Generic;
 using System.Collections.Specialized;
+using System.Globalization;
 using System.Web;
 using System.Web.UI;
 using System.Web.UI.WebControls;
@@ -32,14 +33,16 @@ namespace DevExpress.Web.ASPxEditors
             set { Value = value; }
         }
 
+        /// <summary>Reads the posted value; true when it changed.</summary>
         public bool LoadPostData(string postDataKey, NameValueCollection postCollection)
         {
             if (ReadOnly || postCollection[postDataKey] == null) return false;
+            string old = PostedText;
             PostedText = postCollection[postDataKey];
-            return false;
+            return old != PostedText;
         }
 
-        public void RaisePostDataChangedEvent()
+        public virtual void RaisePostDataChangedEvent()
         {
         }
 
@@ -48,9 +51,11 @@ namespace DevExpress.Web.ASPxEditors
             return " id=\"" + ClientID + "\" name=\"" + UniqueID + "\"" + (ReadOnly ? " readonly=\"readonly\"" : "");
         }
 
+        protected virtual string InputType { get { return "text"; } }
+
         protected override void Render(HtmlTextWriter writer)
         {
-            writer.Write("<input type=\"text\"" + InputAttributes() + " value=\"" + HttpUtility.HtmlAttributeEncode(PostedText) + "\" />");
+            writer.Write("<input type=\"" + InputType + "\"" + InputAttributes() + " value=\"" + HttpUtility.HtmlAttributeEncode(PostedText) + "\" />");
         }
     }
 
@@ -84,10 +89,20 @@ namespace DevExpress.Web.ASPxEditors
             get { return Value == null ? DateTime.MinValue : Convert.ToDateTime(Value); }
             set { Value = value; }
         }
+
+        protected override string InputType { get { return "date"; } }
+
+        /// <summary>The browser's date input posts and shows yyyy-MM-dd.</summary>
+        protected override string PostedText
+        {
+            get { return Value == null ? "" : Date.ToString("yyyy-MM-dd", CultureInfo.InvariantCulture); }
+            set { Value = string.IsNullOrEmpty(value) ? (object)null : DateTime.Parse(value, CultureInfo.InvariantCulture); }
+        }
     }
 
     public class ListEditItem
     {
+        public ListEditItem() { }
         public ListEditItem(string text, object value) { Text = text; Value = value; }
         public string Text { get; set; }
         public object Value { get; set; }
@@ -103,6 +118,18 @@ namespace DevExpress.Web.ASPxEditors
         }
     }
 
+    /// <summary>The list of a combo box column's editor: a data source and its text and value fields.</summary>
+    public class ComboBoxProperties
+    {
+        public string DataSourceID { get; set; }
+        public string TextField { get; set; }
+        public string ValueField { get; set; }
+    }
+
+    /// <summary>
+    /// A select list. Its value is the chosen item's value; items come from the markup, the code or
+    /// the data source named by DataSourceID.
+    /// </summary>
     public class ASPxComboBox : ASPxEditBase
     {
         private readonly ListEditItemCollection items = new ListEditItemCollection();
@@ -110,17 +137,58 @@ namespace DevExpress.Web.ASPxEditors
         public event CallbackEventHandlerBase Callback;
         public event EventHandler SelectedIndexChanged;
 
+        [PersistenceMode(PersistenceMode.InnerProperty)]
         public ListEditItemCollection Items { get { return items; } }
+
+        public bool AutoPostBack { get; set; }
+        public string DataSourceID { get; set; }
+        public string TextField { get; set; }
+        public string ValueField { get; set; }
 
         public int SelectedIndex
         {
-            get { return ViewState["SelectedIndex"] == null ? -1 : (int)ViewState["SelectedIndex"]; }
-            set { ViewState["SelectedIndex"] = value; }
+            get { return items.FindIndex(item => Convert.ToString(item.Value) == Convert.ToString(Value)); }
+            set { Value = value >= 0 && value < items.Count ? items[value].Value : null; }
         }
 
         public ListEditItem SelectedItem
         {
-            get { return SelectedIndex >= 0 && SelectedIndex < items.Count ? items[SelectedIndex] : null; }
+            get { return SelectedIndex >= 0 ? items[SelectedIndex] : null; }
+        }
+
+        protected override string PostedText
+        {
+            get { return Convert.ToString(Value); }
+            set { Value = string.IsNullOrEmpty(value) ? null : value; }
+        }
+
+        public override void RaisePostDataChangedEvent()
+        {
+            if (SelectedIndexChanged != null) SelectedIndexChanged(this, EventArgs.Empty);
+        }
+
+        protected override void OnPreRender(EventArgs e)
+        {
+            base.OnPreRender(e);
+            if (string.IsNullOrEmpty(DataSourceID) || items.Count > 0) return;
+            Control source = null;
+            for (Control container = NamingContainer; source == null && container != null; container = container.NamingContainer)
+                source = container.FindControl(DataSourceID);
+            ((IDataSource)source).GetView("").Select(DataSourceSelectArguments.Empty, data =>
+            {
+                foreach (object row in data)
+                    items.Add(Convert.ToString(DataBinder.Eval(row, TextField)), Convert.ToString(DataBinder.Eval(row, ValueField)));
+            });
+        }
+
+        protected override void Render(HtmlTextWriter writer)
+        {
+            writer.Write("<select" + InputAttributes() + (AutoPostBack ? " onchange=\"" + Page.ClientScript.GetPostBackEventReference(this, "") + "\"" : "") + ">");
+            if (SelectedIndex < 0) writer.Write("<option value=\"\" selected=\"selected\"></option>");
+            foreach (ListEditItem item in items)
+                writer.Write("<option value=\"" + HttpUtility.HtmlAttributeEncode(Convert.ToString(item.Value)) + "\"" + (item == SelectedItem ? " selected=\"selected\"" : "")
+                    + ">" + HttpUtility.HtmlEncode(item.Text) + "</option>");
+            writer.Write("</select>");
         }
     }
 }

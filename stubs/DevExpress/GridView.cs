@@ -10,7 +10,9 @@ using System.Text;
 using System.Web;
 using System.Web.UI;
 using System.Web.UI.WebControls;
+using DevExpress.Web.ASPxEditors;
 using DevExpress.Web.Data;
+using DevExpress.Web.ASPxGridView.Rendering;
 
 namespace DevExpress.Web.ASPxGridView
 {
@@ -26,13 +28,50 @@ namespace DevExpress.Web.ASPxGridView
     public class GridViewDataColumn : GridViewColumn
     {
         public string FieldName { get; set; }
+
+        /// <summary>The editor of this column in the edit form.</summary>
+        internal virtual ASPxEditBase CreateEditor() { return new ASPxTextBox(); }
     }
 
     public class GridViewDataTextColumn : GridViewDataColumn
     {
     }
 
+    public class GridViewDataDateColumn : GridViewDataColumn
+    {
+        internal override ASPxEditBase CreateEditor() { return new ASPxDateEdit(); }
+    }
+
+    public class GridViewDataComboBoxColumn : GridViewDataColumn
+    {
+        private readonly ComboBoxProperties properties = new ComboBoxProperties();
+
+        [PersistenceMode(PersistenceMode.InnerProperty)]
+        public ComboBoxProperties PropertiesComboBox { get { return properties; } }
+
+        internal override ASPxEditBase CreateEditor()
+        {
+            return new ASPxComboBox { DataSourceID = properties.DataSourceID, TextField = properties.TextField, ValueField = properties.ValueField };
+        }
+    }
+
+    /// <summary>New in its header; Edit and Delete in each row.</summary>
     public class GridViewCommandColumn : GridViewColumn
+    {
+        public bool ShowNewButton { get; set; }
+        public bool ShowEditButton { get; set; }
+        public bool ShowDeleteButton { get; set; }
+    }
+
+    public class GridViewTemplates
+    {
+        [TemplateContainer(typeof(GridViewEditFormTemplateContainer))]
+        [PersistenceMode(PersistenceMode.InnerProperty)]
+        public ITemplate EditForm { get; set; }
+    }
+
+    /// <summary>The edit form: the data columns' editors, then the EditForm template.</summary>
+    public class GridViewEditFormTemplateContainer : Control, INamingContainer
     {
     }
 
@@ -98,9 +137,12 @@ namespace DevExpress.Web.ASPxGridView
     /// Renders a plain HTML table: a header, the filter row when it is shown, one row per data
     /// row, one cell per visible column. Its client object posts back instead of calling back.
     /// </summary>
-    public class ASPxGridView : DataBoundControl, IPostBackEventHandler, IPostBackDataHandler
+    public class ASPxGridView : DataBoundControl, IPostBackEventHandler, IPostBackDataHandler, INamingContainer
     {
         private readonly GridViewColumnCollection columns = new GridViewColumnCollection();
+        private readonly GridViewTemplates templates = new GridViewTemplates();
+        private GridViewEditFormTemplateContainer editForm;
+        private string rowError;
         private readonly Dictionary<string, object> jsProperties = new Dictionary<string, object>();
         private readonly List<object> rows = new List<object>();
         private ASPxGridViewSettings settings;
@@ -115,6 +157,9 @@ namespace DevExpress.Web.ASPxGridView
 
         [PersistenceMode(PersistenceMode.InnerProperty)]
         public GridViewColumnCollection Columns { get { return columns; } }
+
+        [PersistenceMode(PersistenceMode.InnerProperty)]
+        public GridViewTemplates Templates { get { return templates; } }
 
         public ASPxGridViewSettings Settings
         {
@@ -159,19 +204,100 @@ namespace DevExpress.Web.ASPxGridView
             private set { ViewState["IsNewRowEditing"] = value; }
         }
 
+        /// <summary>The key of the row in the edit form; null when none is, or a new row is.</summary>
+        private string EditingKey
+        {
+            get { return (string)ViewState["EditingKey"]; }
+            set { ViewState["EditingKey"] = value; }
+        }
+
+        /// <summary>Set when an existing row's edit form opens, till its editors hold the row's values.</summary>
+        private bool fillEditors;
+
+        /// <summary>Opens the edit form on the row of the key, on a new row, or (neither) closes it.</summary>
+        private void StartEdit(string key, bool newRow)
+        {
+            EditingKey = key;
+            IsNewRowEditing = newRow;
+            fillEditors = key != null;
+            ChildControlsCreated = false;
+            RequiresDataBinding = IsBoundUsingDataSourceID;
+        }
+
         public void CancelEdit()
         {
-            IsNewRowEditing = false;
+            StartEdit(null, false);
+        }
+
+        private List<GridViewDataColumn> DataColumns()
+        {
+            List<GridViewDataColumn> list = new List<GridViewDataColumn>();
+            foreach (GridViewColumn column in columns) if (column is GridViewDataColumn) list.Add((GridViewDataColumn)column);
+            return list;
+        }
+
+        protected override void CreateChildControls()
+        {
+            Controls.Clear();
+            editForm = null;
+            if (!IsNewRowEditing && EditingKey == null) return;
+            editForm = new GridViewEditFormTemplateContainer { ID = "ef" };
+            Controls.Add(editForm);
+            foreach (GridViewDataColumn data in DataColumns())
+            {
+                ASPxEditBase editor = data.CreateEditor();
+                editor.ID = data.FieldName;
+                editForm.Controls.Add(new LiteralControl("<div>" + Encode(data.Caption ?? data.FieldName) + " "));
+                editForm.Controls.Add(editor);
+                editForm.Controls.Add(new LiteralControl("</div>"));
+            }
+            if (templates.EditForm != null) templates.EditForm.InstantiateIn(editForm);
+        }
+
+        private ASPxEditBase Editor(GridViewDataColumn column)
+        {
+            EnsureChildControls();
+            return (ASPxEditBase)editForm.FindControl(column.FieldName);
+        }
+
+        /// <summary>With no row error from RowValidating, the data source inserts or updates the row.</summary>
+        private void UpdateEdit()
+        {
+            ASPxDataValidationEventArgs args = new ASPxDataValidationEventArgs(IsNewRowEditing);
+            EnsureDataBound();
+            foreach (GridViewDataColumn data in DataColumns())
+            {
+                object value = Editor(data).Value;
+                args.NewValues[data.FieldName] = "".Equals(value) ? null : value;
+                if (!IsNewRowEditing) args.OldValues[data.FieldName] = GetRowValuesByKeyValue(EditingKey, data.FieldName);
+            }
+            if (!IsNewRowEditing) args.Keys[KeyFieldName] = EditingKey;
+            if (RowValidating != null) RowValidating(this, args);
+            rowError = args.RowError;
+            if (!string.IsNullOrEmpty(rowError)) return;
+            if (IsBoundUsingDataSourceID)
+            {
+                if (IsNewRowEditing) GetData().Insert(args.NewValues, (count, error) => false);
+                else GetData().Update(args.Keys, args.NewValues, args.OldValues, (count, error) => false);
+            }
+            CancelEdit();
         }
 
         public Control FindEditFormTemplateControl(string id)
         {
-            return FindControl(id);
+            EnsureChildControls();
+            return editForm == null ? null : editForm.FindControl(id);
         }
 
+        /// <summary>For a grid inside another grid's edit form: the key of the row edited there.</summary>
         public object GetMasterRowKeyValue()
         {
-            return ViewState["MasterRowKeyValue"];
+            for (Control parent = Parent; parent != null; parent = parent.Parent)
+            {
+                ASPxGridView master = parent as ASPxGridView;
+                if (master != null) return master.EditingKey;
+            }
+            return null;
         }
 
         public object GetRowValues(int visibleIndex, params string[] fieldNames)
@@ -218,12 +344,46 @@ namespace DevExpress.Web.ASPxGridView
             if (view != null && FilterExpression.Length > 0)
                 data = new DataView(view.Table, FilterExpression, view.Sort, DataViewRowState.CurrentRows);
             foreach (object row in data) rows.Add(row);
+            if (!fillEditors) return;
+            fillEditors = false;
+            foreach (GridViewDataColumn field in DataColumns())
+            {
+                object value = GetRowValuesByKeyValue(EditingKey, field.FieldName);
+                Editor(field).Value = value is DBNull ? null : value;
+            }
         }
 
+        /// <summary>CB|argument (a custom callback), NEW, EDIT|key, UPD, CANCEL or DEL|key.</summary>
         public void RaisePostBackEvent(string eventArgument)
         {
-            if (eventArgument.StartsWith("CB|") && CustomCallback != null)
-                CustomCallback(this, new ASPxGridViewCustomCallbackEventArgs(eventArgument.Substring(3)));
+            string[] parts = eventArgument.Split(new[] { '|' }, 2);
+            switch (parts[0])
+            {
+                case "CB":
+                    if (CustomCallback != null) CustomCallback(this, new ASPxGridViewCustomCallbackEventArgs(parts[1]));
+                    break;
+                case "NEW": StartEdit(null, true); break;
+                case "EDIT": StartEdit(parts[1], false); break;
+                case "UPD": UpdateEdit(); break;
+                case "CANCEL": CancelEdit(); break;
+                case "DEL":
+                    ASPxDataDeletingEventArgs args = new ASPxDataDeletingEventArgs();
+                    args.Keys[KeyFieldName] = parts[1];
+                    if (RowDeleting != null) RowDeleting(this, args);
+                    break;
+            }
+        }
+
+        /// <summary>The visible data columns' captions and the rows' values as text, filtered, for the exporter.</summary>
+        internal DataTable ExportTable()
+        {
+            EnsureDataBound();
+            DataTable table = new DataTable(ID);
+            List<GridViewDataColumn> fields = DataColumns().FindAll(field => field.Visible);
+            foreach (GridViewDataColumn field in fields) table.Columns.Add(field.Caption ?? field.FieldName);
+            foreach (object row in rows)
+                table.Rows.Add(fields.ConvertAll(field => (object)Text(DataBinder.Eval(row, field.FieldName))).ToArray());
+            return table;
         }
 
         /// <summary>Reads the filter row: each typed value keeps the rows whose text contains it.</summary>
@@ -265,11 +425,24 @@ namespace DevExpress.Web.ASPxGridView
             base.OnPreRender(e);
             if (Settings.ShowFilterRow) Page.RegisterRequiresPostBack(this);
             if (CustomJSProperties != null) CustomJSProperties(this, new ASPxGridViewClientJSPropertiesEventArgs(jsProperties));
+            EnsureChildControls();
+            if (editForm != null) editForm.DataBind();
+        }
+
+        private string PostBackLink(string text, string argument)
+        {
+            return "<a href=\"" + Page.ClientScript.GetPostBackClientHyperlink(this, argument) + "\">" + text + "</a>";
+        }
+
+        /// <summary>A value as a cell shows it: a date without its time of day as the short date.</summary>
+        private static string Text(object value)
+        {
+            return value is DateTime && ((DateTime)value).TimeOfDay == TimeSpan.Zero ? ((DateTime)value).ToShortDateString() : Convert.ToString(value);
         }
 
         private static string Encode(object value)
         {
-            return HttpUtility.HtmlEncode(Convert.ToString(value));
+            return HttpUtility.HtmlEncode(Text(value));
         }
 
         protected override void Render(HtmlTextWriter writer)
@@ -283,7 +456,8 @@ namespace DevExpress.Web.ASPxGridView
             foreach (GridViewColumn column in visible)
             {
                 GridViewDataColumn data = column as GridViewDataColumn;
-                header.Cells.Add(new TableHeaderCell { Text = Encode(column.Caption ?? (data == null ? "" : data.FieldName)) });
+                GridViewCommandColumn command = column as GridViewCommandColumn;
+                header.Cells.Add(new TableHeaderCell { Text = command != null && command.ShowNewButton ? PostBackLink("New", "NEW") : Encode(column.Caption ?? (data == null ? "" : data.FieldName)) });
             }
             table.Add(header);
             if (Settings.ShowFilterRow)
@@ -305,13 +479,23 @@ namespace DevExpress.Web.ASPxGridView
             for (int i = 0; i < rows.Count; i++)
             {
                 TableRow row = new TableRow();
+                object key = KeyFieldName.Length == 0 ? null : DataBinder.Eval(rows[i], KeyFieldName);
                 foreach (GridViewColumn column in visible)
                 {
                     GridViewDataColumn data = column as GridViewDataColumn;
-                    row.Cells.Add(new TableCell { Text = data == null ? "" : Encode(DataBinder.Eval(rows[i], data.FieldName)) });
+                    GridViewCommandColumn command = column as GridViewCommandColumn;
+                    if (command == null)
+                    {
+                        row.Cells.Add(new TableCell { Text = data == null ? "" : Encode(DataBinder.Eval(rows[i], data.FieldName)) });
+                        continue;
+                    }
+                    GridViewTableCommandCell cell = new GridViewTableCommandCell();
+                    if (command.ShowEditButton) cell.Controls.Add(new GridViewCommandColumnButtonControl("Edit", Page.ClientScript.GetPostBackClientHyperlink(this, "EDIT|" + key)));
+                    if (command.ShowDeleteButton) cell.Controls.Add(new GridViewCommandColumnButtonControl("Delete", Page.ClientScript.GetPostBackClientHyperlink(this, "DEL|" + key)));
+                    row.Cells.Add(cell);
                 }
                 if (HtmlRowCreated != null)
-                    HtmlRowCreated(this, new ASPxGridViewTableRowEventArgs(i, KeyFieldName.Length == 0 ? null : DataBinder.Eval(rows[i], KeyFieldName), GridViewRowType.Data, row));
+                    HtmlRowCreated(this, new ASPxGridViewTableRowEventArgs(i, key, GridViewRowType.Data, row));
                 table.Add(row);
             }
             if (rows.Count == 0)
@@ -321,7 +505,15 @@ namespace DevExpress.Web.ASPxGridView
                 table.Add(empty);
             }
             foreach (TableRow row in table) row.RenderControl(writer);
-            writer.Write("</table></div><script type=\"text/javascript\">window['" + ClientInstanceName + "'] = { PerformCallback: function (arg) { __doPostBack('"
+            writer.Write("</table>");
+            if (editForm != null)
+            {
+                writer.Write("<div class=\"dxgvEditForm\">");
+                editForm.RenderControl(writer);
+                if (!string.IsNullOrEmpty(rowError)) writer.Write("<div class=\"dxgvEditFormError\">" + Encode(rowError) + "</div>");
+                writer.Write("<div>" + PostBackLink("Update", "UPD") + " " + PostBackLink("Cancel", "CANCEL") + "</div></div>");
+            }
+            writer.Write("</div><script type=\"text/javascript\">window['" + ClientInstanceName + "'] = { PerformCallback: function (arg) { __doPostBack('"
                 + UniqueID + "', 'CB|' + arg); }");
             foreach (KeyValuePair<string, object> property in jsProperties)
                 writer.Write(", " + property.Key + ": " + (property.Value == null ? "null" : HttpUtility.JavaScriptStringEncode(property.Value.ToString(), true)));
@@ -332,11 +524,18 @@ namespace DevExpress.Web.ASPxGridView
 
 namespace DevExpress.Web.ASPxGridView.Rendering
 {
+    using DevExpress.Web.ASPxClasses.Internal;
+
     public class GridViewTableCommandCell : TableCell
     {
     }
 
+    /// <summary>A command button: a hyperlink with the command's text that posts the command back.</summary>
     public class GridViewCommandColumnButtonControl : WebControl
     {
+        public GridViewCommandColumnButtonControl(string text, string url) : base(HtmlTextWriterTag.Span)
+        {
+            Controls.Add(new InternalHyperLink { Text = text, NavigateUrl = url });
+        }
     }
 }

@@ -9,6 +9,8 @@ public sealed class WebPage
     public Uri Url { get; init; }
     public HttpStatusCode Status { get; init; }
     public string Html { get; init; }
+    public byte[] Body { get; init; }
+    public string ContentType { get; init; }
 
     /// <summary>
     /// The values the form would post: hidden and text inputs, checked boxes and radio buttons,
@@ -90,11 +92,14 @@ public sealed class Browser : IDisposable
     WebPage Send(HttpRequestMessage request)
     {
         using var response = http.Send(request);
+        var body = response.Content.ReadAsByteArrayAsync().Result;
         return new WebPage
         {
             Url = response.RequestMessage.RequestUri,
             Status = response.StatusCode,
-            Html = response.Content.ReadAsStringAsync().Result
+            Html = System.Text.Encoding.UTF8.GetString(body),
+            Body = body,
+            ContentType = response.Content.Headers.ContentType?.MediaType
         };
     }
 
