@@ -52,8 +52,10 @@ start_database() {
     -c fsync=off -c max_connections=200 >"$RUN_DIR/postgres.log" 2>&1 &
   PIDS+=($!)
   for _ in $(seq 1 30); do "$bin/pg_isready" -q -U postgres -h "$pg" -p "$PG_PORT" && break; sleep 1; done
+  # The user reads uploaded files (SaveCSVsql) with pg_read_file.
   psql -q -h "$pg" -p "$PG_PORT" -U postgres -c "create role $DB_NAME login password '$DB_NAME'" \
-    -c "create database $DB_NAME owner $DB_NAME" >/dev/null
+    -c "create database $DB_NAME owner $DB_NAME" -c "grant pg_read_server_files to $DB_NAME" >/dev/null
+  psql -q -h "$pg" -p "$PG_PORT" -U postgres -d "$DB_NAME" -c "grant execute on function pg_read_file(text) to $DB_NAME" >/dev/null
   psql -q -v ON_ERROR_STOP=1 -h "$pg" -p "$PG_PORT" -U "$DB_NAME" -d "$DB_NAME" \
     -f stubs/SqlServer/tsql.sql -f db/schema.sql -f db/procedures.sql -f db/seed.sql >/dev/null
   dotnet "$RUN_DIR/sqlserver/SqlServer.dll" "127.0.0.1:$TDS_PORT" "Host=127.0.0.1;Port=$PG_PORT" >"$RUN_DIR/sqlserver.log" 2>&1 &
@@ -61,7 +63,8 @@ start_database() {
 }
 
 start_site() {
-  mkdir -p "$RUN_DIR"
+  # The upload folders of src/web.config: SaveCSV in the site, SaveCSVsql for the database server.
+  mkdir -p "$RUN_DIR" src/Documents "$(sed -n 's/.*key="SaveCSVsql" value="\([^"]*\)".*/\1/p' src/web.config)"
   cat > "$RUN_DIR/nginx.conf" <<CONF
 worker_processes 1;
 daemon off;
@@ -117,7 +120,7 @@ case "${1:-}" in
     start_database
     start_site
     status=0
-    SITE_URL="http://127.0.0.1:$SITE_PORT/" dotnet test tests/Site.Tests/Site.Tests.csproj -nologo \
+    SITE_URL="http://127.0.0.1:$SITE_PORT/" PG_PORT=$PG_PORT dotnet test tests/Site.Tests/Site.Tests.csproj -nologo \
       | tee "$RUN_DIR/test.log" || status=$?
     sed -n 's/.*Failed: *\([0-9]*\), Passed: *\([0-9]*\), Skipped: *\([0-9]*\).*/tests: \2 passed, \1 failed, \3 skipped/p' "$RUN_DIR/test.log"
     exit $status

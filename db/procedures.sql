@@ -36,3 +36,30 @@ language sql as $$
             nullif(tilldate, '')::timestamp, createuser)
     returning id::varchar
 $$;
+
+-- Imports an NMCE closing-rates file that the database server can read at FilePath. RowOne is
+-- the file's header line (its eighth); the rate rows follow it, their fields in the order that
+-- RowOne names them (Symbol, Expiry Date, Closing Rate). They replace StartDate's rates.
+create function SP_INSUP_NMCEClosingRates(module varchar, filepath varchar, modifyuser varchar,
+    startdate varchar, rowone varchar) returns int
+language plpgsql as $$
+declare
+    header text[] := string_to_array(rowone, ',');
+    line text;
+    f text[];
+    past boolean := false;
+    stored int := 0;
+begin
+    if module <> 'InsertClosingRates' then return 0; end if;
+    delete from trans_nmceclosingrates where ncr_date = startdate::date;
+    foreach line in array string_to_array(replace(pg_read_file(filepath), E'\r', ''), E'\n') loop
+        if past and trim(line) <> '' then
+            f := string_to_array(line, ',');
+            insert into trans_nmceclosingrates values (startdate::date, trim(f[array_position(header, 'Symbol')]),
+                f[array_position(header, 'Expiry Date')]::date, f[array_position(header, 'Closing Rate')]::numeric, modifyuser);
+            stored := stored + 1;
+        end if;
+        past := past or trim(line) = rowone;
+    end loop;
+    return stored;
+end $$;

@@ -125,3 +125,13 @@ create table tbl_master_document (
     doc_CellNo         varchar(10),
     doc_FileNo         varchar(10)
 );
+
+-- NMCE futures' closing rates, by the date of the imported file.
+create table trans_nmceclosingrates (
+    ncr_date        date not null,
+    ncr_symbol      varchar(30) not null,
+    ncr_expirydate  date not null,
+    ncr_closingrate numeric(18,4) not null,
+    ncr_modifyuser  varchar(20) not null,
+    primary key (ncr_date, ncr_symbol, ncr_expirydate)
+);

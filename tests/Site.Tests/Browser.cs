@@ -73,6 +73,15 @@ public sealed class Browser : IDisposable
         return Send(new HttpRequestMessage(HttpMethod.Post, page.Url) { Content = new FormUrlEncodedContent(fields) });
     }
 
+    /// <summary>Posts the page back as a form with a file: its fields, the changes, and the file under <paramref name="field"/>.</summary>
+    public WebPage Upload(WebPage page, IDictionary<string, string> changes, string field, string fileName, byte[] content)
+    {
+        var form = new MultipartFormDataContent();
+        foreach (var f in page.Fields().Concat(changes)) form.Add(new StringContent(f.Value), f.Key);
+        form.Add(new ByteArrayContent(content), field, fileName);
+        return Send(new HttpRequestMessage(HttpMethod.Post, page.Url) { Content = form });
+    }
+
     /// <summary>A client callback (ICallbackEventHandler) of the page: the server's answer.</summary>
     public string Callback(WebPage page, string target, string argument)
     {

@@ -1,0 +1,35 @@
+namespace Site.Tests;
+
+public class ClosingRatesImportTests
+{
+    const string Rates = "select count(*) || ' ' || sum(ncr_closingrate) || ' ' || max(ncr_modifyuser) from trans_nmceclosingrates where ncr_date = $1";
+    static readonly DateTime TradeDate = new(2010, 3, 15);
+
+    static WebPage Import(Browser browser, byte[] file)
+    {
+        browser.SignIn("admin", "admin123");
+        var page = browser.Get("management/frmImportNMCEClosingRates.aspx");
+        return browser.Upload(page, new Dictionary<string, string> { ["BtnSave"] = "Import" }, "ProductFile", "rates.csv", file);
+    }
+
+    [Fact]
+    public void ImportStoresTheRatesOfTheFilesDateOnce()
+    {
+        using var browser = new Browser();
+        var file = File.ReadAllBytes("data/NMCEClosingRates.csv");
+        Assert.Contains("alert('Import Successfully')", Import(browser, file).Html);
+        Assert.Equal("3 16148.2500 admin", Database.Scalar(Rates, TradeDate));
+        Assert.Equal(412.5m, Database.Scalar("select ncr_closingrate from trans_nmceclosingrates where ncr_symbol = $1", "RBDPMOLEIN"));
+
+        Assert.Contains("alert('Import Successfully')", Import(browser, file).Html);
+        Assert.Equal("3 16148.2500 admin", Database.Scalar(Rates, TradeDate));
+    }
+
+    [Fact]
+    public void EmptyFileIsRefusedAndStoresNothing()
+    {
+        using var browser = new Browser();
+        Assert.Contains("alert('Selected File Cannot Be Blank!')", Import(browser, []).Html);
+        Assert.Equal(0L, Database.Scalar("select count(*) from trans_nmceclosingrates where ncr_date <> $1", TradeDate));
+    }
+}
