@@ -135,3 +135,57 @@ create table trans_nmceclosingrates (
     ncr_modifyuser  varchar(20) not null,
     primary key (ncr_date, ncr_symbol, ncr_expirydate)
 );
+
+-- Depository participants (DPs), the contacts' addresses, phones and e-mails (by contact id:
+-- a DP's dp_cntId among them), and the clients' accounts at DPs.
+create sequence tbl_master_depositoryparticipants_seq;
+create table tbl_master_depositoryparticipants (
+    dp_cntId         varchar(10) primary key default 'DPT' || lpad(nextval('tbl_master_depositoryparticipants_seq')::text, 7, '0'),
+    dp_dpId          varchar(8) not null,
+    dp_name          varchar(100) not null,
+    dp_depository    varchar(4) not null,
+    dp_shortName     varchar(30),
+    dp_sebiRegnNo    varchar(20),
+    dp_panNo         varchar(10),
+    dp_tanNo         varchar(10),
+    dp_contactPerson varchar(50),
+    dp_website       varchar(100),
+    dp_remarks       varchar(200)
+);
+
+create table tbl_master_contactdpdetails (
+    dpd_id       serial primary key,
+    dpd_cntId    varchar(10) not null,
+    dpd_dpCode   varchar(8) not null,
+    dpd_clientId varchar(16) not null
+);
+
+create table tbl_master_country (cou_id int primary key, cou_country varchar(50) not null);
+create table tbl_master_state (id int primary key, state varchar(50) not null, countryId int not null);
+create table tbl_master_city (city_id int primary key, city_name varchar(50) not null, state_id int not null);
+
+create table tbl_master_address (
+    add_id          serial primary key,
+    add_cntId       varchar(10) not null,
+    add_addressType varchar(20),
+    add_address1    varchar(100),
+    add_country     int,
+    add_state       int,
+    add_city        int,
+    add_pin         varchar(10)
+);
+
+create table tbl_master_phonefax (
+    phf_id          serial primary key,
+    phf_cntId       varchar(10) not null,
+    phf_type        varchar(20) not null,
+    phf_phoneNumber varchar(20) not null
+);
+
+create table tbl_master_email (
+    eml_id      serial primary key,
+    eml_cntId   varchar(10) not null,
+    eml_type    varchar(20),
+    eml_email   varchar(100),
+    eml_ccEmail varchar(100)
+);

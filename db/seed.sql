@@ -54,3 +54,21 @@ insert into tbl_master_building values (1, 'Park Street House');
 insert into tbl_master_document (doc_contactId, doc_documentTypeId, doc_documentName, doc_source, doc_buildingid, doc_Floor, doc_RoomNo, doc_CellNo, doc_FileNo) values
     ('1', 1, 'Jeevan Suraksha wording.pdf', 'Documents/js-wording.pdf', 1, '3', '304', 'C2', 'F17'),
     ('1', 2, 'Jeevan Suraksha brochure.pdf', 'Documents/js-brochure.pdf', 0, null, null, null, null);
+
+-- IN300214 has a client, so it may not be deleted.
+insert into tbl_master_depositoryparticipants (dp_dpId, dp_name, dp_depository, dp_shortName, dp_sebiRegnNo, dp_contactPerson) values
+    ('IN300214', 'Eastern Securities Ltd', 'NSDL', 'EASTERN', 'IN-DP-NSDL-101', 'R. Sen'),
+    ('12034500', 'Hooghly Depository Services', 'CDSL', 'HOOGHLY', 'IN-DP-CDSL-220', 'M. Roy'),
+    ('IN301127', 'Western Capital Services', 'NSDL', 'WESTERN', 'IN-DP-NSDL-145', 'A. Shah');
+insert into tbl_master_contactdpdetails (dpd_cntId, dpd_dpCode, dpd_clientId) values ('CL00000001', 'IN300214', '10000001');
+insert into tbl_master_country values (1, 'India'), (2, 'Nepal');
+insert into tbl_master_state values (1, 'West Bengal', 1), (2, 'Maharashtra', 1), (3, 'Bagmati', 2);
+insert into tbl_master_city values (1, 'Kolkata', 1), (2, 'Howrah', 1), (3, 'Mumbai', 2), (4, 'Pune', 2), (5, 'Kathmandu', 3);
+insert into tbl_master_address (add_cntId, add_addressType, add_address1, add_country, add_state, add_city, add_pin) values
+    ('DPT0000001', 'Office', '7 Camac Street', 1, 1, 1, '700017'),
+    ('DPT0000002', 'Office', '22 GT Road', 1, 1, 2, '711101');
+insert into tbl_master_phonefax (phf_cntId, phf_type, phf_phoneNumber) values
+    ('DPT0000001', 'Office', '033-22829000'), ('DPT0000002', 'Mobile', '9830098300');
+insert into tbl_master_email (eml_cntId, eml_type, eml_email) values
+    ('DPT0000001', 'Official', 'dp@eastern.example.com'), ('DPT0000002', 'Official', 'dp@hooghly.example.com'),
+    ('DPT0000003', 'Official', 'dp@western.example.com');

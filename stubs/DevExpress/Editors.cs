@@ -121,16 +121,23 @@ namespace DevExpress.Web.ASPxEditors
     /// <summary>The list of a combo box column's editor: a data source and its text and value fields.</summary>
     public class ComboBoxProperties
     {
+        private readonly ListEditItemCollection items = new ListEditItemCollection();
+
         public string DataSourceID { get; set; }
         public string TextField { get; set; }
         public string ValueField { get; set; }
+        public string ClientInstanceName { get; set; }
+        public string ClientSelectedIndexChanged { get; set; }
+
+        [PersistenceMode(PersistenceMode.InnerProperty)]
+        public ListEditItemCollection Items { get { return items; } }
     }
 
     /// <summary>
     /// A select list. Its value is the chosen item's value; items come from the markup, the code or
     /// the data source named by DataSourceID.
     /// </summary>
-    public class ASPxComboBox : ASPxEditBase
+    public class ASPxComboBox : ASPxEditBase, IPostBackEventHandler
     {
         private readonly ListEditItemCollection items = new ListEditItemCollection();
 
@@ -141,6 +148,10 @@ namespace DevExpress.Web.ASPxEditors
         public ListEditItemCollection Items { get { return items; } }
 
         public bool AutoPostBack { get; set; }
+        /// <summary>The client object's name; its PerformCallback(arg) raises Callback.</summary>
+        public string ClientInstanceName { get; set; }
+        /// <summary>Script run in the browser when the user chooses another item.</summary>
+        public string ClientSelectedIndexChanged { get; set; }
         public string DataSourceID { get; set; }
         public string TextField { get; set; }
         public string ValueField { get; set; }
@@ -162,6 +173,12 @@ namespace DevExpress.Web.ASPxEditors
             set { Value = string.IsNullOrEmpty(value) ? null : value; }
         }
 
+        /// <summary>The list that the last callback made is made again on later postbacks, as the browser still shows it.</summary>
+        public void RaisePostBackEvent(string eventArgument)
+        {
+            ViewState["CallbackParameter"] = eventArgument;
+        }
+
         public override void RaisePostDataChangedEvent()
         {
             if (SelectedIndexChanged != null) SelectedIndexChanged(this, EventArgs.Empty);
@@ -170,6 +187,8 @@ namespace DevExpress.Web.ASPxEditors
         protected override void OnPreRender(EventArgs e)
         {
             base.OnPreRender(e);
+            if (Callback != null && ViewState["CallbackParameter"] != null)
+                Callback(this, new CallbackEventArgsBase((string)ViewState["CallbackParameter"]));
             if (string.IsNullOrEmpty(DataSourceID) || items.Count > 0) return;
             Control source = null;
             for (Control container = NamingContainer; source == null && container != null; container = container.NamingContainer)
@@ -183,7 +202,11 @@ namespace DevExpress.Web.ASPxEditors
 
         protected override void Render(HtmlTextWriter writer)
         {
-            writer.Write("<select" + InputAttributes() + (AutoPostBack ? " onchange=\"" + Page.ClientScript.GetPostBackEventReference(this, "") + "\"" : "") + ">");
+            if (ClientInstanceName != null)
+                writer.Write("<script type=\"text/javascript\">window['" + ClientInstanceName + "'] = { PerformCallback: function (arg) { "
+                    + Page.ClientScript.GetPostBackEventReference(this, "").Replace("''", "arg") + "; } };</script>");
+            writer.Write("<select" + InputAttributes() + " onchange=\"" + HttpUtility.HtmlAttributeEncode(ClientSelectedIndexChanged)
+                + (AutoPostBack ? Page.ClientScript.GetPostBackEventReference(this, "") : "") + "\">");
             if (SelectedIndex < 0) writer.Write("<option value=\"\" selected=\"selected\"></option>");
             foreach (ListEditItem item in items)
                 writer.Write("<option value=\"" + HttpUtility.HtmlAttributeEncode(Convert.ToString(item.Value)) + "\"" + (item == SelectedItem ? " selected=\"selected\"" : "")

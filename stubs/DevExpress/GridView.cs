@@ -25,9 +25,21 @@ namespace DevExpress.Web.ASPxGridView
         public bool Visible { get; set; }
     }
 
+    public class GridViewColumnEditFormSettings
+    {
+        public GridViewColumnEditFormSettings() { Visible = true; }
+        public bool Visible { get; set; }
+    }
+
     public class GridViewDataColumn : GridViewColumn
     {
+        private readonly GridViewColumnEditFormSettings editFormSettings = new GridViewColumnEditFormSettings();
+
         public string FieldName { get; set; }
+
+        /// <summary>Visible false leaves the column out of the edit form.</summary>
+        [PersistenceMode(PersistenceMode.InnerProperty)]
+        public GridViewColumnEditFormSettings EditFormSettings { get { return editFormSettings; } }
 
         /// <summary>The editor of this column in the edit form.</summary>
         internal virtual ASPxEditBase CreateEditor() { return new ASPxTextBox(); }
@@ -51,7 +63,10 @@ namespace DevExpress.Web.ASPxGridView
 
         internal override ASPxEditBase CreateEditor()
         {
-            return new ASPxComboBox { DataSourceID = properties.DataSourceID, TextField = properties.TextField, ValueField = properties.ValueField };
+            ASPxComboBox combo = new ASPxComboBox { DataSourceID = properties.DataSourceID, TextField = properties.TextField, ValueField = properties.ValueField,
+                ClientInstanceName = properties.ClientInstanceName, ClientSelectedIndexChanged = properties.ClientSelectedIndexChanged };
+            combo.Items.AddRange(properties.Items);
+            return combo;
         }
     }
 
@@ -229,10 +244,15 @@ namespace DevExpress.Web.ASPxGridView
             StartEdit(null, false);
         }
 
-        private List<GridViewDataColumn> DataColumns()
+        /// <summary>The data columns; with <paramref name="editForm"/> those that the edit form shows.</summary>
+        private List<GridViewDataColumn> DataColumns(bool editForm = false)
         {
             List<GridViewDataColumn> list = new List<GridViewDataColumn>();
-            foreach (GridViewColumn column in columns) if (column is GridViewDataColumn) list.Add((GridViewDataColumn)column);
+            foreach (GridViewColumn column in columns)
+            {
+                GridViewDataColumn data = column as GridViewDataColumn;
+                if (data != null && (!editForm || data.EditFormSettings.Visible)) list.Add(data);
+            }
             return list;
         }
 
@@ -243,7 +263,7 @@ namespace DevExpress.Web.ASPxGridView
             if (!IsNewRowEditing && EditingKey == null) return;
             editForm = new GridViewEditFormTemplateContainer { ID = "ef" };
             Controls.Add(editForm);
-            foreach (GridViewDataColumn data in DataColumns())
+            foreach (GridViewDataColumn data in DataColumns(true))
             {
                 ASPxEditBase editor = data.CreateEditor();
                 editor.ID = data.FieldName;
@@ -252,6 +272,10 @@ namespace DevExpress.Web.ASPxGridView
                 editForm.Controls.Add(new LiteralControl("</div>"));
             }
             if (templates.EditForm != null) templates.EditForm.InstantiateIn(editForm);
+            if (CellEditorInitialize == null) return;
+            if (EditingKey != null && rows.Count == 0 && IsBoundUsingDataSourceID) DataBind();
+            foreach (GridViewDataColumn data in DataColumns(true))
+                CellEditorInitialize(this, new ASPxGridViewEditorEventArgs(-1, EditingKey, data, editForm.FindControl(data.FieldName)));
         }
 
         private ASPxEditBase Editor(GridViewDataColumn column)
@@ -265,7 +289,7 @@ namespace DevExpress.Web.ASPxGridView
         {
             ASPxDataValidationEventArgs args = new ASPxDataValidationEventArgs(IsNewRowEditing);
             EnsureDataBound();
-            foreach (GridViewDataColumn data in DataColumns())
+            foreach (GridViewDataColumn data in DataColumns(true))
             {
                 object value = Editor(data).Value;
                 args.NewValues[data.FieldName] = "".Equals(value) ? null : value;
@@ -346,7 +370,7 @@ namespace DevExpress.Web.ASPxGridView
             foreach (object row in data) rows.Add(row);
             if (!fillEditors) return;
             fillEditors = false;
-            foreach (GridViewDataColumn field in DataColumns())
+            foreach (GridViewDataColumn field in DataColumns(true))
             {
                 object value = GetRowValuesByKeyValue(EditingKey, field.FieldName);
                 Editor(field).Value = value is DBNull ? null : value;
@@ -491,7 +515,7 @@ namespace DevExpress.Web.ASPxGridView
                     }
                     GridViewTableCommandCell cell = new GridViewTableCommandCell();
                     if (command.ShowEditButton) cell.Controls.Add(new GridViewCommandColumnButtonControl("Edit", Page.ClientScript.GetPostBackClientHyperlink(this, "EDIT|" + key)));
-                    if (command.ShowDeleteButton) cell.Controls.Add(new GridViewCommandColumnButtonControl("Delete", Page.ClientScript.GetPostBackClientHyperlink(this, "DEL|" + key)));
+                    if (command.ShowDeleteButton) cell.Controls.Add(new GridViewCommandColumnButtonControl("Delete", "javascript:" + ClientInstanceName + ".DeleteRow('" + HttpUtility.JavaScriptStringEncode(Convert.ToString(key)) + "')"));
                     row.Cells.Add(cell);
                 }
                 if (HtmlRowCreated != null)
@@ -514,7 +538,7 @@ namespace DevExpress.Web.ASPxGridView
                 writer.Write("<div>" + PostBackLink("Update", "UPD") + " " + PostBackLink("Cancel", "CANCEL") + "</div></div>");
             }
             writer.Write("</div><script type=\"text/javascript\">window['" + ClientInstanceName + "'] = { PerformCallback: function (arg) { __doPostBack('"
-                + UniqueID + "', 'CB|' + arg); }");
+                + UniqueID + "', 'CB|' + arg); }, DeleteRow: function (key) { __doPostBack('" + UniqueID + "', 'DEL|' + key); }");
             foreach (KeyValuePair<string, object> property in jsProperties)
                 writer.Write(", " + property.Key + ": " + (property.Value == null ? "null" : HttpUtility.JavaScriptStringEncode(property.Value.ToString(), true)));
             writer.Write(" };</script>");
@@ -535,6 +559,7 @@ namespace DevExpress.Web.ASPxGridView.Rendering
     {
         public GridViewCommandColumnButtonControl(string text, string url) : base(HtmlTextWriterTag.Span)
         {
+            Style[HtmlTextWriterStyle.MarginRight] = "6px";
             Controls.Add(new InternalHyperLink { Text = text, NavigateUrl = url });
         }
     }
