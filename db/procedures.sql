@@ -63,3 +63,42 @@ begin
     end loop;
     return stored;
 end $$;
+
+-- Net worth at ToDate of each client (Broker NA) or broker (BO) in the user's branches, all or
+-- those of ClientsID, of the branches (GroupType BRANCH) or groups in GroupBranchId unless ALL:
+-- ledger balances (credit less debit) of the segments, unless ALL, and holdings less haircut.
+create function ClientNetworth_INT(companyid varchar, segment varchar, finyear varchar, todate varchar,
+    mastersegment varchar, grouptype varchar, groupbranchid varchar, clientsid varchar, broker varchar,
+    userbranchhierarchy varchar)
+returns table ("ClientName" varchar, "ClientCode" varchar, "LedgerBalance" numeric, "MarginDeposit" numeric,
+    "TotalFunds" numeric, "HoldingValue" numeric, "Haircut" numeric, "NetHolding" numeric, "NetWorth" numeric)
+language sql as $$
+    with ledger as (
+        select accountsledger_subaccountid as id,
+               sum(case when accountsledger_mainaccountid = 'SYSTM00001' then accountsledger_amountcr - accountsledger_amountdr else 0 end) as cash,
+               sum(case when accountsledger_mainaccountid = 'SYSTM00002' then accountsledger_amountcr - accountsledger_amountdr else 0 end) as margin
+        from trans_accountsledger
+        where accountsledger_companyid = companyid and accountsledger_transactiondate <= todate::date
+          and (segment = 'ALL' or accountsledger_exchangesegmentid::text = any(string_to_array(segment, ',')))
+        group by 1
+    ), holding as (
+        select hld_cntId as id, sum(hld_qty * hld_rate) as value, sum(hld_qty * hld_rate * hld_haircut / 100) as haircut
+        from trans_dpholdings h
+        where hld_date = (select max(hld_date) from trans_dpholdings where hld_cntId = h.hld_cntId and hld_date <= todate::date)
+        group by 1
+    ), worth as (
+        select c.cnt_firstName, c.cnt_ucc, coalesce(l.cash, 0) as cash, coalesce(l.margin, 0) as margin,
+               coalesce(h.value, 0) as value, coalesce(h.haircut, 0) as haircut
+        from tbl_master_contact c left join ledger l on l.id = c.cnt_internalId left join holding h on h.id = c.cnt_internalId
+        where c.cnt_internalId like case broker when 'BO' then 'BO%' else 'CL%' end
+          and c.cnt_branchid::text = any(string_to_array(userbranchhierarchy, ','))
+          and (clientsid = 'ALL' or c.cnt_internalId = any(string_to_array(clientsid, ',')))
+          and (groupbranchid = 'ALL'
+               or grouptype = 'BRANCH' and c.cnt_branchid::text = any(string_to_array(groupbranchid, ','))
+               or grouptype <> 'BRANCH' and c.cnt_internalId in (select grp_contactId from tbl_trans_group
+                                                                where grp_groupMaster::text = any(string_to_array(groupbranchid, ','))))
+    )
+    select cnt_firstName, cnt_ucc, cash, margin, cash + margin, round(value, 2), round(haircut, 2), round(value - haircut, 2),
+           round(cash + margin + value - haircut, 2)
+    from worth order by cnt_firstName
+$$;

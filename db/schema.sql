@@ -189,3 +189,55 @@ create table tbl_master_email (
     eml_email   varchar(100),
     eml_ccEmail varchar(100)
 );
+
+-- The company, its exchange segments and depository memberships (exch_exchId empty for a DP,
+-- exch_tmcode then the DP id), the exchanges and the users' segments.
+create table tbl_master_company (cmp_internalId varchar(10) primary key, cmp_Name varchar(100) not null);
+create table tbl_master_Exchange (exh_cntId varchar(10) primary key, exh_shortName varchar(10) not null);
+create table tbl_master_companyExchange (
+    exch_internalId     int primary key,
+    exch_compId         varchar(10) not null,
+    exch_exchId         varchar(10),
+    exch_segmentId      varchar(5),
+    exch_membershipType varchar(10),
+    exch_tmcode         varchar(20)
+);
+create table tbl_master_segment (seg_id int primary key, seg_name varchar(20) not null);
+
+-- Clients (CL...) and brokers (BO...), their groups and the branch groups.
+create table tbl_master_contact (
+    cnt_internalId varchar(10) primary key,
+    cnt_firstName  varchar(100) not null,
+    cnt_ucc        varchar(20) not null,
+    cnt_branchid   int not null
+);
+create table tbl_master_groupmaster (gpm_id int primary key, gpm_Description varchar(50) not null, gpm_Type varchar(30) not null);
+create table tbl_trans_group (grp_contactId varchar(10) not null, grp_groupMaster int not null);
+create table trans_branchgroupmembers (branchgroupmembers_branchgroupid int not null, branchgroupmembers_branchid int not null);
+
+-- The accounts ledger: each entry of a client (sub-account) in a main account, such as
+-- SYSTM00001 (trading) or SYSTM00002 (margin), by company and exchange segment.
+create table trans_accountsledger (
+    accountsledger_id               serial primary key,
+    accountsledger_companyid        varchar(10) not null,
+    accountsledger_exchangesegmentid int not null,
+    accountsledger_mainaccountid    varchar(10) not null,
+    accountsledger_subaccountid     varchar(10),
+    accountsledger_transactiondate  date not null,
+    accountsledger_transactiontype  varchar(5) not null,
+    accountsledger_amountdr         numeric(18,2) not null default 0,
+    accountsledger_amountcr         numeric(18,2) not null default 0
+);
+
+-- Clients' demat holdings as of a date, valued at the day's rate less a haircut percentage.
+create table trans_dpholdings (
+    hld_cntId     varchar(10) not null,
+    hld_dpCode    varchar(8) not null,
+    hld_benAcNo   varchar(16) not null,
+    hld_isin      varchar(12) not null,
+    hld_scripName varchar(50) not null,
+    hld_qty       numeric(18,3) not null,
+    hld_rate      numeric(18,4) not null,
+    hld_haircut   numeric(5,2) not null,
+    hld_date      date not null
+);

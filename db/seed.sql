@@ -72,3 +72,28 @@ insert into tbl_master_phonefax (phf_cntId, phf_type, phf_phoneNumber) values
 insert into tbl_master_email (eml_cntId, eml_type, eml_email) values
     ('DPT0000001', 'Official', 'dp@eastern.example.com'), ('DPT0000002', 'Official', 'dp@hooghly.example.com'),
     ('DPT0000003', 'Official', 'dp@western.example.com');
+
+insert into tbl_master_company values ('COR0000001', 'Eastern Stock Broking Ltd');
+insert into tbl_master_Exchange values ('EXN0000002', 'NSE'), ('EXB0000001', 'BSE');
+insert into tbl_master_companyExchange values
+    (1, 'COR0000001', 'EXN0000002', 'CM', null, '13245'), (2, 'COR0000001', 'EXN0000002', 'FO', null, '13245'),
+    (3, 'COR0000001', 'EXB0000001', 'CM', null, '3211'), (4, 'COR0000001', null, null, 'NSDL', 'IN300214');
+insert into tbl_master_segment values (1, 'NSE-CM'), (3, 'BSE-CM'), (4, 'NSE-FO');
+
+insert into tbl_master_contact values
+    ('CL00000001', 'Anita Das', 'AD1001', 2), ('CL00000002', 'Vikram Mehta', 'VM2002', 3),
+    ('BO00000001', 'Salt Lake Sub-broker', 'SB3001', 4);
+insert into tbl_master_groupmaster values (1, 'Premium', 'Family'), (2, 'Retail', 'Family'), (3, 'Online', 'Channel');
+insert into tbl_trans_group values ('CL00000001', 1), ('CL00000002', 2), ('CL00000002', 3);
+insert into trans_branchgroupmembers values (1, 2), (1, 4);
+
+-- Anita: 50,000 trading and 20,000 margin credit, holdings worth 100,000 less 20%.
+-- Vikram: a 15,000 trading debit and holdings worth 40,000 less 10%.
+insert into trans_accountsledger (accountsledger_companyid, accountsledger_exchangesegmentid, accountsledger_mainaccountid,
+    accountsledger_subaccountid, accountsledger_transactiondate, accountsledger_transactiontype, accountsledger_amountdr, accountsledger_amountcr) values
+    ('COR0000001', 1, 'SYSTM00001', 'CL00000001', '2026-11-02', 'JV', 0, 50000),
+    ('COR0000001', 2, 'SYSTM00002', 'CL00000001', '2026-11-03', 'JV', 0, 20000),
+    ('COR0000001', 1, 'SYSTM00001', 'CL00000002', '2026-11-05', 'JV', 15000, 0);
+insert into trans_dpholdings values
+    ('CL00000001', 'IN300214', 'IN30021410000001', 'INE002A01018', 'RELIANCE', 40, 2500, 20, '2026-11-30'),
+    ('CL00000002', 'IN300214', 'IN30021410000003', 'INE009A01021', 'INFOSYS', 25, 1600, 10, '2026-11-30');
