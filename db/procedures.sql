@@ -102,3 +102,51 @@ language sql as $$
            round(cash + margin + value - haircut, 2)
     from worth order by cnt_firstName
 $$;
+
+-- The company's DP accounts that the criteria (a where clause on Master_DPAccounts' columns) keeps.
+create function Fetch_AccountName(criteria varchar) returns table ("ShortName" varchar, "ID" int)
+language plpgsql as $$
+begin
+    return query execute 'select DPAccounts_ShortName, DPAccounts_ID from Master_DPAccounts ' || criteria || ' order by 1';
+end $$;
+
+-- For Type DDPISale: the latest holdings in the DP (ReleaseAcDetails) of the DDPI clients in
+-- Client (a quoted list such as 'CL1','CL2'), all of each holding offered for transfer.
+create function Report_DeliveryProcessing(finyear varchar, companyid varchar, segmentid varchar, payoutdate varchar,
+    client varchar, scrip varchar, grpid varchar, grptype varchar, branchhiearchy varchar, type varchar,
+    releaseacdetails varchar, acttype varchar)
+returns table ("ClientName" varchar, "BenAcno" varchar, "BranchCode" varchar, "ScripName" varchar, "IsinNo" varchar,
+    "ClientID" varchar, "Productid" varchar, "Branchid" varchar, "PendingInComing" numeric, "Holding" numeric,
+    "HldDateTime" timestamp, "Dpdid" varchar, "DpCode" varchar, "TxtDeliver" numeric)
+language sql as $$
+    select c.cnt_firstName, h.hld_benAcNo, b.branch_code, h.hld_scripName, h.hld_isin, c.cnt_internalId, h.hld_isin,
+           c.cnt_branchid::varchar, h.hld_qty, h.hld_qty, h.hld_date::timestamp, d.dpd_id::varchar, h.hld_dpCode, h.hld_qty
+    from trans_dpholdings h
+    join tbl_master_contact c on c.cnt_internalId = h.hld_cntId
+    join tbl_master_branch b on b.branch_id = c.cnt_branchid
+    join tbl_master_contactdpdetails d on d.dpd_cntId = h.hld_cntId and d.dpd_dpCode = h.hld_dpCode and d.dpd_DDPI = 1
+    where type = 'DDPISale' and h.hld_dpCode = releaseacdetails
+      and h.hld_cntId = any(string_to_array(replace(client, '''', ''), ','))
+      and h.hld_date = (select max(hld_date) from trans_dpholdings where hld_cntId = h.hld_cntId and hld_dpCode = h.hld_dpCode)
+    order by 1, 4
+$$;
+
+-- Stores a transfer to the target DP account for each row of the XML (NewDataSet/Table1 rows
+-- with CustomerID, ProductSeriesID, ISIN, BranchID, Received, dpdID, dpCode, dpClient, Remarks);
+-- returns the stored transfers' ids.
+create function DeliveryProcessingDDPISale(clientpayoutdata varchar, finyear varchar, compid varchar, segmentid varchar,
+    settlementnumber varchar, settlementtype varchar, transferdate timestamp, createuser varchar, targetac varchar,
+    slipnumber varchar)
+returns setof int
+language sql as $$
+    insert into trans_ddpitransfers (dtr_cntId, dtr_productId, dtr_isin, dtr_branchId, dtr_qty, dtr_dpdId, dtr_dpCode, dtr_benAcNo,
+        dtr_remarks, dtr_targetAc, dtr_slipNo, dtr_date, dtr_settlementNumber, dtr_settlementType, dtr_companyId, dtr_segmentId,
+        dtr_finYear, dtr_createUser)
+    select x.cust, x.product, x.isin, x.branch::int, x.qty::numeric, x.dpd::int, x.dpcode, x.benac, x.remarks, targetac::int,
+           slipnumber, transferdate::date, settlementnumber, settlementtype, compid, segmentid::int, finyear, createuser
+    from xmltable('/NewDataSet/Table1' passing xmlparse(document clientpayoutdata)
+        columns cust varchar path 'CustomerID', product varchar path 'ProductSeriesID', isin varchar path 'ISIN',
+                branch varchar path 'BranchID', qty varchar path 'Received', dpd varchar path 'dpdID',
+                dpcode varchar path 'dpCode', benac varchar path 'dpClient', remarks varchar path 'Remarks') x
+    returning dtr_id
+$$;

@@ -157,7 +157,8 @@ create table tbl_master_contactdpdetails (
     dpd_id       serial primary key,
     dpd_cntId    varchar(10) not null,
     dpd_dpCode   varchar(8) not null,
-    dpd_clientId varchar(16) not null
+    dpd_clientId varchar(16) not null,
+    dpd_DDPI     int not null default 0
 );
 
 create table tbl_master_country (cou_id int primary key, cou_country varchar(50) not null);
@@ -240,4 +241,43 @@ create table trans_dpholdings (
     hld_rate      numeric(18,4) not null,
     hld_haircut   numeric(5,2) not null,
     hld_date      date not null
+);
+
+-- Settlements, the company's own DP accounts (the targets of transfers), the clients' trading
+-- registrations with the company and the DDPI transfers generated from the clients' holdings.
+create table Master_Settlements (
+    settlements_Number            varchar(7) not null,
+    settlements_TypeSuffix        varchar(1) not null,
+    settlements_StartDateTime     timestamp not null,
+    settlements_exchangesegmentid int not null,
+    Settlements_FinYear           varchar(9) not null
+);
+create table Master_DPAccounts (
+    DPAccounts_ID            int primary key,
+    DPAccounts_ShortName     varchar(50) not null,
+    DPAccounts_AccountType   varchar(20) not null,
+    DPAccounts_CompanyID     varchar(10) not null,
+    DPAccounts_IsClosed      varchar(1)
+);
+create table tbl_master_contactexchange (crg_cntId varchar(10) not null, crg_company varchar(10) not null, crg_exchange varchar(10));
+create table trans_ddpitransfers (
+    dtr_id               serial primary key,
+    dtr_cntId            varchar(10) not null,
+    dtr_productId        varchar(20),
+    dtr_isin             varchar(12) not null,
+    dtr_branchId         int,
+    dtr_qty              numeric(18,3) not null,
+    dtr_dpdId            int,
+    dtr_dpCode           varchar(8),
+    dtr_benAcNo          varchar(16),
+    dtr_remarks          varchar(100),
+    dtr_targetAc         int not null,
+    dtr_slipNo           varchar(20),
+    dtr_date             date not null,
+    dtr_settlementNumber varchar(7),
+    dtr_settlementType   varchar(1),
+    dtr_companyId        varchar(10),
+    dtr_segmentId        int,
+    dtr_finYear          varchar(9),
+    dtr_createUser       varchar(20)
 );

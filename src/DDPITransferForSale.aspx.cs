@@ -293,7 +293,7 @@ public partial class management_DDPITransferForSale : System.Web.UI.Page, System
                     ds.Clear();
                     da.Fill(ds);
                     System.IO.StringWriter writer = new System.IO.StringWriter();
-                    ds.WriteXml(writer);
+                    ds.WriteXml(writer, XmlWriteMode.WriteSchema);
                     ViewState["dataset"] = writer.ToString();
                     ViewState["datasetexport"] = ds;
                 }

@@ -1,7 +1,7 @@
 using System;
 using System.Data;
 using System.IO;
-using System.Web;
+using DevExpress.Web.ASPxGridView.Export;
 using NPOI.SS.UserModel;
 using NPOI.XSSF.UserModel;
 
@@ -51,12 +51,6 @@ public class GenericExcelExport
         foreach (string line in footer ?? new string[0]) sheet.CreateRow(r++).CreateCell(0).SetCellValue(line);
         string path = Path.Combine(folder, fileName + ".xlsx");
         using (FileStream file = File.Create(path)) workbook.Write(file);
-
-        HttpResponse response = HttpContext.Current.Response;
-        response.Clear();
-        response.ContentType = "application/vnd.openxmlformats-officedocument.spreadsheetml.sheet";
-        response.AddHeader("Content-Disposition", "attachment; filename=" + fileName + ".xlsx");
-        response.WriteFile(path);
-        response.End();
+        TableFile.Send(fileName + ".xlsx", "application/vnd.openxmlformats-officedocument.spreadsheetml.sheet", File.ReadAllBytes(path));
     }
 }

@@ -1,7 +1,7 @@
 // Stand-in for DevExpress's grid exporter (not the vendor's library): writes the visible rows and
 // columns of the grid named by GridViewID to the response as a PDF, XLS, RTF or CSV download.
+using System;
 using System.Data;
-using System.Web;
 using System.Web.UI;
 
 namespace DevExpress.Web.ASPxGridView.Export
@@ -11,26 +11,16 @@ namespace DevExpress.Web.ASPxGridView.Export
         public string GridViewID { get; set; }
         public string FileName { get; set; }
 
-        public void WritePdfToResponse() { Write("pdf", "application/pdf", TableFile.Pdf(Table())); }
-        public void WriteXlsToResponse() { Write("xls", "application/vnd.ms-excel", TableFile.Xls(Table())); }
-        public void WriteRtfToResponse() { Write("rtf", "application/rtf", TableFile.Rtf(Table())); }
-        public void WriteCsvToResponse() { Write("csv", "text/csv", TableFile.Csv(Table())); }
+        public void WritePdfToResponse() { Write("pdf", "application/pdf", table => TableFile.Pdf(table.TableName, table)); }
+        public void WriteXlsToResponse() { Write("xls", "application/vnd.ms-excel", table => TableFile.Xls(table)); }
+        public void WriteRtfToResponse() { Write("rtf", "application/rtf", TableFile.Rtf); }
+        public void WriteCsvToResponse() { Write("csv", "text/csv", TableFile.Csv); }
 
-        private DataTable Table()
+        private void Write(string extension, string contentType, Func<DataTable, byte[]> writer)
         {
             DataTable table = ((ASPxGridView)NamingContainer.FindControl(GridViewID)).ExportTable();
             table.TableName = FileName ?? GridViewID;
-            return table;
-        }
-
-        private void Write(string extension, string contentType, byte[] content)
-        {
-            HttpResponse response = HttpContext.Current.Response;
-            response.Clear();
-            response.ContentType = contentType;
-            response.AddHeader("Content-Disposition", "attachment; filename=" + (FileName ?? GridViewID) + "." + extension);
-            response.BinaryWrite(content);
-            response.End();
+            TableFile.Send(table.TableName + "." + extension, contentType, writer(table));
         }
     }
 }

@@ -1,8 +1,12 @@
 // Part of the DevExpress stand-in (not the vendor's library): writes tables of text as files,
-// PDF through PdfSharpCore, XLS through NPOI, RTF and CSV as plain text.
+// PDF through PdfSharpCore, XLS through NPOI, RTF and CSV as plain text, and sends them. The
+// site's ExcelFile and the report stand-in write through it too.
+using System;
+using System.Collections.Generic;
 using System.Data;
 using System.IO;
 using System.Text;
+using System.Web;
 using NPOI.HSSF.UserModel;
 using NPOI.SS.UserModel;
 using PdfSharpCore.Drawing;
@@ -18,51 +22,80 @@ namespace DevExpress.Web.ASPxGridView.Export
             return row < 0 ? table.Columns[column].ColumnName : table.Rows[row][column].ToString();
         }
 
-        /// <summary>Each table under its name, its header first, on landscape A4 pages.</summary>
-        public static byte[] Pdf(params DataTable[] tables)
+        /// <summary>The lines of the parts: a text alone, or a table's header and rows.</summary>
+        private static List<string[]> Lines(object[] parts)
+        {
+            List<string[]> lines = new List<string[]>();
+            foreach (object part in parts)
+            {
+                DataTable table = part as DataTable;
+                if (table == null) lines.Add(new[] { Convert.ToString(part) });
+                else
+                    for (int r = -1; r < table.Rows.Count; r++)
+                    {
+                        string[] cells = new string[table.Columns.Count];
+                        for (int c = 0; c < cells.Length; c++) cells[c] = Cell(table, r, c);
+                        lines.Add(cells);
+                    }
+            }
+            return lines;
+        }
+
+        /// <summary>The parts (texts and tables) one under another on landscape A4 pages.</summary>
+        public static byte[] Pdf(params object[] parts)
         {
             PdfDocument document = new PdfDocument();
             XFont font = new XFont("DejaVu Sans", 8);
             XGraphics graphics = null;
             double y = 1000;
-            foreach (DataTable table in tables)
+            foreach (string[] cells in Lines(parts))
             {
-                for (int r = -2; r < table.Rows.Count; r++, y += 14)
+                if (y > 540)
                 {
-                    if (y > 540)
-                    {
-                        PdfPage page = document.AddPage();
-                        page.Orientation = PdfSharpCore.PageOrientation.Landscape;
-                        graphics = XGraphics.FromPdfPage(page);
-                        y = 40;
-                    }
-                    double width = 780.0 / table.Columns.Count;
-                    for (int c = 0; c < (r < -1 ? 1 : table.Columns.Count); c++)
-                    {
-                        string text = r < -1 ? table.TableName : Cell(table, r, c);
-                        while (r > -2 && text.Length > 1 && graphics.MeasureString(text, font).Width > width - 4) text = text.Substring(0, text.Length - 1);
-                        graphics.DrawString(text, font, XBrushes.Black, 30 + c * width, y);
-                    }
+                    PdfPage page = document.AddPage();
+                    page.Orientation = PdfSharpCore.PageOrientation.Landscape;
+                    graphics = XGraphics.FromPdfPage(page);
+                    y = 40;
                 }
+                double width = 760.0 / Math.Max(cells.Length, 1);
+                for (int c = 0; c < cells.Length; c++)
+                {
+                    string text = cells[c];
+                    while (cells.Length > 1 && text.Length > 1 && graphics.MeasureString(text, font).Width > width - 4) text = text.Substring(0, text.Length - 1);
+                    graphics.DrawString(text, font, XBrushes.Black, 30 + c * width, y);
+                }
+                y += 14;
             }
             MemoryStream stream = new MemoryStream();
             document.Save(stream, false);
             return stream.ToArray();
         }
 
-        /// <summary>An Excel 97-2003 workbook of one sheet, the header in its first row.</summary>
-        public static byte[] Xls(DataTable table)
+        /// <summary>An Excel 97-2003 workbook of one sheet, a row for each line of the parts.</summary>
+        public static byte[] Xls(params object[] parts)
         {
             HSSFWorkbook workbook = new HSSFWorkbook();
             ISheet sheet = workbook.CreateSheet("Sheet1");
-            for (int r = -1; r < table.Rows.Count; r++)
+            List<string[]> lines = Lines(parts);
+            for (int r = 0; r < lines.Count; r++)
             {
-                IRow row = sheet.CreateRow(r + 1);
-                for (int c = 0; c < table.Columns.Count; c++) row.CreateCell(c).SetCellValue(Cell(table, r, c));
+                IRow row = sheet.CreateRow(r);
+                for (int c = 0; c < lines[r].Length; c++) row.CreateCell(c).SetCellValue(lines[r][c]);
             }
             MemoryStream stream = new MemoryStream();
             workbook.Write(stream);
             return stream.ToArray();
+        }
+
+        /// <summary>Sends the file to the browser as a download and ends the response.</summary>
+        public static void Send(string fileName, string contentType, byte[] content)
+        {
+            HttpResponse response = HttpContext.Current.Response;
+            response.Clear();
+            response.ContentType = contentType;
+            response.AddHeader("Content-Disposition", "attachment; filename=\"" + fileName + "\"");
+            response.BinaryWrite(content);
+            response.End();
         }
 
         public static byte[] Rtf(DataTable table)
