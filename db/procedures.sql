@@ -150,3 +150,42 @@ language sql as $$
                 dpcode varchar path 'dpCode', benac varchar path 'dpClient', remarks varchar path 'Remarks') x
     returning dtr_id
 $$;
+
+-- The F&O clients (with margin in the segment) among ClientsID (a quoted list) and, for BRANCH,
+-- in the branches: their latest margin on the date; the balances are left for the page to fill.
+create function Sp_DailyBillsFO(segment int, companyid varchar, date timestamp, finyear varchar, grpbranch varchar,
+    clientsid varchar default null, branch varchar default null)
+returns table (customerid varchar, clientname varchar, ucc varchar, "NetAdj" varchar, "OpeningBal" varchar,
+    "ClosingBal" varchar, "EffecTiveDeposit" varchar, "CashMarnDeposit" varchar, "ColeteralVal" varchar,
+    "ApplMargin" varchar, "ExcessShortage" varchar)
+language sql as $$
+    select c.cnt_internalId, c.cnt_firstName, c.cnt_ucc, '0', '0', '0', '0', m.fom_cashDeposit::varchar,
+           m.fom_collateral::varchar, m.fom_applicableMargin::varchar, '0'
+    from tbl_master_contact c
+    join trans_fomargins m on m.fom_cntId = c.cnt_internalId and m.fom_companyId = companyid and m.fom_segmentId = segment
+        and m.fom_date = (select max(fom_date) from trans_fomargins where fom_cntId = c.cnt_internalId
+                          and fom_companyId = companyid and fom_segmentId = segment and fom_date <= date)
+    where c.cnt_internalId = any(string_to_array(replace(clientsid, '''', ''), ','))
+      and (grpbranch <> 'BRANCH' or branch is null or c.cnt_branchid::text = any(string_to_array(branch, ',')))
+    order by 2
+$$;
+
+-- Stores a payment voucher for each row of the XML (NewDataSet/Table1 rows with the cash/bank
+-- fields that the payout page writes); returns the vouchers' ids.
+create function xmlCashBankInsert(cashbankdata varchar, createuser varchar, finyear varchar, compid varchar,
+    cashbankname varchar, tdate timestamp, brs varchar)
+returns setof int
+language sql as $$
+    insert into trans_cashbankvouchers (cbv_date, cbv_cashBankAccount, cbv_cashBankName, cbv_mainAccount, cbv_subAccount,
+        cbv_instrumentType, cbv_instrumentNumber, cbv_withdrawal, cbv_deposit, cbv_narration, cbv_lineNarration,
+        cbv_segmentId, cbv_companyId, cbv_finYear, cbv_createUser)
+    select x.instdate::date, x.cashbank, cashbankname, x.main, x.sub, x.insttype, x.instnumber, x.withdrawal::numeric,
+           x.deposit::numeric, x.narration, x.linenarration, x.segment::int, compid, finyear, createuser
+    from xmltable('/NewDataSet/Table1' passing xmlparse(document cashbankdata)
+        columns instdate varchar path 'CashBank_InstrumentDate1', cashbank varchar path 'CashBankAccount',
+                main varchar path 'CashBank_MainAccountID', sub varchar path 'SubAccountID',
+                insttype varchar path 'CashBank_InstrumentType', instnumber varchar path 'CashBank_InstrumentNumber',
+                withdrawal varchar path 'CashBank_AmountWithdrawl', deposit varchar path 'CashBank_AmountDeposit',
+                narration varchar path 'Narration', linenarration varchar path 'LineNarration', segment varchar path 'Segement') x
+    returning cbv_id
+$$;

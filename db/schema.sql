@@ -158,7 +158,8 @@ create table tbl_master_contactdpdetails (
     dpd_cntId    varchar(10) not null,
     dpd_dpCode   varchar(8) not null,
     dpd_clientId varchar(16) not null,
-    dpd_DDPI     int not null default 0
+    dpd_DDPI     int not null default 0,
+    dpd_POA      int not null default 0
 );
 
 create table tbl_master_country (cou_id int primary key, cou_country varchar(50) not null);
@@ -280,4 +281,44 @@ create table trans_ddpitransfers (
     dtr_segmentId        int,
     dtr_finYear          varchar(9),
     dtr_createUser       varchar(20)
+);
+
+-- Main accounts: the clients' trading account SYSTM00001 and the company's bank accounts by
+-- segment; the clients' F&O margin by date; the cash/bank payment vouchers.
+create table Master_MainAccount (
+    MainAccount_AccountCode     varchar(10) primary key,
+    MainAccount_Name            varchar(100) not null,
+    MainAccount_BankAcNumber    varchar(20),
+    MainAccount_BankCashType    varchar(10),
+    MainAccount_BankAccountType varchar(10),
+    MainAccount_BankCompany     varchar(10),
+    MainAccount_ExchangeSegment varchar(10),
+    MainAccount_ReferenceID     varchar(10)
+);
+create table trans_fomargins (
+    fom_companyId        varchar(10) not null,
+    fom_segmentId        int not null,
+    fom_cntId            varchar(10) not null,
+    fom_date             date not null,
+    fom_cashDeposit      numeric(18,2) not null,
+    fom_collateral       numeric(18,2) not null,
+    fom_applicableMargin numeric(18,2) not null
+);
+create table trans_cashbankvouchers (
+    cbv_id               serial primary key,
+    cbv_date             date not null,
+    cbv_cashBankAccount  varchar(10) not null,
+    cbv_cashBankName     varchar(150),
+    cbv_mainAccount      varchar(10),
+    cbv_subAccount       varchar(10),
+    cbv_instrumentType   varchar(5),
+    cbv_instrumentNumber varchar(20),
+    cbv_withdrawal       numeric(18,2) not null,
+    cbv_deposit          numeric(18,2) not null,
+    cbv_narration        varchar(200),
+    cbv_lineNarration    varchar(200),
+    cbv_segmentId        int,
+    cbv_companyId        varchar(10),
+    cbv_finYear          varchar(9),
+    cbv_createUser       varchar(20)
 );

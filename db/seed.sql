@@ -88,13 +88,17 @@ insert into tbl_master_groupmaster values (1, 'Premium', 'Family'), (2, 'Retail'
 insert into tbl_trans_group values ('CL00000001', 1), ('CL00000002', 2), ('CL00000002', 3);
 insert into trans_branchgroupmembers values (1, 2), (1, 4);
 
--- Anita: 50,000 trading and 20,000 margin credit, holdings worth 100,000 less 20%.
--- Vikram: a 15,000 trading debit and holdings worth 40,000 less 10%.
+-- Cash segment: Anita 50,000 trading and F&O 20,000 margin credit, holdings worth 100,000 less
+-- 20%; Vikram a 15,000 trading debit and holdings worth 40,000 less 10%.
 insert into trans_accountsledger (accountsledger_companyid, accountsledger_exchangesegmentid, accountsledger_mainaccountid,
     accountsledger_subaccountid, accountsledger_transactiondate, accountsledger_transactiontype, accountsledger_amountdr, accountsledger_amountcr) values
     ('COR0000001', 1, 'SYSTM00001', 'CL00000001', '2026-11-02', 'JV', 0, 50000),
     ('COR0000001', 2, 'SYSTM00002', 'CL00000001', '2026-11-03', 'JV', 0, 20000),
-    ('COR0000001', 1, 'SYSTM00001', 'CL00000002', '2026-11-05', 'JV', 15000, 0);
+    ('COR0000001', 1, 'SYSTM00001', 'CL00000002', '2026-11-05', 'JV', 15000, 0),
+    -- F&O (segment 2): Anita 30,000 in credit, Vikram 5,000 in debit.
+    ('COR0000001', 2, 'SYSTM00001', 'CL00000001', '2026-12-01', 'JV', 0, 30000),
+    ('COR0000001', 2, 'SYSTM00001', 'CL00000002', '2026-12-01', 'JV', 5000, 0),
+    ('COR0000001', 2, 'SYSTM00001', 'CL00000001', '2026-12-02', 'FA', 0, 2500);
 insert into trans_dpholdings values
     ('CL00000001', 'IN300214', 'IN30021410000001', 'INE002A01018', 'RELIANCE', 40, 2500, 20, '2026-11-30'),
     ('CL00000002', 'IN300214', 'IN30021410000003', 'INE009A01021', 'INFOSYS', 25, 1600, 10, '2026-11-30');
@@ -104,3 +108,13 @@ insert into Master_DPAccounts values
     (1, 'Margin Pledge Pool', '[PLDRCTDEL]', 'COR0000001', 'O'), (2, 'Client Securities Margin', '[PLDRCTDEL]', 'COR0000001', null),
     (3, 'Old Pool', '[PLDRCTDEL]', 'COR0000001', 'C'), (4, 'Beneficiary Own', 'BEN', 'COR0000001', null);
 insert into tbl_master_contactexchange values ('CL00000001', 'COR0000001', 'EXN0000002'), ('CL00000002', 'COR0000001', 'EXN0000002');
+
+insert into Master_MainAccount values
+    ('SYSTM00001', 'Clients Trading Account', null, null, null, 'COR0000001', null, 'HO00000001'),
+    ('BNK0000001', 'HDFC Bank Client Account', '50200012345678', 'Bank', 'Client', 'COR0000001', '2', null),
+    ('BNK0000002', 'Axis Bank Client Account', '91702003456789', 'Bank', 'Client', 'COR0000001', '1', null);
+-- Anita: 20,000 cash and 50,000 collateral against 60,000 margin; Vikram: 10,000 against 25,000.
+insert into trans_fomargins values
+    ('COR0000001', 2, 'CL00000001', '2026-12-01', 20000, 50000, 60000),
+    ('COR0000001', 2, 'CL00000002', '2026-12-01', 10000, 0, 25000);
+update tbl_master_contactdpdetails set dpd_POA = 1 where dpd_cntId = 'CL00000001';

@@ -64,11 +64,10 @@ public partial class management_GeneratePayout_FO : System.Web.UI.Page, System.W
             Client = null;
             Branch = null;
             Group = null;
-
-            String cbReference = Page.ClientScript.GetCallbackEventReference(this, "arg", "ReceiveServerData", "context");
-            String callbackScript = "function CallServer(arg, context){ " + cbReference + ";}";
-            this.Page.ClientScript.RegisterClientScriptBlock(this.GetType(), "CallServer", callbackScript, true);
         }
+        String cbReference = Page.ClientScript.GetCallbackEventReference(this, "arg", "ReceiveServerData", "context");
+        String callbackScript = "function CallServer(arg, context){ " + cbReference + ";}";
+        this.Page.ClientScript.RegisterClientScriptBlock(this.GetType(), "CallServer", callbackScript, true);
         rbOnlyClient.Attributes.Add("OnClick", "SelectUserClient('Client')");
         rbClientUser.Attributes.Add("OnClick", "SelectUserClient('User')");
         txtSelectID.Attributes.Add("onkeyup", "callAjax1(this,'GetMailId',event)");
@@ -493,7 +492,7 @@ public partial class management_GeneratePayout_FO : System.Web.UI.Page, System.W
             grdBilling.FooterRow.Cells[6].Font.Bold = true;
         }
         string Date = oconverter.ArrangeDate2(dtFor.Value.ToString());
-        ScriptManager.RegisterStartupScript(this, this.GetType(), "JSct", "displaydate('" + Date + "')", true);
+        ScriptManager.RegisterStartupScript(this, this.GetType(), "JSct", "displaydate('" + Date + "');", true);
         ScriptManager.RegisterStartupScript(this, this.GetType(), "line", "line();", true);
 
     }

@@ -17,13 +17,6 @@
             v('lstSegment', !checked('rdbSegmentAll')); v('lstClients', !checked('rdbClientALL')); v('lstBrokers', !checked('rdbbrokerall'));
             v('lstBranch', !checked('rdbranchAll')); v('lstGroup', !checked('rdddlgrouptypeAll'));
         }
-        // Sends the chosen items of a list as "Type~id;name,id;name".
-        function Choose(type, list) {
-            var items = [];
-            for (var i = 0; i < list.options.length; i++)
-                if (list.options[i].selected) items.push(list.options[i].value + ';' + list.options[i].text);
-            CallServer(type + '~' + items.join(','), '');
-        }
         // "Type~id,id": the ids go into the type's hidden field.
         function ReceiveServerData(answer) {
             var parts = answer.split('~');

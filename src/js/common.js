@@ -1,5 +1,5 @@
 // Shared by the pages: SignOff() returns to the sign-in page; height() fits the frame that
-// holds the page, when there is one, to the page's height.
+// holds the page, when there is one, to the page's height; Choose() sends a list's choice.
 function SignOff() {
     window.location.href = '/Login.aspx';
 }
@@ -8,4 +8,12 @@ function height() {
     if (window.frameElement) {
         window.frameElement.style.height = document.body.scrollHeight + 'px';
     }
+}
+
+// Sends the chosen items of a list to the page's CallServer as "Type~id;name,id;name".
+function Choose(type, list) {
+    var items = [];
+    for (var i = 0; i < list.options.length; i++)
+        if (list.options[i].selected) items.push(list.options[i].value + ';' + list.options[i].text);
+    CallServer(type + '~' + items.join(','), '');
 }

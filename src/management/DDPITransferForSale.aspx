@@ -29,13 +29,6 @@
                 box.value = pending;
             }
         }
-        // Sends the chosen items of a list as "Type~id;name,id;name".
-        function Choose(type, list) {
-            var items = [];
-            for (var i = 0; i < list.options.length; i++)
-                if (list.options[i].selected) items.push(list.options[i].value + ';' + list.options[i].text);
-            CallServer(type + '~' + items.join(','), '');
-        }
         function ReceiveServerData(answer) {
             var parts = answer.split('~');
             document.getElementById({ Clients: 'HiddenField_Client', Branch: 'HiddenField_Branch', Group: 'HiddenField_Group' }[parts[0]]).value = parts[1];

@@ -28,9 +28,9 @@ public class ClientNetWorthTests
     public void ShowsTheNetWorthsOfAllClientsOfAChosenClientAndOfABranch()
     {
         var (browser, page) = Open();
-        Assert.Equal(["Anita Das=150000.00", "Vikram Mehta=21000.00"], NetWorths(browser, page));
-        Assert.Equal(["Vikram Mehta=21000.00"], NetWorths(browser, page, new() { ["Client"] = "rdbClientSelected", ["HiddenField_Client"] = "CL00000002" }));
-        Assert.Equal(["Anita Das=150000.00"], NetWorths(browser, page, new() { ["Branch"] = "rdbranchSelected", ["HiddenField_Branch"] = "2" }));
+        Assert.Equal(["Anita Das=182500.00", "Vikram Mehta=16000.00"], NetWorths(browser, page));
+        Assert.Equal(["Vikram Mehta=16000.00"], NetWorths(browser, page, new() { ["Client"] = "rdbClientSelected", ["HiddenField_Client"] = "CL00000002" }));
+        Assert.Equal(["Anita Das=182500.00"], NetWorths(browser, page, new() { ["Branch"] = "rdbranchSelected", ["HiddenField_Branch"] = "2" }));
     }
 
     [Fact]
@@ -45,6 +45,6 @@ public class ClientNetWorthTests
         var strings = Regex.Matches(Part("xl/sharedStrings.xml"), "<t[^>]*>([^<]*)</t>").Select(m => m.Groups[1].Value).ToList();
         Assert.StartsWith("Clients Net Worth Report For Date (", strings[0]);
         Assert.Equal(["ClientName", "NetWorth", "Anita Das", "Vikram Mehta"], new[] { strings[1], strings[9], strings[10], strings[12] });
-        Assert.Matches("<row r=\"3\">.*<v>150000</v></c></row><row r=\"4\">.*<v>21000</v></c></row>", Part("xl/worksheets/sheet1.xml"));
+        Assert.Matches("<row r=\"3\">.*<v>182500</v></c></row><row r=\"4\">.*<v>16000</v></c></row>", Part("xl/worksheets/sheet1.xml"));
     }
 }
