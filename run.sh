@@ -5,7 +5,8 @@
 #                    Ctrl-C stops them
 #   ./run.sh test    build, start the same in the background, run tests/, stop what it started
 # Settings (environment): SITE_PORT (the site, on 127.0.0.1), FCGI_PORT (nginx -> Mono),
-# PG_PORT (PostgreSQL), TDS_PORT (the stand-in; src/web.config names it too), RUN_DIR.
+# PG_PORT (PostgreSQL), TDS_PORT (the stand-in; src/web.config names it too), RUN_DIR. The tests
+# get SITE_URL, PG_PORT and SITE_ROOT (the web root).
 set -euo pipefail
 cd "$(dirname "$0")"
 ROOT=$(pwd)
@@ -120,7 +121,7 @@ case "${1:-}" in
     start_database
     start_site
     status=0
-    SITE_URL="http://127.0.0.1:$SITE_PORT/" PG_PORT=$PG_PORT dotnet test tests/Site.Tests/Site.Tests.csproj -nologo \
+    SITE_URL="http://127.0.0.1:$SITE_PORT/" PG_PORT=$PG_PORT SITE_ROOT="$ROOT/src" dotnet test tests/Site.Tests/Site.Tests.csproj -nologo \
       | tee "$RUN_DIR/test.log" || status=$?
     sed -n 's/.*Failed: *\([0-9]*\), Passed: *\([0-9]*\), Skipped: *\([0-9]*\).*/tests: \2 passed, \1 failed, \3 skipped/p' "$RUN_DIR/test.log"
     exit $status

@@ -189,3 +189,71 @@ language sql as $$
                 narration varchar path 'Narration', linenarration varchar path 'LineNarration', segment varchar path 'Segement') x
     returning cbv_id
 $$;
+
+-- The debit or credit side of an amount (as text), the other side null.
+create function dr(numeric) returns varchar language sql immutable as 'select case when $1 < 0 then (-$1)::varchar end';
+create function cr(numeric) returns varchar language sql immutable as 'select case when $1 >= 0 then $1::varchar end';
+
+-- The F&O obligation lines of the clients in a quoted list, in a segment, between two dates.
+create function fo_lines(companyid varchar, segment int, fromdate date, upto date, clientsid varchar)
+returns setof trans_foobligations language sql stable as $$
+    select * from trans_foobligations
+    where fob_companyId = companyid and fob_segmentId = segment and fob_date between fromdate and upto
+      and fob_cntId = any(string_to_array(replace(clientsid, '''', ''), ','))
+$$;
+
+-- The F&O obligation statement of the clients in ClientsID (a quoted list) for FromDate, or from
+-- FromDate to ToDate unless it is NA: per client the bill and margin (table 0), the premium lines
+-- (1) and the assignment/exercise lines (2). Amounts are text, which the page formats.
+create function Sp_ObligationStatementFO_CRYSTAL(fromdate timestamp, todate varchar, segment int, companyid varchar,
+    mastersegment varchar, clientsid varchar default null, finyear varchar default null)
+returns setof refcursor
+language plpgsql as $$
+#variable_conflict use_column
+declare
+    main refcursor;
+    prm refcursor;
+    asn refcursor;
+    upto date := case when todate = 'NA' then fromdate::date else todate::timestamp::date end;
+begin
+    open main for
+        select clientsid, clientname, (gross - brkg)::varchar as netbill, dr(gross - brkg) as "netbillDr", cr(gross - brkg) as "netbillCr",
+               dr(gross - brkg) as "TotalObligationDr", cr(gross - brkg) as "TotalObligationCr", buyqty::varchar as "MTMBUYQUANTITY",
+               sellqty::varchar as "MTMSELLQUANTITY", mtmbrkg::varchar as "MTMBrkg", dr(mtm) as "MTMAMOUNTDR", cr(mtm) as "MTMAMOUNTCR",
+               dr(mtm) as "summtmDr", cr(mtm) as "summtmCr", dr(gross) as "summtmallDr", cr(gross) as "summtmallCr",
+               buyprm::varchar as "BuyPremium", brkg::varchar as totalcharges, m.fom_collateral::varchar as coleteral,
+               m.fom_applicableMargin::varchar as "ApplicableMargin", m.fom_applicableMargin::varchar as "TotalMargin",
+               null::varchar as "BFQuantityDr", null::varchar as "BFQuantityCr", null::varchar as "BFValueDr", null::varchar as "BFValueCr",
+               null::varchar as "CFQuantityDr", null::varchar as "CFQuantityCr", null::varchar as "CFValueDr", null::varchar as "CFValueCr",
+               null::varchar as "MTMNetRatePerUnit", null::varchar as "MktRate", null::varchar as "OpenPrice", null::varchar as "SettPrice",
+               null::varchar as "StrikePrice", null::varchar as "summtmfinsetDr", null::varchar as "summtmfinsetCr",
+               null::varchar as "summtmmtmsetDr", null::varchar as "summtmmtmsetCr", null::varchar as "SpanMargin",
+               null::varchar as "ExposureMargin", null::varchar as trancharge, null::varchar as "Stamp", null::varchar as "Sttax",
+               null::varchar as "STaxOnTrnCharges", null::varchar as "Servicetaxonbrkg"
+        from (select c.cnt_internalId as clientsid, c.cnt_firstName as clientname, sum(fob_amount) as gross, sum(fob_brokerage) as brkg,
+                     coalesce(sum(fob_amount) filter (where fob_kind = 'FUT'), 0) as mtm,
+                     coalesce(sum(fob_brokerage) filter (where fob_kind = 'FUT'), 0) as mtmbrkg,
+                     coalesce(sum(fob_buyQty) filter (where fob_kind = 'FUT'), 0) as buyqty,
+                     coalesce(sum(fob_sellQty) filter (where fob_kind = 'FUT'), 0) as sellqty,
+                     coalesce(-sum(fob_amount) filter (where fob_kind = 'PRM' and fob_amount < 0), 0) as buyprm
+              from fo_lines(companyid, segment, fromdate::date, upto, clientsid) join tbl_master_contact c on c.cnt_internalId = fob_cntId group by 1, 2) t
+        left join trans_fomargins m on m.fom_cntId = t.clientsid and m.fom_companyId = companyid and m.fom_segmentId = segment
+            and m.fom_date = (select max(fom_date) from trans_fomargins where fom_cntId = t.clientsid and fom_companyId = companyid
+                              and fom_segmentId = segment and fom_date <= upto)
+        order by clientname;
+    return next main;
+    open prm for
+        select fob_cntId as clientsid, fob_contract as contract, fob_buyQty::varchar as "PRMBUYQUANTITY", fob_sellQty::varchar as "PRMSELLQUANTITY",
+               fob_strike::varchar as "StrikePrice", fob_brokerage::varchar as "PRMBrkg", fob_price::varchar as "PRMNetRatePerUnit",
+               dr(fob_amount) as "PRMAMOUNTDR", cr(fob_amount) as "PRMAMOUNTCR", dr(fob_amount - fob_brokerage) as "netprmDr",
+               cr(fob_amount - fob_brokerage) as "netprmCr", dr(fob_amount - fob_brokerage) as "productprmDr", cr(fob_amount - fob_brokerage) as "productprmCr"
+        from fo_lines(companyid, segment, fromdate::date, upto, clientsid) where fob_kind = 'PRM' order by 1, 2;
+    return next prm;
+    open asn for
+        select fob_cntId as clientsid, fob_contract as contract, (fob_buyQty - fob_sellQty)::varchar as "ASNEXCQUANTITY",
+               fob_settPrice::varchar as "ASNEXCSettPrice", fob_price::varchar as "ASNEXCUnitPrice", fob_strike::varchar as "ASNEXCStrikePrice",
+               fob_brokerage::varchar as "ASNEXCBrkg", fob_price::varchar as "ASNEXCNetRatePerUnit", dr(fob_amount) as "ASNEXCAMOUNTDR",
+               cr(fob_amount) as "ASNEXCAMOUNTCR", dr(fob_amount - fob_brokerage) as "netasnexcDr", cr(fob_amount - fob_brokerage) as "netasnexcCr"
+        from fo_lines(companyid, segment, fromdate::date, upto, clientsid) where fob_kind = 'ASN' order by 1, 2;
+    return next asn;
+end $$;

@@ -322,3 +322,21 @@ create table trans_cashbankvouchers (
     cbv_finYear          varchar(9),
     cbv_createUser       varchar(20)
 );
+
+-- Clients' daily F&O obligation lines: futures MTM (FUT), option premium (PRM) and
+-- assignment/exercise (ASN); amounts are signed, credit to the client positive.
+create table trans_foobligations (
+    fob_companyId varchar(10) not null,
+    fob_segmentId int not null,
+    fob_cntId     varchar(10) not null,
+    fob_date      date not null,
+    fob_kind      varchar(3) not null,
+    fob_contract  varchar(40) not null,
+    fob_buyQty    numeric(18,0) not null default 0,
+    fob_sellQty   numeric(18,0) not null default 0,
+    fob_price     numeric(18,4),
+    fob_strike    numeric(18,2),
+    fob_settPrice numeric(18,4),
+    fob_brokerage numeric(18,2) not null default 0,
+    fob_amount    numeric(18,2) not null
+);

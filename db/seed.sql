@@ -118,3 +118,16 @@ insert into trans_fomargins values
     ('COR0000001', 2, 'CL00000001', '2026-12-01', 20000, 50000, 60000),
     ('COR0000001', 2, 'CL00000002', '2026-12-01', 10000, 0, 25000);
 update tbl_master_contactdpdetails set dpd_POA = 1 where dpd_cntId = 'CL00000001';
+
+-- F&O obligations of 11 Dec: Anita is left with a margin excess, Vikram with a shortage (his
+-- 10,000 margin deposit in SYSTM00003 against 25,000).
+insert into trans_foobligations values
+    ('COR0000001', 2, 'CL00000001', '2026-12-11', 'FUT', 'NIFTY 30DEC2026 FUT', 50, 0, 24000, null, 24100, 100, 5000),
+    ('COR0000001', 2, 'CL00000001', '2026-12-11', 'PRM', 'NIFTY 30DEC2026 24000 CE', 50, 0, 120, 24000, null, 50, -6000),
+    ('COR0000001', 2, 'CL00000001', '2026-12-11', 'ASN', 'NIFTY 11DEC2026 23500 CE', 50, 0, 600, 23500, 24100, 0, 30000),
+    ('COR0000001', 2, 'CL00000002', '2026-12-11', 'FUT', 'BANKNIFTY 30DEC2026 FUT', 0, 15, 52000, null, 52300, 75, -4500),
+    ('COR0000001', 2, 'CL00000002', '2026-12-11', 'ASN', 'BANKNIFTY 11DEC2026 51000 CE', 0, 25, 480, 51000, 51480, 0, -12000),
+    ('COR0000001', 2, 'CL00000002', '2026-12-11', 'ASN', 'BANKNIFTY 11DEC2026 52000 CE', 0, 10, 300, 52000, 52300, 0, -3000);
+insert into trans_accountsledger (accountsledger_companyid, accountsledger_exchangesegmentid, accountsledger_mainaccountid,
+    accountsledger_subaccountid, accountsledger_transactiondate, accountsledger_transactiontype, accountsledger_amountdr, accountsledger_amountcr) values
+    ('COR0000001', 2, 'SYSTM00003', 'CL00000002', '2026-12-05', 'JV', 0, 10000);

@@ -27,6 +27,69 @@ public partial class management_ObligationStatementFO : System.Web.UI.Page, Syst
         return data;
     }
 
+    protected void Page_PreInit(object sender, EventArgs e)
+    {
+        if (!IsPostBack)
+        {
+            oDBEngine.Call_CheckPageaccessebility(System.Web.HttpContext.Current.Request.Url.ToString());
+        }
+    }
+
+    protected void Page_Load(object sender, EventArgs e)
+    {
+        if (System.Web.HttpContext.Current.Session["userid"] == null)
+        {
+            Page.ClientScript.RegisterStartupScript(this.GetType(), "SighOff", "<script>SignOff();</script>");
+        }
+        string cbReference = Page.ClientScript.GetCallbackEventReference(this, "arg", "ReceiveServerData", "context");
+        Page.ClientScript.RegisterClientScriptBlock(this.GetType(), "CallServer", "function CallServer(arg, context){ " + cbReference + ";}", true);
+        if (!IsPostBack)
+        {
+            dtfor.Value = dtfrom.Value = dtto.Value = oDBEngine.GetDate().Date;
+        }
+    }
+
+    /// <summary>Prints the statement of the chosen clients.</summary>
+    protected void btnPrint_Click(object sender, EventArgs e)
+    {
+        ViewState["groupclients"] = ChosenClients();
+        bind_Print();
+    }
+
+    /// <summary>
+    /// The clients (column cnt_internalid) within the user's branches: all of them, or those chosen,
+    /// or those of the chosen branches or groups, whose ids the callback put into HiddenField_Chosen.
+    /// </summary>
+    private System.Data.DataTable ChosenClients()
+    {
+        System.Data.SqlClient.SqlCommand cmd = new System.Data.SqlClient.SqlCommand();
+        string sql = "select cnt_internalid from tbl_master_contact where cnt_internalId like 'CL%' and cnt_branchid in ("
+            + Parameters(cmd, Session["userbranchHierarchy"].ToString()) + ")";
+        if (rdbClients.Checked) sql += " and cnt_internalid in (" + Parameters(cmd, HiddenField_Chosen.Value) + ")";
+        if (rdbBranches.Checked) sql += " and cnt_branchid in (" + Parameters(cmd, HiddenField_Chosen.Value) + ")";
+        if (rdbGroups.Checked) sql += " and cnt_internalid in (select grp_contactId from tbl_trans_group where grp_groupMaster in (" + Parameters(cmd, HiddenField_Chosen.Value) + "))";
+        using (cmd.Connection = new System.Data.SqlClient.SqlConnection(System.Configuration.ConfigurationManager.AppSettings["DBConnectionDefault"]))
+        {
+            cmd.CommandText = sql + " order by cnt_internalid";
+            System.Data.DataTable clients = new System.Data.DataTable();
+            new System.Data.SqlClient.SqlDataAdapter(cmd).Fill(clients);
+            return clients;
+        }
+    }
+
+    /// <summary>A parameter for each id of the comma list, as "@p0,@p1".</summary>
+    private static string Parameters(System.Data.SqlClient.SqlCommand cmd, string ids)
+    {
+        string list = "";
+        foreach (string id in ids.Split(','))
+        {
+            string name = "@p" + cmd.Parameters.Count;
+            cmd.Parameters.AddWithValue(name, id.Trim());
+            list += (list == "" ? "" : ",") + name;
+        }
+        return list;
+    }
+
     #region ObligationStatementFO shows
 
     private void bind_Print()

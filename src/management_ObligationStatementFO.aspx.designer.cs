@@ -35,4 +35,40 @@ public partial class management_ObligationStatementFO {
     /// To modify move field declaration from designer file to code-behind file.
     /// </remarks>
     protected global::DevExpress.Web.ASPxEditors.ASPxDateEdit dtto;
+    
+    /// <summary>
+    /// rdbClients control.
+    /// </summary>
+    /// <remarks>
+    /// Auto-generated field.
+    /// To modify move field declaration from designer file to code-behind file.
+    /// </remarks>
+    protected global::System.Web.UI.WebControls.RadioButton rdbClients;
+    
+    /// <summary>
+    /// rdbBranches control.
+    /// </summary>
+    /// <remarks>
+    /// Auto-generated field.
+    /// To modify move field declaration from designer file to code-behind file.
+    /// </remarks>
+    protected global::System.Web.UI.WebControls.RadioButton rdbBranches;
+    
+    /// <summary>
+    /// rdbGroups control.
+    /// </summary>
+    /// <remarks>
+    /// Auto-generated field.
+    /// To modify move field declaration from designer file to code-behind file.
+    /// </remarks>
+    protected global::System.Web.UI.WebControls.RadioButton rdbGroups;
+    
+    /// <summary>
+    /// HiddenField_Chosen control.
+    /// </summary>
+    /// <remarks>
+    /// Auto-generated field.
+    /// To modify move field declaration from designer file to code-behind file.
+    /// </remarks>
+    protected global::System.Web.UI.WebControls.HiddenField HiddenField_Chosen;
 }

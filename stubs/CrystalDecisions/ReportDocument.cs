@@ -1,10 +1,12 @@
 // Stand-in for the Crystal Reports runtime (not the vendor's library): a report document that is
-// loaded from an existing .rpt file, bound to data tables and exported to the HTTP response.
+// loaded from an existing .rpt file, bound to data tables and exported to the HTTP response as a
+// PDF through the DevExpress stand-in's table writer.
 using System;
 using System.Collections.Generic;
 using System.Data;
 using System.IO;
 using System.Web;
+using DevExpress.Web.ASPxGridView.Export;
 
 namespace CrystalDecisions.Shared
 {
@@ -56,9 +58,27 @@ namespace CrystalDecisions.CrystalReports.Engine
             DataSource = table;
         }
 
+        /// <summary>
+        /// Sends a PDF download named <paramref name="attachedFileName"/>: each row of the report's
+        /// table as "column: value" lines (blank values and images left out), then each subreport's
+        /// table under its name.
+        /// </summary>
         public void ExportToHttpResponse(CrystalDecisions.Shared.ExportFormatType format, HttpResponse response, bool asAttachment, string attachedFileName)
         {
-            throw new NotImplementedException("The PDF export comes with the page that prints the report.");
+            List<object> parts = new List<object>();
+            foreach (DataRow row in DataSource.Rows)
+            {
+                parts.Add(Name);
+                foreach (DataColumn column in DataSource.Columns)
+                    if (!(row[column] is byte[]) && row[column].ToString() != "") parts.Add(column.ColumnName + ": " + row[column]);
+                parts.Add("");
+            }
+            foreach (ReportDocument subreport in subreports.All)
+            {
+                parts.Add(subreport.Name);
+                parts.Add(subreport.DataSource);
+            }
+            TableFile.Send(attachedFileName + ".pdf", "application/pdf", TableFile.Pdf(parts.ToArray()));
         }
 
         public void Dispose()
