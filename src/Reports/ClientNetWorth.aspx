@@ -10,12 +10,11 @@
         function Page_Load() { Show(); }
         // Shows the lists that the choices call for: each list unless its "All" is chosen.
         function Show() {
-            var v = function (id, on) { document.getElementById(id).style.display = on ? '' : 'none'; };
             var checked = function (id) { return document.getElementById(id).checked; };
             var by = document.getElementById('ddlviewby').value, group = document.getElementById('ddlGroup').value;
-            v('pClients', by == '1'); v('pBrokers', by == '2'); v('pBranch', group == '0'); v('pGroup', group == '1');
-            v('lstSegment', !checked('rdbSegmentAll')); v('lstClients', !checked('rdbClientALL')); v('lstBrokers', !checked('rdbbrokerall'));
-            v('lstBranch', !checked('rdbranchAll')); v('lstGroup', !checked('rdddlgrouptypeAll'));
+            show('pClients', by == '1'); show('pBrokers', by == '2'); show('pBranch', group == '0'); show('pGroup', group == '1');
+            show('lstSegment', !checked('rdbSegmentAll')); show('lstClients', !checked('rdbClientALL')); show('lstBrokers', !checked('rdbbrokerall'));
+            show('lstBranch', !checked('rdbranchAll')); show('lstGroup', !checked('rdddlgrouptypeAll'));
         }
         // "Type~id,id": the ids go into the type's hidden field.
         function ReceiveServerData(answer) {

@@ -7,21 +7,15 @@
     <script type="text/javascript" src="../js/common.js"></script>
     <script type="text/javascript">
         function Page_Load() {
-            var v = function (id, on) { document.getElementById(id).style.display = on ? '' : 'none'; };
             var group = document.getElementById('ddlGroup').value;
-            v('pBranch', group == '0'); v('pGroup', group == '1');
-            v('lstBranch', !document.getElementById('rdbranchAll').checked);
-            v('lstGroup', !document.getElementById('rdddlgrouptypeAll').checked);
-            v('lstClients', document.getElementById(group == '0' ? 'rdbranchAll' : 'rdddlgrouptypeAll').checked);
+            show('pBranch', group == '0'); show('pGroup', group == '1');
+            show('lstBranch', !document.getElementById('rdbranchAll').checked);
+            show('lstGroup', !document.getElementById('rdddlgrouptypeAll').checked);
+            show('lstClients', document.getElementById(group == '0' ? 'rdbranchAll' : 'rdddlgrouptypeAll').checked);
         }
         function RecordDisplay(n) {
             alert(['', 'No holdings found.', 'Holdings found: choose the rows and quantities to transfer.', 'The transfers have been generated.',
                 'Choose at least one branch.', 'Choose the clients.', 'Choose at least one group.', 'The quantity to transfer cannot be 0.'][n]);
-        }
-        function ChangeRowColor(rowId, count) {
-            var rows = document.querySelectorAll('#GrdPoaAcPayin tr');
-            for (var i = 0; i < rows.length; i++) rows[i].style.backgroundColor = '';
-            document.getElementById(rowId).style.backgroundColor = '#ffe8a0';
         }
         function Fn_DeliverQty(box, value, pending) {
             if (isNaN(value) || Number(value) < 0 || Number(value) > Number(pending)) {

@@ -6,7 +6,6 @@
     <title>Generate F&amp;O payout</title>
     <script type="text/javascript" src="../js/common.js"></script>
     <script type="text/javascript">
-        var show = function (id, on) { document.getElementById(id).style.display = on ? '' : 'none'; };
         var checked = function (id) { return document.getElementById(id).checked; };
         function Page_Load() {
             var group = document.getElementById('ddlGroup').value;
@@ -25,11 +24,6 @@
         }
         function displaydate(date) { document.getElementById('payoutDate').innerText = 'Payout for ' + date; }
         function line() { show('pGenerate', true); }
-        function ChangeRowColor(rowId, count) {
-            var rows = document.querySelectorAll('#grdBilling tr');
-            for (var i = 0; i < rows.length; i++) rows[i].style.backgroundColor = '';
-            document.getElementById(rowId).style.backgroundColor = '#ffe8a0';
-        }
         function DeliverableValue(box, netPayable) {
             if (isNaN(box.value) || Number(box.value) < 0 || Number(box.value) > Number(netPayable)) {
                 alert('The amount to pay must be between 0 and ' + netPayable + '.');

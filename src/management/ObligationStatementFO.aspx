@@ -8,7 +8,6 @@
     <script type="text/javascript">
         // Shows the date or the range, and the list of the chosen kind of clients.
         function Show() {
-            var show = function (id, on) { document.getElementById(id).style.display = on ? '' : 'none'; };
             var range = document.getElementById('ddldate').value == '1';
             show('pFor', !range); show('pRange', range);
             show('lstClients', document.getElementById('rdbClients').checked);
