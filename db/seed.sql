@@ -6,7 +6,7 @@ insert into tbl_master_branch values
     (3, 1, 'MUM', 'Mumbai'),
     (4, 2, 'SLK', 'Salt Lake');
 
--- admin has every right; clerk lacks frmShowBPList.aspx and may only view depository participants.
+-- admin has every right; clerk lacks frmShowBPList.aspx and has View on depository participants (no Delete).
 insert into tbl_master_user values
     ('admin', 'admin123', 'Administrator', 1, 'COR0000001', '2026-2027', 4, 2, 2, '2026245F'),
     ('clerk', 'clerk123', 'Branch Clerk', 2, 'COR0000001', '2026-2027', 4, 2, 2, '2026245F');

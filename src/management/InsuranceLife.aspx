@@ -28,12 +28,12 @@
         OnRowValidating="InsuranceRiderGrid_RowValidating" OnCustomCallback="InsuranceRiderGrid_CustomCallback"
         OnCustomJSProperties="InsuranceRiderGrid_CustomJSProperties">
         <Columns>
-            <dxwgv:GridViewDataTextColumn FieldName="Description" />
+            <dxwgv:GridViewDataTextColumn FieldName="Description"><PropertiesTextEdit><ValidationSettings><RequiredField IsRequired="true" ErrorText="Enter the description." /></ValidationSettings></PropertiesTextEdit></dxwgv:GridViewDataTextColumn>
             <dxwgv:GridViewDataComboBoxColumn FieldName="NameOfCompany" Caption="Company">
-                <PropertiesComboBox DataSourceID="RiderName" TextField="ic_name" ValueField="ic_name" />
+                <PropertiesComboBox DataSourceID="RiderName" TextField="ic_name" ValueField="ic_name"><ValidationSettings><RequiredField IsRequired="true" ErrorText="Choose the company." /></ValidationSettings></PropertiesComboBox>
             </dxwgv:GridViewDataComboBoxColumn>
             <dxwgv:GridViewDataComboBoxColumn FieldName="IPlanType" Caption="Plan type">
-                <PropertiesComboBox DataSourceID="RiderPlanType" TextField="ipt_name" ValueField="ipt_name" />
+                <PropertiesComboBox DataSourceID="RiderPlanType" TextField="ipt_name" ValueField="ipt_name"><ValidationSettings><RequiredField IsRequired="true" ErrorText="Choose the plan type." /></ValidationSettings></PropertiesComboBox>
             </dxwgv:GridViewDataComboBoxColumn>
             <dxwgv:GridViewDataTextColumn FieldName="IRDAUIN" Caption="IRDA UIN" />
             <dxwgv:GridViewDataDateColumn FieldName="OTillDate" Caption="Open till" />

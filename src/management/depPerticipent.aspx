@@ -28,10 +28,10 @@
         OnHtmlRowCreated="DepositoryGrid_HtmlRowCreated" OnCustomCallback="DepositoryGrid_CustomCallback"
         OnCustomJSProperties="DepositoryGrid_CustomJSProperties" OnRowValidating="DepositoryGrid_RowValidating">
         <Columns>
-            <dxwgv:GridViewDataTextColumn FieldName="dp_dpId" Caption="DP ID" />
-            <dxwgv:GridViewDataTextColumn FieldName="dp_name" Caption="Name" />
+            <dxwgv:GridViewDataTextColumn FieldName="dp_dpId" Caption="DP ID"><PropertiesTextEdit><ValidationSettings><RequiredField IsRequired="true" ErrorText="Enter the DP ID." /></ValidationSettings></PropertiesTextEdit></dxwgv:GridViewDataTextColumn>
+            <dxwgv:GridViewDataTextColumn FieldName="dp_name" Caption="Name"><PropertiesTextEdit><ValidationSettings><RequiredField IsRequired="true" ErrorText="Enter the name." /></ValidationSettings></PropertiesTextEdit></dxwgv:GridViewDataTextColumn>
             <dxwgv:GridViewDataComboBoxColumn FieldName="dp_depository" Caption="Depository">
-                <PropertiesComboBox><Items><dxe:ListEditItem Text="NSDL" Value="NSDL" /><dxe:ListEditItem Text="CDSL" Value="CDSL" /></Items></PropertiesComboBox>
+                <PropertiesComboBox><Items><dxe:ListEditItem Text="NSDL" Value="NSDL" /><dxe:ListEditItem Text="CDSL" Value="CDSL" /></Items><ValidationSettings><RequiredField IsRequired="true" ErrorText="Choose the depository." /></ValidationSettings></PropertiesComboBox>
             </dxwgv:GridViewDataComboBoxColumn>
             <dxwgv:GridViewDataTextColumn FieldName="dp_shortName" Caption="Short name" Visible="false" />
             <dxwgv:GridViewDataTextColumn FieldName="dp_sebiRegnNo" Caption="SEBI registration" Visible="false" />
@@ -74,9 +74,9 @@
                             <dxwgv:ASPxGridView ID="PhoneGrid" runat="server" DataSourceID="Phones" KeyFieldName="phf_id" OnRowValidating="PhoneGrid_RowValidating">
                                 <Columns>
                                     <dxwgv:GridViewDataComboBoxColumn FieldName="phf_type" Caption="Type">
-                                        <PropertiesComboBox><Items><dxe:ListEditItem Text="Mobile" Value="Mobile" /><dxe:ListEditItem Text="Office" Value="Office" /><dxe:ListEditItem Text="Fax" Value="Fax" /></Items></PropertiesComboBox>
+                                        <PropertiesComboBox><Items><dxe:ListEditItem Text="Mobile" Value="Mobile" /><dxe:ListEditItem Text="Office" Value="Office" /><dxe:ListEditItem Text="Fax" Value="Fax" /></Items><ValidationSettings><RequiredField IsRequired="true" ErrorText="Choose the type." /></ValidationSettings></PropertiesComboBox>
                                     </dxwgv:GridViewDataComboBoxColumn>
-                                    <dxwgv:GridViewDataTextColumn FieldName="phf_phoneNumber" Caption="Number" />
+                                    <dxwgv:GridViewDataTextColumn FieldName="phf_phoneNumber" Caption="Number"><PropertiesTextEdit><ValidationSettings><RequiredField IsRequired="true" ErrorText="Enter the number." /></ValidationSettings></PropertiesTextEdit></dxwgv:GridViewDataTextColumn>
                                     <dxwgv:GridViewCommandColumn ShowNewButton="true" ShowEditButton="true" />
                                 </Columns>
                             </dxwgv:ASPxGridView>

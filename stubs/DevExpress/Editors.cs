@@ -118,8 +118,35 @@ namespace DevExpress.Web.ASPxEditors
         }
     }
 
+    public class RequiredFieldValidationPattern
+    {
+        public bool IsRequired { get; set; }
+        public string ErrorText { get; set; }
+    }
+
+    public class ValidationSettings
+    {
+        private readonly RequiredFieldValidationPattern requiredField = new RequiredFieldValidationPattern();
+
+        [PersistenceMode(PersistenceMode.InnerProperty)]
+        public RequiredFieldValidationPattern RequiredField { get { return requiredField; } }
+    }
+
+    /// <summary>A grid column's editor settings: the edit form refuses an empty required editor.</summary>
+    public class EditPropertiesBase
+    {
+        private readonly ValidationSettings validationSettings = new ValidationSettings();
+
+        [PersistenceMode(PersistenceMode.InnerProperty)]
+        public ValidationSettings ValidationSettings { get { return validationSettings; } }
+    }
+
+    public class TextBoxProperties : EditPropertiesBase
+    {
+    }
+
     /// <summary>The list of a combo box column's editor: a data source and its text and value fields.</summary>
-    public class ComboBoxProperties
+    public class ComboBoxProperties : EditPropertiesBase
     {
         private readonly ListEditItemCollection items = new ListEditItemCollection();
 

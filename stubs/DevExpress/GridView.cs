@@ -43,10 +43,18 @@ namespace DevExpress.Web.ASPxGridView
 
         /// <summary>The editor of this column in the edit form.</summary>
         internal virtual ASPxEditBase CreateEditor() { return new ASPxTextBox(); }
+
+        internal virtual EditPropertiesBase PropertiesEdit { get { return new EditPropertiesBase(); } }
     }
 
     public class GridViewDataTextColumn : GridViewDataColumn
     {
+        private readonly TextBoxProperties properties = new TextBoxProperties();
+
+        [PersistenceMode(PersistenceMode.InnerProperty)]
+        public TextBoxProperties PropertiesTextEdit { get { return properties; } }
+
+        internal override EditPropertiesBase PropertiesEdit { get { return properties; } }
     }
 
     public class GridViewDataDateColumn : GridViewDataColumn
@@ -60,6 +68,8 @@ namespace DevExpress.Web.ASPxGridView
 
         [PersistenceMode(PersistenceMode.InnerProperty)]
         public ComboBoxProperties PropertiesComboBox { get { return properties; } }
+
+        internal override EditPropertiesBase PropertiesEdit { get { return properties; } }
 
         internal override ASPxEditBase CreateEditor()
         {
@@ -284,17 +294,22 @@ namespace DevExpress.Web.ASPxGridView
             return (ASPxEditBase)editForm.FindControl(column.FieldName);
         }
 
-        /// <summary>With no row error from RowValidating, the data source inserts or updates the row.</summary>
+        /// <summary>With required editors filled and no row error from RowValidating, the data source inserts or updates the row.</summary>
         private void UpdateEdit()
         {
             ASPxDataValidationEventArgs args = new ASPxDataValidationEventArgs(IsNewRowEditing);
+            List<string> missing = new List<string>();
             EnsureDataBound();
             foreach (GridViewDataColumn data in DataColumns(true))
             {
                 object value = Editor(data).Value;
                 args.NewValues[data.FieldName] = "".Equals(value) ? null : value;
                 if (!IsNewRowEditing) args.OldValues[data.FieldName] = GetRowValuesByKeyValue(EditingKey, data.FieldName);
+                RequiredFieldValidationPattern required = data.PropertiesEdit.ValidationSettings.RequiredField;
+                if (required.IsRequired && args.NewValues[data.FieldName] == null) missing.Add(required.ErrorText);
             }
+            rowError = string.Join(" ", missing.ToArray());
+            if (rowError.Length > 0) return;
             if (!IsNewRowEditing) args.Keys[KeyFieldName] = EditingKey;
             if (RowValidating != null) RowValidating(this, args);
             rowError = args.RowError;

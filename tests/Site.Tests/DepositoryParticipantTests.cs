@@ -41,12 +41,22 @@ public class DepositoryParticipantTests
     {
         var (browser, list) = Open();
         var page = browser.PostBack(list, null, "DepositoryGrid", "NEW");
-        page = browser.PostBack(page, new Dictionary<string, string> { ["DepositoryGrid$ef$dp_dpId"] = "IN301127", ["DepositoryGrid$ef$dp_name"] = "Copy" }, "DepositoryGrid", "UPD");
+        page = browser.PostBack(page, new Dictionary<string, string> { ["DepositoryGrid$ef$dp_dpId"] = "IN301127", ["DepositoryGrid$ef$dp_name"] = "Copy", ["DepositoryGrid$ef$dp_depository"] = "NSDL" }, "DepositoryGrid", "UPD");
         Assert.Equal("Dp ID Already Exists!..", RowError(page));
 
         page = browser.PostBack(browser.PostBack(page, null, "DepositoryGrid", "EDIT|DPT0000001"), new Dictionary<string, string> { ["DepositoryGrid$ef$dp_dpId"] = "IN301127" }, "DepositoryGrid", "UPD");
         Assert.Equal("Dp ID Already Exists!..", RowError(page));
         Assert.Equal(1, Count("tbl_master_depositoryparticipants", "dp_dpId", "IN301127"));
+    }
+
+    [Fact]
+    public void EmptyDpIdIsRefusedWithItsErrorText()
+    {
+        var (browser, list) = Open();
+        var page = browser.PostBack(browser.PostBack(list, null, "DepositoryGrid", "NEW"),
+            new Dictionary<string, string> { ["DepositoryGrid$ef$dp_name"] = "No Id Capital", ["DepositoryGrid$ef$dp_depository"] = "NSDL" }, "DepositoryGrid", "UPD");
+        Assert.Equal("Enter the DP ID.", RowError(page));
+        Assert.Equal(0, Count("tbl_master_depositoryparticipants", "dp_name", "No Id Capital"));
     }
 
     [Fact]
