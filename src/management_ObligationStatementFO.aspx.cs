@@ -49,9 +49,15 @@ public partial class management_ObligationStatementFO : System.Web.UI.Page, Syst
         }
     }
 
-    /// <summary>Prints the statement of the chosen clients.</summary>
+    /// <summary>Prints the statement of the chosen clients; with a chosen scope and nothing chosen, asks for a choice.</summary>
     protected void btnPrint_Click(object sender, EventArgs e)
     {
+        string list = rdbClients.Checked ? "clients" : rdbBranches.Checked ? "branches" : rdbGroups.Checked ? "groups" : null;
+        if (list != null && HiddenField_Chosen.Value == "")
+        {
+            System.Web.UI.ScriptManager.RegisterStartupScript(this, GetType(), "Choose", "alert('Choose the " + list + " first.');", true);
+            return;
+        }
         ViewState["groupclients"] = ChosenClients();
         bind_Print();
     }

@@ -12,6 +12,7 @@
             show('lstBranch', !document.getElementById('rdbranchAll').checked);
             show('lstGroup', !document.getElementById('rdddlgrouptypeAll').checked);
             show('lstClients', document.getElementById(group == '0' ? 'rdbranchAll' : 'rdddlgrouptypeAll').checked);
+            show('pExport', document.getElementById('GrdPoaAcPayin') != null);
         }
         function RecordDisplay(n) {
             alert(['', 'No holdings found.', 'Holdings found: choose the rows and quantities to transfer.', 'The transfers have been generated.',
@@ -26,6 +27,8 @@
         function ReceiveServerData(answer) {
             var parts = answer.split('~');
             document.getElementById({ Clients: 'HiddenField_Client', Branch: 'HiddenField_Branch', Group: 'HiddenField_Group' }[parts[0]]).value = parts[1];
+            // Screen takes the clients of a new branch or group choice anew.
+            if (parts[0] != 'Clients') document.getElementById('HiddenField_Client').value = '';
         }
         function SelectAll(all) {
             var boxes = document.querySelectorAll('#GrdPoaAcPayin input[type=checkbox]');
@@ -59,8 +62,8 @@
     <asp:Button ID="btnhide" runat="server" OnClick="btnhide_Click" style="display:none" />
     <p><asp:Button ID="BtnScreen" runat="server" Text="Screen" OnClick="BtnScreen_Click" />
         <a href="javascript:void(0)" onclick="document.getElementById('TrFilter').style.display = ''">Filter</a>
-        Export <asp:DropDownList ID="ddlExport" runat="server" AutoPostBack="true" OnSelectedIndexChanged="ddlExport_SelectedIndexChanged">
-            <asp:ListItem Value=""></asp:ListItem><asp:ListItem Value="E">Excel</asp:ListItem><asp:ListItem Value="P">PDF</asp:ListItem></asp:DropDownList></p>
+        <span id="pExport">Export <asp:DropDownList ID="ddlExport" runat="server" AutoPostBack="true" OnSelectedIndexChanged="ddlExport_SelectedIndexChanged">
+            <asp:ListItem Value=""></asp:ListItem><asp:ListItem Value="E">Excel</asp:ListItem><asp:ListItem Value="P">PDF</asp:ListItem></asp:DropDownList></span></p>
     <table>
         <tr id="TrFilter" runat="server" style="display:none">
             <td>Client <asp:TextBox ID="txtClientName" runat="server" /> Client id <asp:TextBox ID="txtClientID" runat="server" />

@@ -23,12 +23,19 @@
             if (e.keyCode == 13) CallServer1(document.getElementById('cmbsearch').value + '~' + box.value + ';' + box.value, '');
         }
         function displaydate(date) { document.getElementById('payoutDate').innerText = 'Payout for ' + date; }
-        function line() { show('pGenerate', true); }
+        // Shows what follows the rows, and the sum of the Pay boxes in the footer.
+        function line() {
+            var grid = document.getElementById('grdBilling'), boxes = document.querySelectorAll('#grdBilling input[name$=txtStock]'), sum = 0;
+            show('pGenerate', true); show('pExport', grid != null);
+            for (var i = 0; i < boxes.length; i++) sum += Number(boxes[i].value);
+            if (grid) grid.rows[grid.rows.length - 1].cells[6].innerText = sum.toFixed(2);
+        }
         function DeliverableValue(box, netPayable) {
             if (isNaN(box.value) || Number(box.value) < 0 || Number(box.value) > Number(netPayable)) {
                 alert('The amount to pay must be between 0 and ' + netPayable + '.');
                 box.value = netPayable;
             }
+            line();
         }
         function SelectAll(id) {
             var boxes = document.querySelectorAll('#grdBilling input[type=checkbox]');
@@ -71,7 +78,7 @@
     <p id="pMail" style="display:none">Send to <asp:RadioButton ID="rbOnlyClient" runat="server" GroupName="Mail" Text="the clients" Checked="true" />
         <asp:RadioButton ID="rbClientUser" runat="server" GroupName="Mail" Text="the clients and a user" />
         <span id="pUser"><asp:DropDownList ID="cmbsearch" runat="server" /> <asp:TextBox ID="txtSelectID" runat="server" /></span></p>
-    <p><span id="payoutDate"></span> Export <asp:DropDownList ID="ddlExport" runat="server" AutoPostBack="true" OnSelectedIndexChanged="ddlExport_SelectedIndexChanged">
+    <p id="pExport" style="display:none"><span id="payoutDate"></span> Export <asp:DropDownList ID="ddlExport" runat="server" AutoPostBack="true" OnSelectedIndexChanged="ddlExport_SelectedIndexChanged">
         <asp:ListItem Value=""></asp:ListItem><asp:ListItem Value="E">Excel</asp:ListItem><asp:ListItem Value="P">PDF</asp:ListItem></asp:DropDownList></p>
     <asp:GridView ID="grdBilling" runat="server" AutoGenerateColumns="false" ShowFooter="true" FooterStyle-BackColor="#335577"
         OnRowCreated="grdBilling_RowCreated" OnRowDataBound="grdBilling_RowDataBound">

@@ -14,6 +14,13 @@
             show('lstBranches', document.getElementById('rdbBranches').checked);
             show('lstGroups', document.getElementById('rdbGroups').checked);
         }
+        // A new scope starts with nothing chosen.
+        function ChangeScope() {
+            var options = document.querySelectorAll('select[multiple] option');
+            for (var i = 0; i < options.length; i++) options[i].selected = false;
+            document.getElementById('HiddenField_Chosen').value = '';
+            Show();
+        }
         function ReceiveServerData(answer) { document.getElementById('HiddenField_Chosen').value = answer.split('~')[1]; }
         window.onload = Show;
     </script>
@@ -26,10 +33,10 @@
         <asp:ListItem Value="0">For a date</asp:ListItem><asp:ListItem Value="1">For a period</asp:ListItem></asp:DropDownList>
         <span id="pFor"><dxe:ASPxDateEdit ID="dtfor" runat="server" /></span>
         <span id="pRange">from <dxe:ASPxDateEdit ID="dtfrom" runat="server" /> to <dxe:ASPxDateEdit ID="dtto" runat="server" /></span></p>
-    <p>Clients <asp:RadioButton ID="rdbAll" runat="server" GroupName="Scope" Text="All" Checked="true" onclick="Show()" />
-        <asp:RadioButton ID="rdbClients" runat="server" GroupName="Scope" Text="Chosen clients" onclick="Show()" />
-        <asp:RadioButton ID="rdbBranches" runat="server" GroupName="Scope" Text="Of chosen branches" onclick="Show()" />
-        <asp:RadioButton ID="rdbGroups" runat="server" GroupName="Scope" Text="Of chosen groups" onclick="Show()" /></p>
+    <p>Clients <asp:RadioButton ID="rdbAll" runat="server" GroupName="Scope" Text="All" Checked="true" onclick="ChangeScope()" />
+        <asp:RadioButton ID="rdbClients" runat="server" GroupName="Scope" Text="Chosen clients" onclick="ChangeScope()" />
+        <asp:RadioButton ID="rdbBranches" runat="server" GroupName="Scope" Text="Of chosen branches" onclick="ChangeScope()" />
+        <asp:RadioButton ID="rdbGroups" runat="server" GroupName="Scope" Text="Of chosen groups" onclick="ChangeScope()" /></p>
     <p><asp:ListBox ID="lstClients" runat="server" SelectionMode="Multiple" DataSourceID="Clients" DataTextField="name" DataValueField="id" onchange="Choose('Clients', this)" />
         <asp:ListBox ID="lstBranches" runat="server" SelectionMode="Multiple" DataSourceID="Branches" DataTextField="branch_description" DataValueField="branch_id" onchange="Choose('Branch', this)" />
         <asp:ListBox ID="lstGroups" runat="server" SelectionMode="Multiple" DataSourceID="Groups" DataTextField="name" DataValueField="gpm_id" onchange="Choose('Group', this)" /></p>

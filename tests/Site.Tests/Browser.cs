@@ -42,6 +42,22 @@ public sealed class WebPage
         return m.Success ? WebUtility.HtmlDecode(Regex.Replace(m.Groups[2].Value, "<[^>]*>", "")).Trim() : null;
     }
 
+    /// <summary>
+    /// The fields after <paramref name="call"/> ran on them with the script in the page's head, as in
+    /// the browser: document.getElementById(id).value is the field of that name.
+    /// </summary>
+    public Dictionary<string, string> Run(string call)
+    {
+        var fields = Fields();
+        var engine = new Jint.Engine()
+            .SetValue("getField", new Func<string, string>(id => fields.GetValueOrDefault(id)))
+            .SetValue("setField", new Action<string, string>((id, value) => fields[id] = value));
+        engine.Execute("var window = {}, document = { getElementById: function (id) { return { get value() { return getField(id); }, set value(v) { setField(id, v); } }; } };");
+        engine.Execute(Regex.Match(Html, "<head>.*?<script type=\"text/javascript\">(.*?)</script>", RegexOptions.Singleline).Groups[1].Value);
+        engine.Execute(call);
+        return fields;
+    }
+
     static string Attribute(string tag, string name)
     {
         var m = Regex.Match(tag, @"\s" + name + "=\"([^\"]*)\"", RegexOptions.IgnoreCase);

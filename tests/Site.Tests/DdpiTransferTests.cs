@@ -25,7 +25,7 @@ public class DdpiTransferTests
     static string[] Clients(WebPage page) => Regex.Matches(page.Html, "<td>(Anita Das|Vikram Mehta)</td>").Select(m => m.Groups[1].Value).ToArray();
 
     [Fact]
-    public void ScreeningSelectedBranchesAsksForABranchThenListsOnlyItsClientsHoldings()
+    public void ScreeningSelectedBranchesAsksForABranchThenListsOnlyTheChosenBranchsHoldings()
     {
         var (browser, page) = Open();
         Assert.Equal("4", Message(Screen(browser, page, new() { ["Branch"] = "rdbranchSelected" })));
@@ -35,6 +35,9 @@ public class DdpiTransferTests
         Assert.Equal("2", Message(page));
         Assert.Equal(["Anita Das"], Clients(page));
         Assert.Contains("<td>RELIANCE</td>", page.Html);
+
+        Assert.Equal("0|Branch~3", browser.Callback(page, "__Page", "Branch~3;Mumbai"));
+        Assert.Equal(["Vikram Mehta"], Clients(Screen(browser, page, page.Run("ReceiveServerData('Branch~3')"))));
     }
 
     [Fact]

@@ -48,13 +48,15 @@ public class ObligationStatementTests
     }
 
     [Fact]
-    public void MissingLogoIsAnAlertAndNoPdf()
+    public void NothingChosenOrAMissingLogoIsAnAlertAndNoPdf()
     {
+        Assert.Null(Print(new() { ["Scope"] = "rdbBranches" }, out var answer));
+        Assert.Contains("alert('Choose the branches first.');", answer.Html);
         string logo = Path.Combine(Environment.GetEnvironmentVariable("SITE_ROOT") ?? "../../../../../src", "images", "logo.jpg");
         File.Move(logo, logo + ".away");
         try
         {
-            Assert.Null(Print(new() { ["dtfor"] = "2026-12-11" }, out var answer));
+            Assert.Null(Print(new() { ["dtfor"] = "2026-12-11" }, out answer));
             Assert.Contains("alert('Logo not Found.');", answer.Html);
         }
         finally
