@@ -65,8 +65,9 @@ begin
 end $$;
 
 -- Net worth at ToDate of each client (Broker NA) or broker (BO) in the user's branches, all or
--- those of ClientsID, of the branches (GroupType BRANCH) or groups in GroupBranchId unless ALL:
--- ledger balances (credit less debit) of the segments, unless ALL, and holdings less haircut.
+-- those of ClientsID, of the branches (GroupType BRANCH) or groups in GroupBranchId (ALL: every
+-- branch, or every group of the GroupType): ledger balances (credit less debit) of the segments,
+-- unless ALL, and holdings less haircut; amounts with two decimals.
 create function ClientNetworth_INT(companyid varchar, segment varchar, finyear varchar, todate varchar,
     mastersegment varchar, grouptype varchar, groupbranchid varchar, clientsid varchar, broker varchar,
     userbranchhierarchy varchar)
@@ -93,12 +94,11 @@ language sql as $$
         where c.cnt_internalId like case broker when 'BO' then 'BO%' else 'CL%' end
           and c.cnt_branchid::text = any(string_to_array(userbranchhierarchy, ','))
           and (clientsid = 'ALL' or c.cnt_internalId = any(string_to_array(clientsid, ',')))
-          and (groupbranchid = 'ALL'
-               or grouptype = 'BRANCH' and c.cnt_branchid::text = any(string_to_array(groupbranchid, ','))
-               or grouptype <> 'BRANCH' and c.cnt_internalId in (select grp_contactId from tbl_trans_group
-                                                                where grp_groupMaster::text = any(string_to_array(groupbranchid, ','))))
+          and (grouptype = 'BRANCH' and (groupbranchid = 'ALL' or c.cnt_branchid::text = any(string_to_array(groupbranchid, ',')))
+               or grouptype <> 'BRANCH' and c.cnt_internalId in (select grp_contactId from tbl_trans_group join tbl_master_groupmaster on gpm_id = grp_groupMaster
+                   where case groupbranchid when 'ALL' then gpm_Type = grouptype else grp_groupMaster::text = any(string_to_array(groupbranchid, ',')) end))
     )
-    select cnt_firstName, cnt_ucc, cash, margin, cash + margin, round(value, 2), round(haircut, 2), round(value - haircut, 2),
+    select cnt_firstName, cnt_ucc, round(cash, 2), round(margin, 2), round(cash + margin, 2), round(value, 2), round(haircut, 2), round(value - haircut, 2),
            round(cash + margin + value - haircut, 2)
     from worth order by cnt_firstName
 $$;
@@ -110,8 +110,8 @@ begin
     return query execute 'select DPAccounts_ShortName, DPAccounts_ID from Master_DPAccounts ' || criteria || ' order by 1';
 end $$;
 
--- For Type DDPISale: the latest holdings in the DP (ReleaseAcDetails) of the DDPI clients in
--- Client (a quoted list such as 'CL1','CL2'), all of each holding offered for transfer.
+-- For Type DDPISale: the latest holdings in the DP (ReleaseAcDetails) and account type (ActType)
+-- of the DDPI clients in Client (a quoted list such as 'CL1','CL2'), all of each offered for transfer.
 create function Report_DeliveryProcessing(finyear varchar, companyid varchar, segmentid varchar, payoutdate varchar,
     client varchar, scrip varchar, grpid varchar, grptype varchar, branchhiearchy varchar, type varchar,
     releaseacdetails varchar, acttype varchar)
@@ -125,7 +125,7 @@ language sql as $$
     join tbl_master_contact c on c.cnt_internalId = h.hld_cntId
     join tbl_master_branch b on b.branch_id = c.cnt_branchid
     join tbl_master_contactdpdetails d on d.dpd_cntId = h.hld_cntId and d.dpd_dpCode = h.hld_dpCode and d.dpd_DDPI = 1
-    where type = 'DDPISale' and h.hld_dpCode = releaseacdetails
+    where type = 'DDPISale' and h.hld_dpCode = releaseacdetails and h.hld_accType = acttype
       and h.hld_cntId = any(string_to_array(replace(client, '''', ''), ','))
       and h.hld_date = (select max(hld_date) from trans_dpholdings where hld_cntId = h.hld_cntId and hld_dpCode = h.hld_dpCode)
     order by 1, 4
@@ -204,7 +204,8 @@ $$;
 
 -- The F&O obligation statement of the clients in ClientsID (a quoted list) for FromDate, or from
 -- FromDate to ToDate unless it is NA: per client the bill and margin (table 0), the premium lines
--- (1) and the assignment/exercise lines (2). Amounts are text, which the page formats.
+-- (1) and the assignment/exercise lines (2). The net bill is the lines' amount less brokerage and
+-- charges. Amounts are text, which the page formats.
 create function Sp_ObligationStatementFO_CRYSTAL(fromdate timestamp, todate varchar, segment int, companyid varchar,
     mastersegment varchar, clientsid varchar default null, finyear varchar default null)
 returns setof refcursor
@@ -217,20 +218,23 @@ declare
     upto date := case when todate = 'NA' then fromdate::date else todate::timestamp::date end;
 begin
     open main for
-        select clientsid, clientname, (gross - brkg)::varchar as netbill, dr(gross - brkg) as "netbillDr", cr(gross - brkg) as "netbillCr",
-               dr(gross - brkg) as "TotalObligationDr", cr(gross - brkg) as "TotalObligationCr", buyqty::varchar as "MTMBUYQUANTITY",
+        select clientsid, clientname, (gross - charges)::varchar as netbill, dr(gross - charges) as "netbillDr", cr(gross - charges) as "netbillCr",
+               dr(gross - charges) as "TotalObligationDr", cr(gross - charges) as "TotalObligationCr", buyqty::varchar as "MTMBUYQUANTITY",
                sellqty::varchar as "MTMSELLQUANTITY", mtmbrkg::varchar as "MTMBrkg", dr(mtm) as "MTMAMOUNTDR", cr(mtm) as "MTMAMOUNTCR",
                dr(mtm) as "summtmDr", cr(mtm) as "summtmCr", dr(gross) as "summtmallDr", cr(gross) as "summtmallCr",
-               buyprm::varchar as "BuyPremium", brkg::varchar as totalcharges, m.fom_collateral::varchar as coleteral,
+               buyprm::varchar as "BuyPremium", charges::varchar as totalcharges, m.fom_collateral::varchar as coleteral,
                m.fom_applicableMargin::varchar as "ApplicableMargin", m.fom_applicableMargin::varchar as "TotalMargin",
                null::varchar as "BFQuantityDr", null::varchar as "BFQuantityCr", null::varchar as "BFValueDr", null::varchar as "BFValueCr",
                null::varchar as "CFQuantityDr", null::varchar as "CFQuantityCr", null::varchar as "CFValueDr", null::varchar as "CFValueCr",
                null::varchar as "MTMNetRatePerUnit", null::varchar as "MktRate", null::varchar as "OpenPrice", null::varchar as "SettPrice",
                null::varchar as "StrikePrice", null::varchar as "summtmfinsetDr", null::varchar as "summtmfinsetCr",
-               null::varchar as "summtmmtmsetDr", null::varchar as "summtmmtmsetCr", null::varchar as "SpanMargin",
-               null::varchar as "ExposureMargin", null::varchar as trancharge, null::varchar as "Stamp", null::varchar as "Sttax",
-               null::varchar as "STaxOnTrnCharges", null::varchar as "Servicetaxonbrkg"
-        from (select c.cnt_internalId as clientsid, c.cnt_firstName as clientname, sum(fob_amount) as gross, sum(fob_brokerage) as brkg,
+               null::varchar as "summtmmtmsetDr", null::varchar as "summtmmtmsetCr", m.fom_spanMargin::varchar as "SpanMargin",
+               m.fom_exposureMargin::varchar as "ExposureMargin", tran::varchar as trancharge, stamp::varchar as "Stamp", stt::varchar as "Sttax",
+               staxtran::varchar as "STaxOnTrnCharges", staxbrkg::varchar as "Servicetaxonbrkg"
+        from (select c.cnt_internalId as clientsid, c.cnt_firstName as clientname, sum(fob_amount) as gross,
+                     sum(fob_brokerage + fob_tranCharge + fob_stamp + fob_stt + fob_sTaxOnTrnCharges + fob_sTaxOnBrkg) as charges,
+                     sum(fob_tranCharge) as tran, sum(fob_stamp) as stamp, sum(fob_stt) as stt, sum(fob_sTaxOnTrnCharges) as staxtran,
+                     sum(fob_sTaxOnBrkg) as staxbrkg,
                      coalesce(sum(fob_amount) filter (where fob_kind = 'FUT'), 0) as mtm,
                      coalesce(sum(fob_brokerage) filter (where fob_kind = 'FUT'), 0) as mtmbrkg,
                      coalesce(sum(fob_buyQty) filter (where fob_kind = 'FUT'), 0) as buyqty,

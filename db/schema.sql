@@ -231,7 +231,8 @@ create table trans_accountsledger (
     accountsledger_amountcr         numeric(18,2) not null default 0
 );
 
--- Clients' demat holdings as of a date, valued at the day's rate less a haircut percentage.
+-- Clients' demat holdings as of a date, in a beneficiary (BEN) or pool (POOL) account, valued at
+-- the day's rate less a haircut percentage.
 create table trans_dpholdings (
     hld_cntId     varchar(10) not null,
     hld_dpCode    varchar(8) not null,
@@ -241,7 +242,8 @@ create table trans_dpholdings (
     hld_qty       numeric(18,3) not null,
     hld_rate      numeric(18,4) not null,
     hld_haircut   numeric(5,2) not null,
-    hld_date      date not null
+    hld_date      date not null,
+    hld_accType   varchar(4) not null
 );
 
 -- Settlements, the company's own DP accounts (the targets of transfers), the clients' trading
@@ -302,7 +304,9 @@ create table trans_fomargins (
     fom_date             date not null,
     fom_cashDeposit      numeric(18,2) not null,
     fom_collateral       numeric(18,2) not null,
-    fom_applicableMargin numeric(18,2) not null
+    fom_applicableMargin numeric(18,2) not null,
+    fom_spanMargin       numeric(18,2) not null,
+    fom_exposureMargin   numeric(18,2) not null
 );
 create table trans_cashbankvouchers (
     cbv_id               serial primary key,
@@ -324,7 +328,8 @@ create table trans_cashbankvouchers (
 );
 
 -- Clients' daily F&O obligation lines: futures MTM (FUT), option premium (PRM) and
--- assignment/exercise (ASN); amounts are signed, credit to the client positive.
+-- assignment/exercise (ASN); amounts are signed, credit to the client positive; the charges
+-- (transaction charge, stamp duty, STT, service tax on the charges and on brokerage) are debits.
 create table trans_foobligations (
     fob_companyId varchar(10) not null,
     fob_segmentId int not null,
@@ -338,5 +343,10 @@ create table trans_foobligations (
     fob_strike    numeric(18,2),
     fob_settPrice numeric(18,4),
     fob_brokerage numeric(18,2) not null default 0,
-    fob_amount    numeric(18,2) not null
+    fob_amount    numeric(18,2) not null,
+    fob_tranCharge       numeric(18,2) not null default 0,
+    fob_stamp            numeric(18,2) not null default 0,
+    fob_stt              numeric(18,2) not null default 0,
+    fob_sTaxOnTrnCharges numeric(18,2) not null default 0,
+    fob_sTaxOnBrkg       numeric(18,2) not null default 0
 );

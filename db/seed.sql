@@ -89,7 +89,8 @@ insert into tbl_trans_group values ('CL00000001', 1), ('CL00000002', 2), ('CL000
 insert into trans_branchgroupmembers values (1, 2), (1, 4);
 
 -- Cash segment: Anita 50,000 trading and F&O 20,000 margin credit, holdings worth 100,000 less
--- 20%; Vikram a 15,000 trading debit and holdings worth 40,000 less 10%.
+-- 20% and in a pool account 40,000 less 20%; Vikram a 15,000 trading debit and holdings worth
+-- 40,000 less 10%.
 insert into trans_accountsledger (accountsledger_companyid, accountsledger_exchangesegmentid, accountsledger_mainaccountid,
     accountsledger_subaccountid, accountsledger_transactiondate, accountsledger_transactiontype, accountsledger_amountdr, accountsledger_amountcr) values
     ('COR0000001', 1, 'SYSTM00001', 'CL00000001', '2026-11-02', 'JV', 0, 50000),
@@ -100,8 +101,9 @@ insert into trans_accountsledger (accountsledger_companyid, accountsledger_excha
     ('COR0000001', 2, 'SYSTM00001', 'CL00000002', '2026-12-01', 'JV', 5000, 0),
     ('COR0000001', 2, 'SYSTM00001', 'CL00000001', '2026-12-02', 'FA', 0, 2500);
 insert into trans_dpholdings values
-    ('CL00000001', 'IN300214', 'IN30021410000001', 'INE002A01018', 'RELIANCE', 40, 2500, 20, '2026-11-30'),
-    ('CL00000002', 'IN300214', 'IN30021410000003', 'INE009A01021', 'INFOSYS', 25, 1600, 10, '2026-11-30');
+    ('CL00000001', 'IN300214', 'IN30021410000001', 'INE002A01018', 'RELIANCE', 40, 2500, 20, '2026-11-30', 'BEN'),
+    ('CL00000001', 'IN300214', 'IN30021490000001', 'INE467B01029', 'TCS', 10, 4000, 20, '2026-11-30', 'POOL'),
+    ('CL00000002', 'IN300214', 'IN30021410000003', 'INE009A01021', 'INFOSYS', 25, 1600, 10, '2026-11-30', 'BEN');
 
 insert into Master_Settlements values ('2026245', 'F', '2026-12-11', 2, '2026-2027'), ('2026244', 'F', '2026-12-10', 2, '2026-2027');
 insert into Master_DPAccounts values
@@ -113,10 +115,11 @@ insert into Master_MainAccount values
     ('SYSTM00001', 'Clients Trading Account', null, null, null, 'COR0000001', null, 'HO00000001'),
     ('BNK0000001', 'HDFC Bank Client Account', '50200012345678', 'Bank', 'Client', 'COR0000001', '2', null),
     ('BNK0000002', 'Axis Bank Client Account', '91702003456789', 'Bank', 'Client', 'COR0000001', '1', null);
--- Anita: 20,000 cash and 50,000 collateral against 60,000 margin; Vikram: 10,000 against 25,000.
+-- Anita: 20,000 cash and 50,000 collateral against 60,000 margin (45,000 span, 15,000
+-- exposure); Vikram: 10,000 against 25,000 (20,000 and 5,000).
 insert into trans_fomargins values
-    ('COR0000001', 2, 'CL00000001', '2026-12-01', 20000, 50000, 60000),
-    ('COR0000001', 2, 'CL00000002', '2026-12-01', 10000, 0, 25000);
+    ('COR0000001', 2, 'CL00000001', '2026-12-01', 20000, 50000, 60000, 45000, 15000),
+    ('COR0000001', 2, 'CL00000002', '2026-12-01', 10000, 0, 25000, 20000, 5000);
 update tbl_master_contactdpdetails set dpd_POA = 1 where dpd_cntId = 'CL00000001';
 
 -- F&O obligations of 11 Dec: Anita is left with a margin excess, Vikram with a shortage (his
@@ -128,6 +131,9 @@ insert into trans_foobligations values
     ('COR0000001', 2, 'CL00000002', '2026-12-11', 'FUT', 'BANKNIFTY 30DEC2026 FUT', 0, 15, 52000, null, 52300, 75, -4500),
     ('COR0000001', 2, 'CL00000002', '2026-12-11', 'ASN', 'BANKNIFTY 11DEC2026 51000 CE', 0, 25, 480, 51000, 51480, 0, -12000),
     ('COR0000001', 2, 'CL00000002', '2026-12-11', 'ASN', 'BANKNIFTY 11DEC2026 52000 CE', 0, 10, 300, 52000, 52300, 0, -3000);
+-- Charges on the futures lines: 81.60 for Anita, 77.10 for Vikram.
+update trans_foobligations set fob_tranCharge = 20, fob_stamp = 10, fob_stt = 30, fob_sTaxOnTrnCharges = 3.60, fob_sTaxOnBrkg = fob_brokerage * 0.18
+where fob_kind = 'FUT';
 insert into trans_accountsledger (accountsledger_companyid, accountsledger_exchangesegmentid, accountsledger_mainaccountid,
     accountsledger_subaccountid, accountsledger_transactiondate, accountsledger_transactiontype, accountsledger_amountdr, accountsledger_amountcr) values
     ('COR0000001', 2, 'SYSTM00003', 'CL00000002', '2026-12-05', 'JV', 0, 10000);

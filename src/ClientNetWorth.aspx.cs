@@ -367,9 +367,8 @@ public partial class Reports_ClientNetWorth : System.Web.UI.Page, System.Web.UI.
                 clientid = HiddenField_Client.Value;
             }
         }
-        // Group "0" means branch filtering. For group "1", grouptype stays empty, and branchid
-        // holds either "ALL" or the chosen group ids; the group-type text assigned first is always
-        // overwritten.
+        // Group "0" means branch filtering. For group "1", grouptype holds the chosen group type,
+        // and branchid either "ALL" or the chosen group ids.
         if (ddlGroup.SelectedItem.Value.ToString() == "0")
         {
             grouptype = "BRANCH";
@@ -384,7 +383,7 @@ public partial class Reports_ClientNetWorth : System.Web.UI.Page, System.Web.UI.
         }
         else if (ddlGroup.SelectedItem.Value.ToString() == "1")
         {
-            branchid = ddlgrouptype.SelectedItem.Text.ToString().Trim();
+            grouptype = ddlgrouptype.SelectedItem.Text.ToString().Trim();
             if (rdddlgrouptypeAll.Checked == true)
             {
                 branchid = "ALL";
@@ -412,7 +411,7 @@ public partial class Reports_ClientNetWorth : System.Web.UI.Page, System.Web.UI.
         }
         else
         {
-            strSegment = Convert.ToString(Session["UserSegId"]);
+            strSegment = HiddenField_Segment.Value;
         }
 
         // Each entry has the form "name|dbtype|size|value|paramtype". The ten entries go to

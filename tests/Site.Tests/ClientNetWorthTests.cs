@@ -28,9 +28,19 @@ public class ClientNetWorthTests
     public void ShowsTheNetWorthsOfAllClientsOfAChosenClientAndOfABranch()
     {
         var (browser, page) = Open();
-        Assert.Equal(["Anita Das=182500.00", "Vikram Mehta=16000.00"], NetWorths(browser, page));
+        Assert.Equal(["Anita Das=214500.00", "Vikram Mehta=16000.00"], NetWorths(browser, page));
         Assert.Equal(["Vikram Mehta=16000.00"], NetWorths(browser, page, new() { ["Client"] = "rdbClientSelected", ["HiddenField_Client"] = "CL00000002" }));
-        Assert.Equal(["Anita Das=182500.00"], NetWorths(browser, page, new() { ["Branch"] = "rdbranchSelected", ["HiddenField_Branch"] = "2" }));
+        Assert.Equal(["Anita Das=214500.00"], NetWorths(browser, page, new() { ["Branch"] = "rdbranchSelected", ["HiddenField_Branch"] = "2" }));
+    }
+
+    [Fact]
+    public void AllGroupsOfATypeAndAChosenSegmentKeepOnlyTheirClientsAndLedger()
+    {
+        var (browser, page) = Open();
+        page = browser.PostBack(page, new Dictionary<string, string> { ["ddlGroup"] = "1", ["btnhide"] = "" });
+        Assert.Equal(["Vikram Mehta=16000.00"], NetWorths(browser, page, new() { ["ddlgrouptype"] = "Channel" }));
+        var html = browser.PostBack(page, new Dictionary<string, string> { ["ddlgrouptype"] = "Family", ["Segment"] = "rdbSegmentSelected", ["HiddenField_Segment"] = "1" }, "GridCntNetWrth", "CB|Show").Html;
+        Assert.Contains("<td>Vikram Mehta</td><td>VM2002</td><td>-15000.00</td><td>0.00</td><td>-15000.00</td>", html);
     }
 
     [Fact]
@@ -45,6 +55,6 @@ public class ClientNetWorthTests
         var strings = Regex.Matches(Part("xl/sharedStrings.xml"), "<t[^>]*>([^<]*)</t>").Select(m => m.Groups[1].Value).ToList();
         Assert.StartsWith("Clients Net Worth Report For Date (", strings[0]);
         Assert.Equal(["ClientName", "NetWorth", "Anita Das", "Vikram Mehta"], new[] { strings[1], strings[9], strings[10], strings[12] });
-        Assert.Matches("<row r=\"3\">.*<v>182500</v></c></row><row r=\"4\">.*<v>16000</v></c></row>", Part("xl/worksheets/sheet1.xml"));
+        Assert.Matches("<row r=\"3\">.*<v>214500</v></c></row><row r=\"4\">.*<v>16000</v></c></row>", Part("xl/worksheets/sheet1.xml"));
     }
 }

@@ -41,6 +41,14 @@ public class DdpiTransferTests
     }
 
     [Fact]
+    public void PoolListsOnlyThePoolHoldings()
+    {
+        var (browser, page) = Open();
+        var html = Screen(browser, page, new() { ["HiddenField_Client"] = Both, ["ddlAccType"] = "POOL" }).Html;
+        Assert.Equal(["TCS"], Regex.Matches(html, "<td>(RELIANCE|TCS|INFOSYS)</td>").Select(m => m.Groups[1].Value));
+    }
+
+    [Fact]
     public void FilterNarrowsTheRowsAndAllBringsThemBack()
     {
         var (browser, page) = Open();

@@ -22,7 +22,7 @@ public class ObligationStatementTests
     {
         var text = Print(new() { ["dtfor"] = "2026-12-11", ["Scope"] = "rdbClients", ["HiddenField_Chosen"] = "CL00000001" }, out _);
         Assert.Contains("resulttxtCr: Net Amount Payable To You :", text);
-        Assert.Contains("resultCr: 58850.00", text);
+        Assert.Contains("resultCr: 58768.40", text);
         Assert.Contains("excess: 10,000.00", text);
         Assert.DoesNotContain("Vikram", text);
     }
@@ -32,7 +32,7 @@ public class ObligationStatementTests
     {
         var text = Print(new() { ["ddldate"] = "1", ["dtfrom"] = "2026-12-01", ["dtto"] = "2026-12-11", ["Scope"] = "rdbClients", ["HiddenField_Chosen"] = "CL00000001" }, out _);
         Assert.Contains("fundCr: 2500.00", text);
-        Assert.Contains("resultCr: 31350.00", text);
+        Assert.Contains("resultCr: 31268.40", text);
     }
 
     [Fact]
@@ -41,7 +41,7 @@ public class ObligationStatementTests
         var text = Print(new() { ["dtfor"] = "2026-12-11" }, out _);
         Assert.Contains("clientname: Anita Das", text);
         Assert.Contains("shortage: 15,000.00", text);
-        Assert.Contains("adjustshortageDr: 39,575.00", text);
+        Assert.Contains("adjustshortageDr: 39,652.10", text);
         var assignments = text[text.LastIndexOf("asnexc")..];
         Assert.Equal(1, assignments.Split("CL00000001").Length - 1);
         Assert.Equal(2, assignments.Split("CL00000002").Length - 1);
