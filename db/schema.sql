@@ -157,7 +157,6 @@ create table tbl_master_contactdpdetails (
     dpd_id       serial primary key,
     dpd_cntId    varchar(10) not null,
     dpd_dpCode   varchar(8) not null,
-    dpd_clientId varchar(16) not null,
     dpd_DDPI     int not null default 0,
     dpd_POA      int not null default 0
 );
@@ -262,7 +261,7 @@ create table Master_DPAccounts (
     DPAccounts_CompanyID     varchar(10) not null,
     DPAccounts_IsClosed      varchar(1)
 );
-create table tbl_master_contactexchange (crg_cntId varchar(10) not null, crg_company varchar(10) not null, crg_exchange varchar(10));
+create table tbl_master_contactexchange (crg_cntId varchar(10) not null, crg_company varchar(10) not null);
 create table trans_ddpitransfers (
     dtr_id               serial primary key,
     dtr_cntId            varchar(10) not null,

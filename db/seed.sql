@@ -60,8 +60,8 @@ insert into tbl_master_depositoryparticipants (dp_dpId, dp_name, dp_depository, 
     ('IN300214', 'Eastern Securities Ltd', 'NSDL', 'EASTERN', 'IN-DP-NSDL-101', 'R. Sen'),
     ('12034500', 'Hooghly Depository Services', 'CDSL', 'HOOGHLY', 'IN-DP-CDSL-220', 'M. Roy'),
     ('IN301127', 'Western Capital Services', 'NSDL', 'WESTERN', 'IN-DP-NSDL-145', 'A. Shah');
-insert into tbl_master_contactdpdetails (dpd_cntId, dpd_dpCode, dpd_clientId, dpd_DDPI) values
-    ('CL00000001', 'IN300214', '10000001', 1), ('CL00000002', 'IN300214', '10000003', 1);
+insert into tbl_master_contactdpdetails (dpd_cntId, dpd_dpCode, dpd_DDPI) values
+    ('CL00000001', 'IN300214', 1), ('CL00000002', 'IN300214', 1);
 insert into tbl_master_country values (1, 'India'), (2, 'Nepal');
 insert into tbl_master_state values (1, 'West Bengal', 1), (2, 'Maharashtra', 1), (3, 'Bagmati', 2);
 insert into tbl_master_city values (1, 'Kolkata', 1), (2, 'Howrah', 1), (3, 'Mumbai', 2), (4, 'Pune', 2), (5, 'Kathmandu', 3);
@@ -109,7 +109,7 @@ insert into Master_Settlements values ('2026245', 'F', '2026-12-11', 2, '2026-20
 insert into Master_DPAccounts values
     (1, 'Margin Pledge Pool', '[PLDRCTDEL]', 'COR0000001', 'O'), (2, 'Client Securities Margin', '[PLDRCTDEL]', 'COR0000001', null),
     (3, 'Old Pool', '[PLDRCTDEL]', 'COR0000001', 'C'), (4, 'Beneficiary Own', 'BEN', 'COR0000001', null);
-insert into tbl_master_contactexchange values ('CL00000001', 'COR0000001', 'EXN0000002'), ('CL00000002', 'COR0000001', 'EXN0000002');
+insert into tbl_master_contactexchange values ('CL00000001', 'COR0000001'), ('CL00000002', 'COR0000001');
 
 insert into Master_MainAccount values
     ('SYSTM00001', 'Clients Trading Account', null, null, null, 'COR0000001', null, 'HO00000001'),

@@ -5,10 +5,6 @@ using System.Configuration;
 using System.Data;
 using System.Data.SqlClient;
 
-/// <summary>
-/// Sign-in stand-in (not a real sign-in service): checks a user id and password against the users
-/// table, puts that user's stored choices into Session and lists the pages.
-/// </summary>
 public partial class Login : System.Web.UI.Page
 {
     protected void Page_Load(object sender, EventArgs e)
@@ -53,7 +49,6 @@ public partial class Login : System.Web.UI.Page
         pnlPages.Visible = true;
     }
 
-    /// <summary>The branch and every branch below it, as a comma list such as "2,4".</summary>
     private static string BranchHierarchy(DataTable branches, string branchId)
     {
         List<string> ids = new List<string> { branchId };
@@ -61,7 +56,10 @@ public partial class Login : System.Web.UI.Page
         {
             foreach (DataRow branch in branches.Rows)
             {
-                if (branch["branch_parentid"].ToString() == ids[i]) ids.Add(branch["branch_id"].ToString());
+                if (branch["branch_parentid"].ToString() == ids[i])
+                {
+                    ids.Add(branch["branch_id"].ToString());
+                }
             }
         }
         return string.Join(",", ids);

@@ -8,9 +8,6 @@ public partial class management_ObligationStatementFO : System.Web.UI.Page, Syst
     System.Data.DataTable dtgroup = new System.Data.DataTable();
     string data;
 
-    /// <summary>
-    /// Expects "Type~id;name,id;name" and answers "Type~id,id", as the other report pages do.
-    /// </summary>
     void System.Web.UI.ICallbackEventHandler.RaiseCallbackEvent(string eventArgument)
     {
         string[] typearr = eventArgument.Split('~');
@@ -49,7 +46,6 @@ public partial class management_ObligationStatementFO : System.Web.UI.Page, Syst
         }
     }
 
-    /// <summary>Prints the statement of the chosen clients; with a chosen scope and nothing chosen, asks for a choice.</summary>
     protected void btnPrint_Click(object sender, EventArgs e)
     {
         string list = rdbClients.Checked ? "clients" : rdbBranches.Checked ? "branches" : rdbGroups.Checked ? "groups" : null;
@@ -62,18 +58,24 @@ public partial class management_ObligationStatementFO : System.Web.UI.Page, Syst
         bind_Print();
     }
 
-    /// <summary>
-    /// The clients (column cnt_internalid) within the user's branches: all of them, or those chosen,
-    /// or those of the chosen branches or groups, whose ids the callback put into HiddenField_Chosen.
-    /// </summary>
+    /// <summary>The ids of the chosen clients, branches or groups are those that the callback put into HiddenField_Chosen.</summary>
     private System.Data.DataTable ChosenClients()
     {
         System.Data.SqlClient.SqlCommand cmd = new System.Data.SqlClient.SqlCommand();
         string sql = "select cnt_internalid from tbl_master_contact where cnt_internalId like 'CL%' and cnt_branchid in ("
             + Parameters(cmd, Session["userbranchHierarchy"].ToString()) + ")";
-        if (rdbClients.Checked) sql += " and cnt_internalid in (" + Parameters(cmd, HiddenField_Chosen.Value) + ")";
-        if (rdbBranches.Checked) sql += " and cnt_branchid in (" + Parameters(cmd, HiddenField_Chosen.Value) + ")";
-        if (rdbGroups.Checked) sql += " and cnt_internalid in (select grp_contactId from tbl_trans_group where grp_groupMaster in (" + Parameters(cmd, HiddenField_Chosen.Value) + "))";
+        if (rdbClients.Checked)
+        {
+            sql += " and cnt_internalid in (" + Parameters(cmd, HiddenField_Chosen.Value) + ")";
+        }
+        if (rdbBranches.Checked)
+        {
+            sql += " and cnt_branchid in (" + Parameters(cmd, HiddenField_Chosen.Value) + ")";
+        }
+        if (rdbGroups.Checked)
+        {
+            sql += " and cnt_internalid in (select grp_contactId from tbl_trans_group where grp_groupMaster in (" + Parameters(cmd, HiddenField_Chosen.Value) + "))";
+        }
         using (cmd.Connection = new System.Data.SqlClient.SqlConnection(System.Configuration.ConfigurationManager.AppSettings["DBConnectionDefault"]))
         {
             cmd.CommandText = sql + " order by cnt_internalid";
@@ -83,7 +85,6 @@ public partial class management_ObligationStatementFO : System.Web.UI.Page, Syst
         }
     }
 
-    /// <summary>A parameter for each id of the comma list, as "@p0,@p1".</summary>
     private static string Parameters(System.Data.SqlClient.SqlCommand cmd, string ids)
     {
         string list = "";

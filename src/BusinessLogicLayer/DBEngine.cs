@@ -6,15 +6,10 @@ using System.Data.SqlClient;
 using System.Web;
 using System.Web.UI.WebControls;
 
-/// <summary>
-/// The pages' access to the database: tables read and deleted from by the callers' own SQL
-/// fragments, ledger balances, and the page-access check of the signed-in user.
-/// </summary>
 public class DBEngine
 {
     private readonly string connectionString;
 
-    /// <summary>An empty connection string means the DBConnectionDefault setting.</summary>
     public DBEngine(string connection)
     {
         connectionString = string.IsNullOrEmpty(connection) ? ConfigurationManager.AppSettings["DBConnectionDefault"] : connection;
@@ -40,22 +35,32 @@ public class DBEngine
     public DataTable GetDataTable(string table, string fields, string where, string orderBy)
     {
         string sql = "select " + fields + " from " + table;
-        if (!string.IsNullOrEmpty(where)) sql += " where " + where;
-        if (!string.IsNullOrEmpty(orderBy)) sql += " order by " + orderBy;
+        if (!string.IsNullOrEmpty(where))
+        {
+            sql += " where " + where;
+        }
+        if (!string.IsNullOrEmpty(orderBy))
+        {
+            sql += " order by " + orderBy;
+        }
         return Select(sql);
     }
 
-    /// <summary>
-    /// The first <paramref name="fieldCount"/> fields of each row; a single "n" when no row matches.
-    /// </summary>
     public string[,] GetFieldValue(string table, string fields, string where, int fieldCount)
     {
         DataTable dt = GetDataTable(table, fields, where);
-        if (dt.Rows.Count == 0) return new string[,] { { "n" } };
+        if (dt.Rows.Count == 0)
+        {
+            return new string[,] { { "n" } };
+        }
         string[,] values = new string[dt.Rows.Count, fieldCount];
         for (int i = 0; i < dt.Rows.Count; i++)
+        {
             for (int j = 0; j < fieldCount; j++)
+            {
                 values[i, j] = dt.Rows[i][j].ToString();
+            }
+        }
         return values;
     }
 
@@ -69,24 +74,19 @@ public class DBEngine
         }
     }
 
-    /// <summary>The database server's current date and time.</summary>
     public DateTime GetDate()
     {
         return Convert.ToDateTime(Select("select getdate()").Rows[0][0]);
     }
 
-    /// <summary>Adds each {value, text} pair as an item of the list.</summary>
     public void AddDataToDropDownList(string[,] items, DropDownList list)
     {
         for (int i = 0; i < items.GetLength(0); i++)
+        {
             list.Items.Add(new ListItem(items[i, 1], items[i, 0]));
+        }
     }
 
-    /// <summary>
-    /// Looks the page's file name up in the signed-in user's rights. With a right,
-    /// Session["PageAccess"] holds it; without one the user is sent to the sign-in page with a
-    /// message and the page does not run.
-    /// </summary>
     public void Call_CheckPageaccessebility(string url)
     {
         HttpContext context = HttpContext.Current;
@@ -104,17 +104,17 @@ public class DBEngine
         context.Session["PageAccess"] = dt.Rows[0][0].ToString().Trim();
     }
 
-    /// <summary>
-    /// Ledger rows of one sub-account (the client) in a segment and company, and, unless null, in
-    /// the quoted list of main accounts (such as "'SYSTM00002','SYSTM00003'").
-    /// </summary>
+    /// <summary>Main accounts come as a quoted list such as "'SYSTM00002','SYSTM00003'".</summary>
     private static string LedgerFilter(string mainAccounts, string client, string segment, string company, List<SqlParameter> parameters)
     {
         parameters.Add(new SqlParameter("@client", (object)client ?? DBNull.Value));
         parameters.Add(new SqlParameter("@segment", segment));
         parameters.Add(new SqlParameter("@company", company));
         string filter = "accountsledger_subaccountid = @client and accountsledger_exchangesegmentid = @segment and accountsledger_companyid = @company";
-        if (mainAccounts == null) return filter;
+        if (mainAccounts == null)
+        {
+            return filter;
+        }
         string[] accounts = mainAccounts.Split(',');
         string list = "";
         for (int i = 0; i < accounts.Length; i++)
@@ -125,11 +125,6 @@ public class DBEngine
         return filter + " and accountsledger_mainaccountid in (" + list + ")";
     }
 
-    /// <summary>
-    /// Journal-voucher balance of the client in the main accounts: column 0 the closing balance
-    /// up to and including <paramref name="toDate"/>, column 1 the opening balance before
-    /// <paramref name="fromDate"/>, both as credit less debit.
-    /// </summary>
     public DataTable OpeningBalanceOnlyJournal(string mainAccounts, string client, DateTime fromDate, string segment, string company, DateTime toDate)
     {
         List<SqlParameter> parameters = new List<SqlParameter>();
@@ -141,13 +136,11 @@ public class DBEngine
             + " from trans_accountsledger where accountsledger_transactiontype = 'JV' and " + filter, parameters.ToArray());
     }
 
-    /// <summary>Net fund adjustment (credit less debit) of the client on one date.</summary>
     public DataTable NetFundAdjustment(string mainAccounts, string client, string segment, string company, DateTime date)
     {
         return NetFundAdjustment(mainAccounts, client, segment, company, date, date);
     }
 
-    /// <summary>Net fund adjustment (credit less debit) of the client from one date to another.</summary>
     public DataTable NetFundAdjustment(string mainAccounts, string client, string segment, string company, DateTime fromDate, DateTime toDate)
     {
         List<SqlParameter> parameters = new List<SqlParameter>();
@@ -158,10 +151,6 @@ public class DBEngine
             + " where accountsledger_transactiontype = 'FA' and accountsledger_transactiondate between @from and @to and " + filter, parameters.ToArray());
     }
 
-    /// <summary>
-    /// The client's balance (debit less credit) before <paramref name="date"/>, over the given
-    /// main accounts or, when they are null, over all of them.
-    /// </summary>
     public DataTable OpeningBalance(string client, string mainAccounts, DateTime date, string segment, string company)
     {
         List<SqlParameter> parameters = new List<SqlParameter>();

@@ -1,11 +1,6 @@
 using System.Collections.Generic;
 using System.Data;
-using DevExpress.Web.ASPxGridView.Export;
 
-/// <summary>
-/// Writes a report table, with its header and footer lines, to the response as an Excel or PDF
-/// download.
-/// </summary>
 public class ExcelFile
 {
     public void ExportToExcelforExcel(DataTable table, string title, string totalColumn, DataTable header, DataTable footer)
@@ -18,13 +13,18 @@ public class ExcelFile
         TableFile.Send(title + ".pdf", "application/pdf", TableFile.Pdf(Parts(table, header, footer)));
     }
 
-    /// <summary>The header lines (first column of each row), the table, then the footer lines.</summary>
     private static object[] Parts(DataTable table, DataTable header, DataTable footer)
     {
         List<object> parts = new List<object>();
-        foreach (DataRow row in header.Rows) parts.Add(row[0]);
+        foreach (DataRow row in header.Rows)
+        {
+            parts.Add(row[0]);
+        }
         parts.Add(table);
-        foreach (DataRow row in footer.Rows) parts.Add(row[0]);
+        foreach (DataRow row in footer.Rows)
+        {
+            parts.Add(row[0]);
+        }
         return parts.ToArray();
     }
 }

@@ -1,25 +1,20 @@
 using System;
 using System.Data;
 using System.IO;
-using DevExpress.Web.ASPxGridView.Export;
 using NPOI.SS.UserModel;
 using NPOI.XSSF.UserModel;
 
-/// <summary>Writes a table to an Excel file in a folder and sends it to the browser.</summary>
 public class GenericExcelExport
 {
-    /// <summary>
-    /// Writes the header lines, the column names and the rows, then the footer lines, into
-    /// <paramref name="folder"/>\<paramref name="fileName"/>.xlsx (an Excel 2007 workbook) and sends
-    /// that file. Per column: "V" text or "N" a number whose format "18,2" gives 2 decimals, and
-    /// its width in characters.
-    /// </summary>
     public void ExportToExcel(string[] dataTypes, string[] dataTypeFormats, string[] widths, DataTable table, string folder, string excelVersion, string fileName, string[] header, string[] footer)
     {
         XSSFWorkbook workbook = new XSSFWorkbook();
         ISheet sheet = workbook.CreateSheet("Sheet1");
         int r = 0;
-        foreach (string line in header ?? new string[0]) sheet.CreateRow(r++).CreateCell(0).SetCellValue(line);
+        foreach (string line in header ?? new string[0])
+        {
+            sheet.CreateRow(r++).CreateCell(0).SetCellValue(line);
+        }
         IRow names = sheet.CreateRow(r++);
         for (int c = 0; c < table.Columns.Count; c++)
         {
@@ -29,7 +24,10 @@ public class GenericExcelExport
         ICellStyle[] styles = new ICellStyle[table.Columns.Count];
         for (int c = 0; c < styles.Length; c++)
         {
-            if (dataTypes[c] != "N") continue;
+            if (dataTypes[c] != "N")
+            {
+                continue;
+            }
             string[] digits = dataTypeFormats[c].Split(',');
             styles[c] = workbook.CreateCellStyle();
             styles[c].DataFormat = workbook.CreateDataFormat().GetFormat(digits.Length > 1 && digits[1] != "0" ? "#,##0." + new string('0', int.Parse(digits[1])) : "#,##0");
@@ -40,7 +38,10 @@ public class GenericExcelExport
             for (int c = 0; c < table.Columns.Count; c++)
             {
                 ICell cell = line.CreateCell(c);
-                if (styles[c] == null || row[c] == DBNull.Value) cell.SetCellValue(row[c].ToString());
+                if (styles[c] == null || row[c] == DBNull.Value)
+                {
+                    cell.SetCellValue(row[c].ToString());
+                }
                 else
                 {
                     cell.SetCellValue(Convert.ToDouble(row[c]));
@@ -48,9 +49,15 @@ public class GenericExcelExport
                 }
             }
         }
-        foreach (string line in footer ?? new string[0]) sheet.CreateRow(r++).CreateCell(0).SetCellValue(line);
+        foreach (string line in footer ?? new string[0])
+        {
+            sheet.CreateRow(r++).CreateCell(0).SetCellValue(line);
+        }
         string path = Path.Combine(folder, fileName + ".xlsx");
-        using (FileStream file = File.Create(path)) workbook.Write(file);
+        using (FileStream file = File.Create(path))
+        {
+            workbook.Write(file);
+        }
         TableFile.Send(fileName + ".xlsx", "application/vnd.openxmlformats-officedocument.spreadsheetml.sheet", File.ReadAllBytes(path));
     }
 }

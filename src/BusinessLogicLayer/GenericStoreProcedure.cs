@@ -9,10 +9,8 @@ using System.Data.SqlClient;
 /// </summary>
 public class GenericStoreProcedure
 {
-    /// <summary>The parameter's SQL type, named as in SqlDbType.</summary>
     public enum ParamDBType { Char }
 
-    /// <summary>None is an input parameter.</summary>
     public enum ParamType { None }
 
     private static SqlParameter ToParameter(string entry)
@@ -24,7 +22,6 @@ public class GenericStoreProcedure
         return parameter;
     }
 
-    /// <summary>The call as T-SQL text, as it would be run by hand: exec Name @A='x',@B='y'.</summary>
     public string PrepareExecuteSpContent(string[] parameters, string procedure)
     {
         string text = "exec " + procedure;
@@ -36,7 +33,6 @@ public class GenericStoreProcedure
         return text;
     }
 
-    /// <summary>Every result set of the procedure, one table each.</summary>
     public DataSet Procedure_DataSet(string[] parameters, string procedure)
     {
         using (SqlConnection con = new SqlConnection(ConfigurationManager.AppSettings["DBConnectionDefault"]))
@@ -44,7 +40,10 @@ public class GenericStoreProcedure
         {
             cmd.CommandType = CommandType.StoredProcedure;
             cmd.CommandTimeout = 0;
-            foreach (string entry in parameters) cmd.Parameters.Add(ToParameter(entry));
+            foreach (string entry in parameters)
+            {
+                cmd.Parameters.Add(ToParameter(entry));
+            }
             DataSet ds = new DataSet();
             new SqlDataAdapter(cmd).Fill(ds);
             return ds;

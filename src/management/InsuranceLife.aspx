@@ -3,6 +3,7 @@
 <%@ Register Assembly="DevExpress.Web" Namespace="DevExpress.Web.ASPxGridView.Export" TagPrefix="dxwgv" %>
 <%@ Register Assembly="DevExpress.Web" Namespace="DevExpress.Web.ASPxEditors" TagPrefix="dxe" %>
 <%@ Register Assembly="DevExpress.Web" Namespace="DevExpress.Web.ASPxTabControl" TagPrefix="dxtc" %>
+<%@ Register Assembly="DevExpress.Web" Namespace="DevExpress.Web.ASPxClasses" TagPrefix="dxw" %>
 <!DOCTYPE html>
 <html>
 <head runat="server">
@@ -42,7 +43,7 @@
         </Columns>
         <Templates><EditForm>
             <dxtc:ASPxPageControl ID="pageControl" runat="server">
-                <dxtc:TabPage runat="server" Text="Documents">
+                <dxtc:TabPage runat="server" Text="Documents"><ContentCollection><dxw:ContentControl runat="server">
                     <dxwgv:ASPxGridView ID="AssetsGrid" runat="server" KeyFieldName="Id" OnDataBinding="AvailableRidersGrid_D"
                         OnCustomCallback="AssetsGrid_CustomCallback" OnRowDeleting="AssetsGrid_RowDeleting">
                         <Columns>
@@ -53,7 +54,7 @@
                             <dxwgv:GridViewCommandColumn ShowDeleteButton="true" />
                         </Columns>
                     </dxwgv:ASPxGridView>
-                </dxtc:TabPage>
+                </dxw:ContentControl></ContentCollection></dxtc:TabPage>
             </dxtc:ASPxPageControl>
         </EditForm></Templates>
     </dxwgv:ASPxGridView>

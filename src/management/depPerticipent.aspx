@@ -3,6 +3,7 @@
 <%@ Register Assembly="DevExpress.Web" Namespace="DevExpress.Web.ASPxGridView.Export" TagPrefix="dxwgv" %>
 <%@ Register Assembly="DevExpress.Web" Namespace="DevExpress.Web.ASPxEditors" TagPrefix="dxe" %>
 <%@ Register Assembly="DevExpress.Web" Namespace="DevExpress.Web.ASPxTabControl" TagPrefix="dxtc" %>
+<%@ Register Assembly="DevExpress.Web" Namespace="DevExpress.Web.ASPxClasses" TagPrefix="dxw" %>
 <!DOCTYPE html>
 <html>
 <head runat="server">
@@ -44,20 +45,23 @@
         </Columns>
         <Templates><EditForm>
             <dxtc:ASPxPageControl ID="pageControl" runat="server">
-                <dxtc:TabPage runat="server" Text="Contact details">
+                <dxtc:TabPage runat="server" Text="Contact details"><ContentCollection><dxw:ContentControl runat="server">
                     <dxtc:ASPxPageControl ID="ASPxPageControl2" runat="server">
-                        <dxtc:TabPage runat="server" Text="Addresses">
+                        <dxtc:TabPage runat="server" Text="Addresses"><ContentCollection><dxw:ContentControl runat="server">
                             <dxwgv:ASPxGridView ID="AddressGrid" runat="server" DataSourceID="Addresses" KeyFieldName="add_id"
                                 OnBeforePerformDataSelect="AddressGrid_BeforePerformDataSelect" OnCellEditorInitialize="AddressGrid_CellEditorInitialize">
                                 <Columns>
                                     <dxwgv:GridViewDataTextColumn FieldName="add_addressType" Caption="Type" />
                                     <dxwgv:GridViewDataTextColumn FieldName="add_address1" Caption="Address" />
                                     <dxwgv:GridViewDataComboBoxColumn FieldName="Country" Visible="false">
-                                        <PropertiesComboBox DataSourceID="CountrySelect" TextField="cou_country" ValueField="cou_id"
-                                            ClientSelectedIndexChanged="cmbState.PerformCallback(this.value);" />
+                                        <PropertiesComboBox DataSourceID="CountrySelect" TextField="cou_country" ValueField="cou_id">
+                                            <ClientSideEvents SelectedIndexChanged="function(s, e) { cmbState.PerformCallback(s.GetValue()); }" />
+                                        </PropertiesComboBox>
                                     </dxwgv:GridViewDataComboBoxColumn>
                                     <dxwgv:GridViewDataComboBoxColumn FieldName="State" Visible="false">
-                                        <PropertiesComboBox ClientInstanceName="cmbState" ClientSelectedIndexChanged="cmbCity.PerformCallback(this.value);" />
+                                        <PropertiesComboBox ClientInstanceName="cmbState">
+                                            <ClientSideEvents SelectedIndexChanged="function(s, e) { cmbCity.PerformCallback(s.GetValue()); }" />
+                                        </PropertiesComboBox>
                                     </dxwgv:GridViewDataComboBoxColumn>
                                     <dxwgv:GridViewDataComboBoxColumn FieldName="City" Visible="false">
                                         <PropertiesComboBox ClientInstanceName="cmbCity" />
@@ -69,8 +73,8 @@
                                     <dxwgv:GridViewCommandColumn ShowNewButton="true" ShowEditButton="true" />
                                 </Columns>
                             </dxwgv:ASPxGridView>
-                        </dxtc:TabPage>
-                        <dxtc:TabPage runat="server" Text="Phones">
+                        </dxw:ContentControl></ContentCollection></dxtc:TabPage>
+                        <dxtc:TabPage runat="server" Text="Phones"><ContentCollection><dxw:ContentControl runat="server">
                             <dxwgv:ASPxGridView ID="PhoneGrid" runat="server" DataSourceID="Phones" KeyFieldName="phf_id" OnRowValidating="PhoneGrid_RowValidating">
                                 <Columns>
                                     <dxwgv:GridViewDataComboBoxColumn FieldName="phf_type" Caption="Type">
@@ -80,8 +84,8 @@
                                     <dxwgv:GridViewCommandColumn ShowNewButton="true" ShowEditButton="true" />
                                 </Columns>
                             </dxwgv:ASPxGridView>
-                        </dxtc:TabPage>
-                        <dxtc:TabPage runat="server" Text="E-mails">
+                        </dxw:ContentControl></ContentCollection></dxtc:TabPage>
+                        <dxtc:TabPage runat="server" Text="E-mails"><ContentCollection><dxw:ContentControl runat="server">
                             <dxwgv:ASPxGridView ID="EmailGrid" runat="server" DataSourceID="Emails" KeyFieldName="eml_id" OnRowValidating="EmailGrid_RowValidating">
                                 <Columns>
                                     <dxwgv:GridViewDataTextColumn FieldName="eml_type" Caption="Type" />
@@ -90,9 +94,9 @@
                                     <dxwgv:GridViewCommandColumn ShowNewButton="true" ShowEditButton="true" />
                                 </Columns>
                             </dxwgv:ASPxGridView>
-                        </dxtc:TabPage>
+                        </dxw:ContentControl></ContentCollection></dxtc:TabPage>
                     </dxtc:ASPxPageControl>
-                </dxtc:TabPage>
+                </dxw:ContentControl></ContentCollection></dxtc:TabPage>
             </dxtc:ASPxPageControl>
         </EditForm></Templates>
     </dxwgv:ASPxGridView>

@@ -1,12 +1,11 @@
 // Stand-in for the Crystal Reports runtime (not the vendor's library): a report document that is
 // loaded from an existing .rpt file, bound to data tables and exported to the HTTP response as a
-// PDF through the DevExpress stand-in's table writer.
+// PDF through the site's table writer (src/BusinessLogicLayer/TableFile.cs, compiled in).
 using System;
 using System.Collections.Generic;
 using System.Data;
 using System.IO;
 using System.Web;
-using DevExpress.Web.ASPxGridView.Export;
 
 namespace CrystalDecisions.Shared
 {
@@ -42,14 +41,12 @@ namespace CrystalDecisions.CrystalReports.Engine
         private readonly SubreportCollection subreports = new SubreportCollection();
 
         public string Name { get; internal set; }
-        public string FilePath { get; private set; }
         public DataTable DataSource { get; private set; }
         public SubreportCollection Subreports { get { return subreports; } }
 
         public void Load(string filename)
         {
             if (!File.Exists(filename)) throw new FileNotFoundException("Report file not found.", filename);
-            FilePath = filename;
             Name = Path.GetFileNameWithoutExtension(filename);
         }
 

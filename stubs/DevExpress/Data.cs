@@ -1,5 +1,5 @@
-// Stand-in for DevExpress's data event arguments (not the vendor's library): the keys and the
-// old and new values of a grid row that is validated or deleted.
+// Stand-in for DevExpress's data event arguments (not the vendor's library): the keys of a grid
+// row that is validated or deleted, and the old and new values of one that is validated.
 using System.Collections.Specialized;
 using System.ComponentModel;
 
@@ -7,14 +7,12 @@ namespace DevExpress.Web.Data
 {
     public class ASPxDataValidationEventArgs : System.EventArgs
     {
-        public ASPxDataValidationEventArgs(bool isNewRow)
+        public ASPxDataValidationEventArgs()
         {
-            IsNewRow = isNewRow;
             Keys = new OrderedDictionary();
             OldValues = new OrderedDictionary();
             NewValues = new OrderedDictionary();
         }
-        public bool IsNewRow { get; private set; }
         public OrderedDictionary Keys { get; private set; }
         public OrderedDictionary OldValues { get; private set; }
         public OrderedDictionary NewValues { get; private set; }
@@ -26,9 +24,7 @@ namespace DevExpress.Web.Data
         public ASPxDataDeletingEventArgs()
         {
             Keys = new OrderedDictionary();
-            Values = new OrderedDictionary();
         }
         public OrderedDictionary Keys { get; private set; }
-        public OrderedDictionary Values { get; private set; }
     }
 }

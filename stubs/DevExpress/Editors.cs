@@ -145,19 +145,28 @@ namespace DevExpress.Web.ASPxEditors
     {
     }
 
+    public class ListEditClientSideEvents
+    {
+        /// <summary>A script function (s, e) run when the user chooses another item.</summary>
+        public string SelectedIndexChanged { get; set; }
+    }
+
     /// <summary>The list of a combo box column's editor: a data source and its text and value fields.</summary>
     public class ComboBoxProperties : EditPropertiesBase
     {
         private readonly ListEditItemCollection items = new ListEditItemCollection();
+        private readonly ListEditClientSideEvents clientSideEvents = new ListEditClientSideEvents();
 
         public string DataSourceID { get; set; }
         public string TextField { get; set; }
         public string ValueField { get; set; }
         public string ClientInstanceName { get; set; }
-        public string ClientSelectedIndexChanged { get; set; }
 
         [PersistenceMode(PersistenceMode.InnerProperty)]
         public ListEditItemCollection Items { get { return items; } }
+
+        [PersistenceMode(PersistenceMode.InnerProperty)]
+        public ListEditClientSideEvents ClientSideEvents { get { return clientSideEvents; } }
     }
 
     /// <summary>
@@ -177,8 +186,7 @@ namespace DevExpress.Web.ASPxEditors
         public bool AutoPostBack { get; set; }
         /// <summary>The client object's name; its PerformCallback(arg) raises Callback.</summary>
         public string ClientInstanceName { get; set; }
-        /// <summary>Script run in the browser when the user chooses another item.</summary>
-        public string ClientSelectedIndexChanged { get; set; }
+        public ListEditClientSideEvents ClientSideEvents { get; set; } = new ListEditClientSideEvents();
         public string DataSourceID { get; set; }
         public string TextField { get; set; }
         public string ValueField { get; set; }
@@ -232,7 +240,10 @@ namespace DevExpress.Web.ASPxEditors
             if (ClientInstanceName != null)
                 writer.Write("<script type=\"text/javascript\">window['" + ClientInstanceName + "'] = { PerformCallback: function (arg) { "
                     + Page.ClientScript.GetPostBackEventReference(this, "").Replace("''", "arg") + "; } };</script>");
-            writer.Write("<select" + InputAttributes() + " onchange=\"" + HttpUtility.HtmlAttributeEncode(ClientSelectedIndexChanged)
+            // The select stands for the client object s, whose GetValue() is the chosen value.
+            string changed = ClientSideEvents.SelectedIndexChanged == null ? ""
+                : "this.GetValue = function () { return this.value; }; (" + ClientSideEvents.SelectedIndexChanged + ")(this, {});";
+            writer.Write("<select" + InputAttributes() + " onchange=\"" + HttpUtility.HtmlAttributeEncode(changed)
                 + (AutoPostBack ? Page.ClientScript.GetPostBackEventReference(this, "") : "") + "\">");
             if (SelectedIndex < 0) writer.Write("<option value=\"\" selected=\"selected\"></option>");
             foreach (ListEditItem item in items)

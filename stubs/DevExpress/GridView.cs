@@ -74,7 +74,7 @@ namespace DevExpress.Web.ASPxGridView
         internal override ASPxEditBase CreateEditor()
         {
             ASPxComboBox combo = new ASPxComboBox { DataSourceID = properties.DataSourceID, TextField = properties.TextField, ValueField = properties.ValueField,
-                ClientInstanceName = properties.ClientInstanceName, ClientSelectedIndexChanged = properties.ClientSelectedIndexChanged };
+                ClientInstanceName = properties.ClientInstanceName, ClientSideEvents = properties.ClientSideEvents };
             combo.Items.AddRange(properties.Items);
             return combo;
         }
@@ -129,15 +129,14 @@ namespace DevExpress.Web.ASPxGridView
 
     public class ASPxGridViewRowEventArgs : EventArgs
     {
-        public ASPxGridViewRowEventArgs(int visibleIndex, object keyValue) { VisibleIndex = visibleIndex; KeyValue = keyValue; }
-        public int VisibleIndex { get; private set; }
+        public ASPxGridViewRowEventArgs(object keyValue) { KeyValue = keyValue; }
         public object KeyValue { get; private set; }
     }
 
     public class ASPxGridViewEditorEventArgs : ASPxGridViewRowEventArgs
     {
-        public ASPxGridViewEditorEventArgs(int visibleIndex, object keyValue, GridViewDataColumn column, Control editor)
-            : base(visibleIndex, keyValue)
+        public ASPxGridViewEditorEventArgs(object keyValue, GridViewDataColumn column, Control editor)
+            : base(keyValue)
         {
             Column = column;
             Editor = editor;
@@ -148,8 +147,8 @@ namespace DevExpress.Web.ASPxGridView
 
     public class ASPxGridViewTableRowEventArgs : ASPxGridViewRowEventArgs
     {
-        public ASPxGridViewTableRowEventArgs(int visibleIndex, object keyValue, GridViewRowType rowType, TableRow row)
-            : base(visibleIndex, keyValue)
+        public ASPxGridViewTableRowEventArgs(object keyValue, GridViewRowType rowType, TableRow row)
+            : base(keyValue)
         {
             RowType = rowType;
             Row = row;
@@ -285,7 +284,7 @@ namespace DevExpress.Web.ASPxGridView
             if (CellEditorInitialize == null) return;
             if (EditingKey != null && rows.Count == 0 && IsBoundUsingDataSourceID) DataBind();
             foreach (GridViewDataColumn data in DataColumns(true))
-                CellEditorInitialize(this, new ASPxGridViewEditorEventArgs(-1, EditingKey, data, editForm.FindControl(data.FieldName)));
+                CellEditorInitialize(this, new ASPxGridViewEditorEventArgs(EditingKey, data, editForm.FindControl(data.FieldName)));
         }
 
         private ASPxEditBase Editor(GridViewDataColumn column)
@@ -297,7 +296,7 @@ namespace DevExpress.Web.ASPxGridView
         /// <summary>With required editors filled and no row error from RowValidating, the data source inserts or updates the row.</summary>
         private void UpdateEdit()
         {
-            ASPxDataValidationEventArgs args = new ASPxDataValidationEventArgs(IsNewRowEditing);
+            ASPxDataValidationEventArgs args = new ASPxDataValidationEventArgs();
             List<string> missing = new List<string>();
             EnsureDataBound();
             foreach (GridViewDataColumn data in DataColumns(true))
@@ -534,7 +533,7 @@ namespace DevExpress.Web.ASPxGridView
                     row.Cells.Add(cell);
                 }
                 if (HtmlRowCreated != null)
-                    HtmlRowCreated(this, new ASPxGridViewTableRowEventArgs(i, key, GridViewRowType.Data, row));
+                    HtmlRowCreated(this, new ASPxGridViewTableRowEventArgs(key, GridViewRowType.Data, row));
                 table.Add(row);
             }
             if (rows.Count == 0)

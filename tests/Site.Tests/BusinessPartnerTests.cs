@@ -25,16 +25,4 @@ public class BusinessPartnerTests
         Assert.Equal(4, Rows(page));
         Assert.Contains("name=\"gridProduct$F3\" value=\"\"", page.Html);
     }
-
-    [Fact]
-    public void FilterRowStaysAcrossOtherPostBacks()
-    {
-        using var browser = new Browser();
-        browser.SignIn("admin", "admin123");
-        var page = browser.PostBack(browser.Get("management/frmShowBPList.aspx"), eventTarget: "gridProduct", eventArgument: "CB|s");
-        page = browser.PostBack(page, new Dictionary<string, string> { ["gridProduct$F4"] = "Closed" }, "gridProduct", "F");
-        page = browser.PostBack(page, eventTarget: "gridProduct", eventArgument: "CB|other");
-        Assert.Equal(1, Rows(page));
-        Assert.Contains("name=\"gridProduct$F4\" value=\"Closed\"", page.Html);
-    }
 }

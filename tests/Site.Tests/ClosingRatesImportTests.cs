@@ -26,10 +26,13 @@ public class ClosingRatesImportTests
     }
 
     [Fact]
-    public void EmptyFileIsRefusedAndStoresNothing()
+    public void EmptyFileIsRefusedAndLeavesNoCopyForTheDatabase()
     {
         using var browser = new Browser();
+        var config = File.ReadAllText(Path.Combine(Environment.GetEnvironmentVariable("SITE_ROOT") ?? "../../../../../src", "web.config"));
+        var folder = System.Text.RegularExpressions.Regex.Match(config, "SaveCSVsql\" value=\"([^\"]*)").Groups[1].Value;
+        int copies = Directory.GetFiles(folder).Length;
         Assert.Contains("alert('Selected File Cannot Be Blank!')", Import(browser, []).Html);
-        Assert.Equal(0L, Database.Scalar("select count(*) from trans_nmceclosingrates where ncr_date <> $1", TradeDate));
+        Assert.Equal(copies, Directory.GetFiles(folder).Length);
     }
 }

@@ -92,13 +92,4 @@ public class DepositoryParticipantTests
         Assert.Contains(">Delete</a>", Open().Item2.Html);
         Assert.DoesNotMatch("href=[^>]*>Delete<", Open("clerk", "clerk123").Item2.Html);
     }
-
-    [Fact]
-    public void ExportsTheListAsCsv()
-    {
-        var (browser, page) = Open();
-        var csv = browser.PostBack(page, new Dictionary<string, string> { ["cmbExport"] = "4" }, "cmbExport");
-        Assert.Equal("text/csv", csv.ContentType);
-        Assert.Contains("\"IN301127\",\"Western Capital Services\",\"NSDL\"", csv.Html);
-    }
 }

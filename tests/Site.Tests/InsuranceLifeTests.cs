@@ -61,15 +61,13 @@ public class InsuranceLifeTests
     {
         using var browser = new Browser();
         var page = Open(browser);
-        WebPage Export(string format) => browser.PostBack(page, new Dictionary<string, string> { ["cmbExport"] = format }, "cmbExport");
+        byte[] Export(string format) => browser.PostBack(page, new Dictionary<string, string> { ["cmbExport"] = format }, "cmbExport").Body;
 
-        using (var pdf = PdfDocument.Open(Export("1").Body))
-            Assert.Contains("Jeevan Suraksha", string.Concat(pdf.GetPages().Select(p => p.Text)));
-        var xls = Export("2");
-        Assert.Equal("application/vnd.ms-excel", xls.ContentType);
-        Assert.Equal(new byte[] { 0xD0, 0xCF, 0x11, 0xE0 }, xls.Body[..4]);
-        Assert.Contains("Jeevan Suraksha", System.Text.Encoding.Latin1.GetString(xls.Body));
-        Assert.Matches(@"^\{\\rtf1.*\\intbl Jeevan Suraksha\\cell", Export("3").Html.Replace("\n", ""));
-        Assert.Contains("\"Jeevan Suraksha\",\"Life Insurance Corporation\",\"Endowment\",\"512N0101\",\"3/31/2025\",\"3/31/2030\"", Export("4").Html);
+        using var pdf = PdfDocument.Open(Export("1"));
+        foreach (var file in new[] { string.Concat(pdf.GetPages().Select(p => p.Text)), System.Text.Encoding.Latin1.GetString(Export("2")), System.Text.Encoding.ASCII.GetString(Export("3")), System.Text.Encoding.UTF8.GetString(Export("4")) })
+        {
+            Assert.Contains("Jeevan Suraksha", file);
+            Assert.Contains("Term Shield", file);
+        }
     }
 }

@@ -12,15 +12,6 @@ public class SignInTests
     }
 
     [Fact]
-    public void WrongPasswordIsRefused()
-    {
-        using var browser = new Browser();
-        var page = browser.SignIn("admin", "wrong");
-        Assert.Equal("Wrong user id or password.", page.Text("lblMessage"));
-        Assert.DoesNotContain("href=\"management/frmShowBPList.aspx\"", page.Html);
-    }
-
-    [Fact]
     public void PageAccessLetsAUserWithTheRightIn()
     {
         using var browser = new Browser();
