@@ -93,7 +93,7 @@ public partial class management_depPerticipent : System.Web.UI.Page
             {
                 object country = new object();
                 country = grid.GetRowValues(0, new string[] { "Country" });
-                if (country == null)
+                if (country != null)
                 {
                     int Country = Convert.ToInt32(country);
                     ASPxComboBox cmb = e.Editor as ASPxComboBox;
@@ -134,7 +134,7 @@ public partial class management_depPerticipent : System.Web.UI.Page
             {
                 object state = new object();
                 state = grid.GetRowValues(0, new string[] { "State" });
-                if (state == null)
+                if (state != null)
                 {
                     int State = Convert.ToInt32(state);
                     ASPxComboBox cmb = e.Editor as ASPxComboBox;
@@ -267,6 +267,12 @@ public partial class management_depPerticipent : System.Web.UI.Page
 
             if (splitText[0].ToString() == "Delete")
             {
+                oDBEngine.Call_CheckPageaccessebility(HttpContext.Current.Request.Url.ToString());
+                string access = Session["PageAccess"].ToString();
+                if (access != "DelAdd" && access != "Delete" && access != "All")
+                {
+                    return;
+                }
                 DataTable dt = oDBEngine.GetDataTable("tbl_master_depositoryparticipants", " * ", " DP_cntID='" + SqlSafe(splitText[1].ToString()) + "'");
                 string DPCode = dt.Rows[0]["DP_DPID"].ToString().Trim();
                 DataTable dtCHK = oDBEngine.GetDataTable("tbl_master_contactdpdetails", " * ", " DPD_DPCODE='" + SqlSafe(DPCode) + "'");

@@ -22,8 +22,12 @@ public class DepositoryParticipantTests
         string.Join(",", Regex.Matches(Regex.Match(page.Html, "<select id=\"[^\"]*_" + field + "\".*?</select>").Value, ">([^<]+)</option>").Select(m => m.Groups[1].Value));
 
     [Fact]
-    public void DeleteIsRefusedWhileClientsUseTheDpAndOtherwiseRemovesItsContacts()
+    public void DeleteIsRefusedWithoutTheRightOrWhileClientsUseTheDpAndOtherwiseRemovesItsContacts()
     {
+        var (clerk, view) = Open("clerk", "clerk123");
+        clerk.PostBack(view, null, "DepositoryGrid", "CB|Delete~DPT0000002");
+        Assert.Equal(1, Count("tbl_master_depositoryparticipants", "dp_cntId", "DPT0000002"));
+
         var (browser, page) = Open();
         page = browser.PostBack(page, null, "DepositoryGrid", "CB|Delete~DPT0000001");
         Assert.Contains("cpHeight: \"N\"", page.Html);
@@ -78,6 +82,8 @@ public class DepositoryParticipantTests
     {
         var (browser, page) = Open();
         page = browser.PostBack(browser.PostBack(page, null, "DepositoryGrid", "EDIT|DPT0000003"), null, Address, "NEW");
+        Assert.Equal("Maharashtra,West Bengal", Options(page, "State"));
+        Assert.Equal("Howrah,Kolkata", Options(page, "City"));
         page = browser.PostBack(page, new Dictionary<string, string> { [Address + "$ef$Country"] = "1" }, Address + "$ef$State", "1");
         Assert.Equal("Maharashtra,West Bengal", Options(page, "State"));
 
