@@ -23,10 +23,26 @@ public partial class management_GeneratePayout_FO : System.Web.UI.Page, System.W
     DataTable dtEmail = new DataTable();
     string footerTxt = "";
     string EmailHtmal = "";
-    static string Client;
-    static string Branch;
-    static string Group;
-    static string SubClients = "";
+    string Client
+    {
+        get { return (string)Session["PayoutClient"]; }
+        set { Session["PayoutClient"] = value; }
+    }
+    string Branch
+    {
+        get { return (string)Session["PayoutBranch"]; }
+        set { Session["PayoutBranch"] = value; }
+    }
+    string Group
+    {
+        get { return (string)Session["PayoutGroup"]; }
+        set { Session["PayoutGroup"] = value; }
+    }
+    string SubClients
+    {
+        get { return (string)Session["PayoutSubClients"]; }
+        set { Session["PayoutSubClients"] = value; }
+    }
     DataTable Distinctgroup = new DataTable();
     DataTable dt = new DataTable();
     DataTable DtGrid = new DataTable();
@@ -54,6 +70,7 @@ public partial class management_GeneratePayout_FO : System.Web.UI.Page, System.W
         if (HttpContext.Current.Session["userid"] == null)
         {
             Page.ClientScript.RegisterStartupScript(this.GetType(), "SighOff", "<script>SignOff();</script>");
+            return;
         }
         Page.ClientScript.RegisterStartupScript(this.GetType(), "JScript", "<script language='javascript'>Page_Load();</script>");
 
@@ -219,6 +236,7 @@ public partial class management_GeneratePayout_FO : System.Web.UI.Page, System.W
     {
         if (rdbranchAll.Checked == true)
         {
+            Branch = null;
             DataTable dt = oDBEngine.GetDataTable("tbl_master_branch", "branch_id", "branch_id in(" + Session["userbranchHierarchy"].ToString() + ")");
             if (dt.Rows.Count > 0)
             {
@@ -240,6 +258,7 @@ public partial class management_GeneratePayout_FO : System.Web.UI.Page, System.W
     {
         if (rdbClientALL.Checked == true)
         {
+            Client = null;
             if (ddlGroup.SelectedItem.Value.ToString() == "1")
             {
                 if (rdddlgrouptypeAll.Checked == true)
@@ -326,6 +345,7 @@ public partial class management_GeneratePayout_FO : System.Web.UI.Page, System.W
         }
         else if (radPOAClient.Checked == true)
         {
+            Client = null;
             if (ddlGroup.SelectedItem.Value.ToString() == "1")
             {
                 if (rdddlgrouptypeAll.Checked == true)
@@ -610,15 +630,16 @@ public partial class management_GeneratePayout_FO : System.Web.UI.Page, System.W
             cb.Attributes.Add("onclick", "javascript:SelectAll('" + cb.ClientID + "')");
         }
     }
-    [System.Web.Services.WebMethod]
+    [System.Web.Services.WebMethod(EnableSession = true)]
     public static string GetContactName(string custid)
     {
         string Clt = null;
         DBEngine oDBEngine = new DBEngine(ConfigurationManager.AppSettings["DBConnectionDefault"]);
+        oDBEngine.Call_CheckPageaccessebility(new Uri(HttpContext.Current.Request.Url, HttpContext.Current.Request.FilePath).ToString());
         Converter oConverter = new Converter();
         string[] arr;
         arr = custid.Split('~');
-        DataTable dt = oDBEngine.OpeningBalance(arr[1], null, Convert.ToDateTime(arr[0]), arr[3], arr[2]);
+        DataTable dt = oDBEngine.OpeningBalance(arr[1], null, Convert.ToDateTime(arr[0]), HttpContext.Current.Session["usersegid"].ToString(), HttpContext.Current.Session["LastCompany"].ToString());
         decimal amount = Convert.ToDecimal(dt.Rows[0][0].ToString()) * -1;
         Clt = oConverter.getFormattedvalue(amount);
         return Clt;

@@ -107,6 +107,10 @@ public sealed class Browser : IDisposable
         return Send(new HttpRequestMessage(HttpMethod.Post, page.Url) { Content = new FormUrlEncodedContent(fields) }).Html;
     }
 
+    /// <summary>Calls a page method with its arguments as JSON, as a page's script does: the server's answer.</summary>
+    public string PageMethod(string path, object arguments) =>
+        Send(new HttpRequestMessage(HttpMethod.Post, path) { Content = System.Net.Http.Json.JsonContent.Create(arguments) }).Html;
+
     /// <summary>Signs in on the sign-in page and returns the page it answers with.</summary>
     public WebPage SignIn(string user, string password)
     {

@@ -1,5 +1,3 @@
-using System.Net.Http.Json;
-
 namespace Site.Tests;
 
 public class PayoutTests
@@ -33,11 +31,35 @@ public class PayoutTests
     }
 
     [Fact]
-    public void GetContactNameAnswersTheClientsFormattedBalance()
+    public void ChoicesAreTheUsersOwnAndEachShowOfAllClientsStartsAnew()
     {
-        using var http = new HttpClient { BaseAddress = Browser.Site };
-        var answer = http.PostAsJsonAsync("management/GeneratePayout_FO.aspx/GetContactName", new { custid = "2026-12-13~CL00000001~COR0000001~2" }).Result;
-        Assert.Equal("{\"d\":\"52,500.00\"}", answer.Content.ReadAsStringAsync().Result);
+        using var browser = new Browser();
+        browser.SignIn("admin", "admin123");
+        var page = browser.Get("management/GeneratePayout_FO.aspx");
+        browser.Callback(page, "__Page", "Clients~CL00000001;Anita Das [AD1001]");
+        using (var other = new Browser())
+        {
+            other.SignIn("clerk", "clerk123");
+            other.Get("management/GeneratePayout_FO.aspx");
+        }
+        Assert.Contains("<td>Anita Das</td>", browser.PostBack(page, new Dictionary<string, string> { ["Client"] = "rdbClientSelected", ["btn_show"] = "Show" }).Html);
+
+        var byGroup = new Dictionary<string, string> { ["ddlGroup"] = "1", ["Group"] = "rdddlgrouptypeSelected", ["btn_show"] = "Show" };
+        browser.Callback(page, "__Page", "Group~1;Premium (Family)");
+        Assert.Contains("<td>Anita Das</td>", browser.PostBack(page, byGroup).Html);
+        browser.Callback(page, "__Page", "Group~2;Retail (Family)");
+        Assert.DoesNotContain("<td>Anita Das</td>", browser.PostBack(page, byGroup).Html);
+    }
+
+    [Fact]
+    public void GetContactNameAnswersTheClientsFormattedBalanceToASignedInUserOnly()
+    {
+        using var browser = new Browser();
+        const string Method = "management/GeneratePayout_FO.aspx/GetContactName";
+        var custid = new { custid = "2026-12-13~CL00000001~COR0000001~2" };
+        Assert.DoesNotContain("52,500.00", browser.PageMethod(Method, custid));
+        browser.SignIn("admin", "admin123");
+        Assert.Equal("{\"d\":\"52,500.00\"}", browser.PageMethod(Method, custid));
     }
 
     [Fact]
