@@ -25,6 +25,7 @@ public partial class management_DDPITransferForSale : System.Web.UI.Page, System
         if (HttpContext.Current.Session["userid"] == null)
         {
             Page.ClientScript.RegisterStartupScript(this.GetType(), "SighOff", "<script>SignOff();</script>");
+            return;
         }
         if (!IsPostBack)
         {

@@ -41,6 +41,15 @@ public class DdpiTransferTests
     }
 
     [Fact]
+    public void PageWithoutASignInSendsTheUserToSignIn()
+    {
+        using var browser = new Browser();
+        var page = browser.Get("management/DDPITransferForSale.aspx");
+        Assert.Equal(System.Net.HttpStatusCode.OK, page.Status);
+        Assert.Contains("SignOff();", page.Html);
+    }
+
+    [Fact]
     public void PoolListsOnlyThePoolHoldings()
     {
         var (browser, page) = Open();
