@@ -2,6 +2,7 @@ using System;
 using System.Collections;
 using System.Configuration;
 using System.Data;
+using System.Globalization;
 using System.Web;
 using System.Web.Security;
 using System.Web.UI;
@@ -38,8 +39,9 @@ public partial class management_frmImportNMCEClosingRates : System.Web.UI.Page, 
         protected void BtnSave_Click(object sender, EventArgs e)
         {
 
-            // Any failure in here ends in the empty catch with no alert shown. This includes a
-            // parse error or a missing session userid.
+            // Any failure in here ends in the catch, which says that the import failed. This
+            // includes a parse error or a missing session userid.
+            string fullSourceFilePath = null;
             try
             {
                 if (ProductFile.FileContent.Length != 0)
@@ -57,7 +59,7 @@ public partial class management_frmImportNMCEClosingRates : System.Web.UI.Page, 
                     FileName = Guid.NewGuid().ToString("N") + ".csv";
 
 
-                    string fullSourceFilePath = Server.MapPath(ConfigurationManager.AppSettings["SaveCSV"].ToString() + FileName);
+                    fullSourceFilePath = Server.MapPath(ConfigurationManager.AppSettings["SaveCSV"].ToString() + FileName);
                     ProductFile.PostedFile.SaveAs(fullSourceFilePath);
                     System.IO.FileInfo lod = new System.IO.FileInfo(fullSourceFilePath);
 
@@ -78,10 +80,10 @@ public partial class management_frmImportNMCEClosingRates : System.Web.UI.Page, 
                     string datename = date[0].ToString();
                     string[] ArrDate = datename.Split('/');
                     string Date = ArrDate[3].ToString();
-                    // This round-trips through the server culture. Under a month/day/year culture,
-                    // "3/15/2010 12:00:00 AM" splits into "3", "15" and "2010 12:00:00 AM", giving
-                    // stdate "2010-3-15" with no zero padding.
-                    string dt = Convert.ToDateTime(Date.ToString()).ToString();
+                    // This round-trips through the invariant culture, whatever the server's:
+                    // "03/15/2010 00:00:00" splits into "03", "15" and "2010 00:00:00", giving
+                    // stdate "2010-03-15".
+                    string dt = Convert.ToDateTime(Date.ToString(), CultureInfo.InvariantCulture).ToString(CultureInfo.InvariantCulture);
                     string[] ArrDate1 = dt.Split('/');
 
                     string[] ArrDate2 = (ArrDate1[2].ToString()).Split(' ');
@@ -112,16 +114,6 @@ public partial class management_frmImportNMCEClosingRates : System.Web.UI.Page, 
                 SQLProcedures.SelectProcedureArr("SP_INSUP_NMCEClosingRates", InputName, InputType, InputValue);
 
                     Page.ClientScript.RegisterStartupScript(this.GetType(), "PageScript", "<script language='javascript'>alert('Import Successfully');</script>");
-                    // Both copies are removed only after the procedure returns, so it must be done
-                    // with the file by then.
-                    if (System.IO.File.Exists(fullSourceFilePath))
-                    {
-                        System.IO.File.Delete(fullSourceFilePath);
-                    }
-                    if (System.IO.File.Exists(path))
-                    {
-                        System.IO.File.Delete(path);
-                    }
                 }
                 else
                 {
@@ -130,7 +122,20 @@ public partial class management_frmImportNMCEClosingRates : System.Web.UI.Page, 
             }
             catch (Exception)
             {
-
+                Page.ClientScript.RegisterStartupScript(this.GetType(), "PageScript", "<script language='javascript'>alert('Import Failed!');</script>");
+            }
+            finally
+            {
+                // Both copies are removed once the procedure has returned or the import has
+                // failed, so the procedure must be done with the file by then.
+                if (System.IO.File.Exists(fullSourceFilePath))
+                {
+                    System.IO.File.Delete(fullSourceFilePath);
+                }
+                if (System.IO.File.Exists(path))
+                {
+                    System.IO.File.Delete(path);
+                }
             }
 
         }

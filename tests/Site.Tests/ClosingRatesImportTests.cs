@@ -26,6 +26,14 @@ public class ClosingRatesImportTests
     }
 
     [Fact]
+    public void FileWithoutItsRatesLinesSaysTheImportFailed()
+    {
+        using var browser = new Browser();
+        var file = File.ReadAllLines("data/NMCEClosingRates.csv").Take(4).ToArray();
+        Assert.Contains("alert('Import Failed!')", Import(browser, System.Text.Encoding.ASCII.GetBytes(string.Join("\n", file))).Html);
+    }
+
+    [Fact]
     public void EmptyFileIsRefusedAndLeavesNoCopyForTheDatabase()
     {
         using var browser = new Browser();
