@@ -112,50 +112,54 @@ public partial class management_InsuranceLife : System.Web.UI.Page
         if (InsuranceRiderGrid.IsNewRowEditing)
         {
 
-            SqlConnection objConn = new SqlConnection(ConfigurationManager.AppSettings["DBConnectionDefault"]);
-            objConn.Open();
-            SqlCommand objCmd = new SqlCommand("InsuLifeInsert", objConn);
-            objCmd.CommandType = CommandType.StoredProcedure;
+            using (SqlConnection objConn = new SqlConnection(ConfigurationManager.AppSettings["DBConnectionDefault"]))
+            {
+                objConn.Open();
+                using (SqlCommand objCmd = new SqlCommand("InsuLifeInsert", objConn))
+                {
+                    objCmd.CommandType = CommandType.StoredProcedure;
 
-            objCmd.Parameters.Add("@Description", SqlDbType.VarChar).Value = e.NewValues["Description"].ToString().Trim();
-            objCmd.Parameters.Add("@NameOfCompany", SqlDbType.VarChar).Value = e.NewValues["NameOfCompany"].ToString().Trim();
-            objCmd.Parameters.Add("@IPlanType", SqlDbType.VarChar).Value = e.NewValues["IPlanType"].ToString().Trim();
-            if (e.NewValues["IRDAUIN"] != null)
-            {
-                objCmd.Parameters.Add("@IRDAUIN", SqlDbType.VarChar).Value = e.NewValues["IRDAUIN"].ToString().Trim();
-            }
-            else
-            {
-                objCmd.Parameters.Add("@IRDAUIN", SqlDbType.VarChar).Value = string.Empty;
-            }
-            if (e.NewValues["OTillDate"] != null)
-            {
-                objCmd.Parameters.Add("@OTillDate", SqlDbType.DateTime).Value = Convert.ToDateTime(e.NewValues["OTillDate"].ToString().Trim());
-            }
-            else
-            {
-                objCmd.Parameters.Add("@OTillDate", SqlDbType.VarChar).Value = string.Empty;
-            }
-            if (e.NewValues["Tilldate"] != null)
-            {
-                objCmd.Parameters.Add("@Tilldate", SqlDbType.DateTime).Value = Convert.ToDateTime(e.NewValues["Tilldate"].ToString().Trim());
-            }
-            else
-            {
-                objCmd.Parameters.Add("@Tilldate", SqlDbType.VarChar).Value = string.Empty;
-            }
-            objCmd.Parameters.Add("@CreateUser", SqlDbType.VarChar).Value = HttpContext.Current.Session["userid"].ToString().Trim();
-            SqlParameter param = new SqlParameter("@result", SqlDbType.VarChar, 50);
-            param.Direction = ParameterDirection.Output;
-            objCmd.Parameters.Add(param);
-            objCmd.ExecuteNonQuery();
-            objConn.Close();
+                    objCmd.Parameters.Add("@Description", SqlDbType.VarChar).Value = e.NewValues["Description"].ToString().Trim();
+                    objCmd.Parameters.Add("@NameOfCompany", SqlDbType.VarChar).Value = e.NewValues["NameOfCompany"].ToString().Trim();
+                    objCmd.Parameters.Add("@IPlanType", SqlDbType.VarChar).Value = e.NewValues["IPlanType"].ToString().Trim();
+                    if (e.NewValues["IRDAUIN"] != null)
+                    {
+                        objCmd.Parameters.Add("@IRDAUIN", SqlDbType.VarChar).Value = e.NewValues["IRDAUIN"].ToString().Trim();
+                    }
+                    else
+                    {
+                        objCmd.Parameters.Add("@IRDAUIN", SqlDbType.VarChar).Value = string.Empty;
+                    }
+                    if (e.NewValues["OTillDate"] != null)
+                    {
+                        objCmd.Parameters.Add("@OTillDate", SqlDbType.DateTime).Value = Convert.ToDateTime(e.NewValues["OTillDate"].ToString().Trim());
+                    }
+                    else
+                    {
+                        objCmd.Parameters.Add("@OTillDate", SqlDbType.VarChar).Value = string.Empty;
+                    }
+                    if (e.NewValues["Tilldate"] != null)
+                    {
+                        objCmd.Parameters.Add("@Tilldate", SqlDbType.DateTime).Value = Convert.ToDateTime(e.NewValues["Tilldate"].ToString().Trim());
+                    }
+                    else
+                    {
+                        objCmd.Parameters.Add("@Tilldate", SqlDbType.VarChar).Value = string.Empty;
+                    }
+                    objCmd.Parameters.Add("@CreateUser", SqlDbType.VarChar).Value = HttpContext.Current.Session["userid"].ToString().Trim();
+                    SqlParameter param = new SqlParameter("@result", SqlDbType.VarChar, 50);
+                    param.Direction = ParameterDirection.Output;
+                    objCmd.Parameters.Add(param);
+                    objCmd.ExecuteNonQuery();
+                    objConn.Close();
 
-            Session["KeyVal"] = param.Value.ToString();
-            hdUpdate = "Y";
-            Session["KeyVal_InternalID"] = "I";
+                    Session["KeyVal"] = param.Value.ToString();
+                    hdUpdate = "Y";
+                    Session["KeyVal_InternalID"] = "I";
 
-            e.RowError = "Detail has been updated!";
+                    e.RowError = "Detail has been updated!";
+                }
+            }
         }
         else
         {

@@ -270,8 +270,8 @@ public partial class management_ObligationStatementFO : System.Web.UI.Page, Syst
                     ds3 = oDBEngine.OpeningBalanceOnlyJournal("'SYSTM00002','SYSTM00003'", clientids, Convert.ToDateTime(dtfrom.Value), Session["usersegid"].ToString()
                    , Session["LastCompany"].ToString(), Convert.ToDateTime(dtto.Value));
                 }
-                // With no rows, "cashdep" stays empty and cashdeposit stays 0, so the total
-                // deposit prints as zero.
+                // With no rows, "cashdep" stays empty and the total deposit is the collateral
+                // alone.
                 if (ds3.Rows.Count > 0)
                 {
                     ds.Tables[0].Rows[k]["cashdep"] = oconverter.getFormattedvaluecheckorginaldecimaltwoorfour(Convert.ToDecimal(ds3.Rows[0][0].ToString()));
@@ -286,6 +286,10 @@ public partial class management_ObligationStatementFO : System.Web.UI.Page, Syst
                     {
                         cashdeposit = Convert.ToDecimal(ds3.Rows[0][0].ToString()) + Convert.ToDecimal(0);
                     }
+                }
+                else if (ds.Tables[0].Rows[k]["coleteral"] != System.DBNull.Value)
+                {
+                    cashdeposit = Convert.ToDecimal(ds.Tables[0].Rows[k]["coleteral"]);
                 }
                 ds3.Clear();
                 ds3.Dispose();
@@ -680,14 +684,19 @@ public partial class management_ObligationStatementFO : System.Web.UI.Page, Syst
                 rptDoc.SetDataSource(ds.Tables[0]);
                 rptDoc.Subreports["prm"].SetDataSource(ds.Tables[1]);
                 rptDoc.Subreports["asnexc"].SetDataSource(ds.Tables[2]);
-                // Writes the PDF straight into the response as a download named "Bill Printing",
-                // so nothing else should be written to the response after this call.
-                rptDoc.ExportToHttpResponse(CrystalDecisions.Shared.ExportFormatType.PortableDocFormat, System.Web.HttpContext.Current.Response, true, "Bill Printing");
-
-                // The report document holds engine resources, so it is disposed right after the
-                // export, followed by a forced collection.
-                rptDoc.Dispose();
-                System.GC.Collect();
+                // Writes the PDF straight into the response as a download named "Bill Printing"
+                // and ends the response, so nothing after this call runs but the finally block.
+                try
+                {
+                    rptDoc.ExportToHttpResponse(CrystalDecisions.Shared.ExportFormatType.PortableDocFormat, System.Web.HttpContext.Current.Response, true, "Bill Printing");
+                }
+                finally
+                {
+                    // The report document holds engine resources, so it is disposed once the
+                    // export ends, followed by a forced collection.
+                    rptDoc.Dispose();
+                    System.GC.Collect();
+                }
             }
         }
     }
