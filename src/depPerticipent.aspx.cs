@@ -17,7 +17,7 @@ public partial class management_depPerticipent : System.Web.UI.Page
 {
     private DBEngine oDBEngine = new DBEngine(string.Empty);
     public string pageAccess = "";
-    private string bankid = "B";
+    private string deleteStatus = "B";
     private static string SqlSafe(string value)
     {
         return value == null ? value : value.Replace("'", "''");
@@ -44,7 +44,7 @@ public partial class management_depPerticipent : System.Web.UI.Page
     {
         Session["KeyVal_InternalID"] = (sender as ASPxGridView).GetMasterRowKeyValue();
     }
-    protected void btnSearch(object sender, EventArgs e)
+    protected void btnSearch_Click(object sender, EventArgs e)
     {
         DepositoryGrid.Settings.ShowFilterRow = true;
     }
@@ -73,10 +73,9 @@ public partial class management_depPerticipent : System.Web.UI.Page
 
         if (e.Column.FieldName == "State")
         {
-            if (((ASPxGridViewRowEventArgs)e).KeyValue != null)
+            if (e.KeyValue != null)
             {
-                object country = new object();
-                country = grid.GetRowValuesByKeyValue(((ASPxGridViewRowEventArgs)e).KeyValue, new string[] { "Country" });
+                object country = grid.GetRowValuesByKeyValue(e.KeyValue, new string[] { "Country" });
                 if (country == DBNull.Value)
                 {
                     return;
@@ -91,8 +90,7 @@ public partial class management_depPerticipent : System.Web.UI.Page
             }
             else
             {
-                object country = new object();
-                country = grid.GetRowValues(0, new string[] { "Country" });
+                object country = grid.GetRowValues(0, new string[] { "Country" });
                 if (country != null)
                 {
                     int Country = Convert.ToInt32(country);
@@ -113,10 +111,9 @@ public partial class management_depPerticipent : System.Web.UI.Page
         }
         if (e.Column.FieldName == "City")
         {
-            if (((ASPxGridViewRowEventArgs)e).KeyValue != null)
+            if (e.KeyValue != null)
             {
-                object state = new object();
-                state = grid.GetRowValuesByKeyValue(((ASPxGridViewRowEventArgs)e).KeyValue, new string[] { "State" });
+                object state = grid.GetRowValuesByKeyValue(e.KeyValue, new string[] { "State" });
                 if (state == DBNull.Value)
                 {
                     return;
@@ -132,8 +129,7 @@ public partial class management_depPerticipent : System.Web.UI.Page
             }
             else
             {
-                object state = new object();
-                state = grid.GetRowValues(0, new string[] { "State" });
+                object state = grid.GetRowValues(0, new string[] { "State" });
                 if (state != null)
                 {
                     int State = Convert.ToInt32(state);
@@ -278,7 +274,7 @@ public partial class management_depPerticipent : System.Web.UI.Page
                 DataTable dtCHK = oDBEngine.GetDataTable("tbl_master_contactdpdetails", " * ", " DPD_DPCODE='" + SqlSafe(DPCode) + "'");
                 if (dtCHK.Rows.Count > 0)
                 {
-                    bankid = "N";
+                    deleteStatus = "N";
                     DepositoryGrid.DataBind();
                     return;
                 }
@@ -308,9 +304,9 @@ public partial class management_depPerticipent : System.Web.UI.Page
     protected void EmailGrid_RowValidating(object sender, DevExpress.Web.Data.ASPxDataValidationEventArgs e)
     {
 
-        ASPxPageControl ASPxPageControl1 = DepositoryGrid.FindEditFormTemplateControl("pageControl") as ASPxPageControl;
-        ASPxPageControl topGrid = ASPxPageControl1.FindControl("ASPxPageControl2") as ASPxPageControl;
-        ASPxGridView grid = topGrid.FindControl("EmailGrid") as ASPxGridView;
+        ASPxPageControl pageControl = DepositoryGrid.FindEditFormTemplateControl("pageControl") as ASPxPageControl;
+        ASPxPageControl contactPageControl = pageControl.FindControl("ASPxPageControl2") as ASPxPageControl;
+        ASPxGridView grid = contactPageControl.FindControl("EmailGrid") as ASPxGridView;
 
         string CCEmail = "";
         string Email = "";
@@ -329,20 +325,20 @@ public partial class management_depPerticipent : System.Web.UI.Page
         { }
         if (!grid.IsNewRowEditing)
         {
-            string ID1 = e.Keys[0].ToString();
-            string[,] oDtable = oDBEngine.GetFieldValue("tbl_master_email", "eml_email", " eml_email='" + SqlSafe(Email) + "' and eml_id<>'" + SqlSafe(ID1) + "'", 1);
-            string WhichError = "";
-            if (oDtable[0, 0] != "n")
+            string emailId = e.Keys[0].ToString();
+            string[,] emailMatch = oDBEngine.GetFieldValue("tbl_master_email", "eml_email", " eml_email='" + SqlSafe(Email) + "' and eml_id<>'" + SqlSafe(emailId) + "'", 1);
+            string existingEmail = "";
+            if (emailMatch[0, 0] != "n")
             {
-                WhichError = oDtable[0, 0];
+                existingEmail = emailMatch[0, 0];
             }
-            string[,] aDtable01 = oDBEngine.GetFieldValue("tbl_master_email", "eml_ccEmail", " eml_ccEmail='" + SqlSafe(CCEmail) + "' and eml_id<>'" + SqlSafe(ID1) + "'", 1);
-            string NowError = "";
-            if (aDtable01[0, 0] != "n")
+            string[,] ccEmailMatch = oDBEngine.GetFieldValue("tbl_master_email", "eml_ccEmail", " eml_ccEmail='" + SqlSafe(CCEmail) + "' and eml_id<>'" + SqlSafe(emailId) + "'", 1);
+            string existingCcEmail = "";
+            if (ccEmailMatch[0, 0] != "n")
             {
-                NowError = aDtable01[0, 0];
+                existingCcEmail = ccEmailMatch[0, 0];
             }
-            if (WhichError == "" && NowError == "")
+            if (existingEmail == "" && existingCcEmail == "")
             {
                 return;
 
@@ -354,19 +350,19 @@ public partial class management_depPerticipent : System.Web.UI.Page
         }
         else
         {
-            string[,] oDtable = oDBEngine.GetFieldValue("tbl_master_email", "eml_email", " eml_email='" + SqlSafe(Email) + "'", 1);
-            string WhichError = "";
-            if (oDtable[0, 0] != "n")
+            string[,] emailMatch = oDBEngine.GetFieldValue("tbl_master_email", "eml_email", " eml_email='" + SqlSafe(Email) + "'", 1);
+            string existingEmail = "";
+            if (emailMatch[0, 0] != "n")
             {
-                WhichError = oDtable[0, 0];
+                existingEmail = emailMatch[0, 0];
             }
-            string[,] aDtable01 = oDBEngine.GetFieldValue("tbl_master_email", "eml_ccEmail", " eml_ccEmail='" + SqlSafe(CCEmail) + "'", 1);
-            string NowError = "";
-            if (aDtable01[0, 0] != "n")
+            string[,] ccEmailMatch = oDBEngine.GetFieldValue("tbl_master_email", "eml_ccEmail", " eml_ccEmail='" + SqlSafe(CCEmail) + "'", 1);
+            string existingCcEmail = "";
+            if (ccEmailMatch[0, 0] != "n")
             {
-                NowError = aDtable01[0, 0];
+                existingCcEmail = ccEmailMatch[0, 0];
             }
-            if (WhichError == "" && NowError == "")
+            if (existingEmail == "" && existingCcEmail == "")
             {
                 return;
 
@@ -379,9 +375,9 @@ public partial class management_depPerticipent : System.Web.UI.Page
     }
     protected void PhoneGrid_RowValidating(object sender, DevExpress.Web.Data.ASPxDataValidationEventArgs e)
     {
-        ASPxPageControl ASPxPageControl1 = DepositoryGrid.FindEditFormTemplateControl("pageControl") as ASPxPageControl;
-        ASPxPageControl topGrid = ASPxPageControl1.FindControl("ASPxPageControl2") as ASPxPageControl;
-        topGrid.FindControl("PhoneGrid");
+        ASPxPageControl pageControl = DepositoryGrid.FindEditFormTemplateControl("pageControl") as ASPxPageControl;
+        ASPxPageControl contactPageControl = pageControl.FindControl("ASPxPageControl2") as ASPxPageControl;
+        contactPageControl.FindControl("PhoneGrid");
         string PhoneType = e.NewValues["phf_type"].ToString();
         if (PhoneType == "Mobile")
         {
@@ -394,7 +390,7 @@ public partial class management_depPerticipent : System.Web.UI.Page
     }
     protected void DepositoryGrid_CustomJSProperties(object sender, ASPxGridViewClientJSPropertiesEventArgs e)
     {
-        e.Properties["cpHeight"] = bankid;
+        e.Properties["cpHeight"] = deleteStatus;
     }
 
     protected void DepositoryGrid_RowValidating(object sender, DevExpress.Web.Data.ASPxDataValidationEventArgs e)
@@ -402,10 +398,10 @@ public partial class management_depPerticipent : System.Web.UI.Page
         
         if (!DepositoryGrid.IsNewRowEditing)
         {
-            string UpdatePage = e.OldValues["dp_dpId"].ToString();
-            string DataDP = e.NewValues["dp_dpId"].ToString();
+            string oldDpId = e.OldValues["dp_dpId"].ToString();
+            string newDpId = e.NewValues["dp_dpId"].ToString();
 
-            DataTable oDataTable = oDBEngine.GetDataTable("tbl_master_depositoryParticipants ", " dp_dpid ", "  dp_dpid ='" + SqlSafe(DataDP) + "' and  dp_dpid <> '" + SqlSafe(UpdatePage) + "' ");
+            DataTable oDataTable = oDBEngine.GetDataTable("tbl_master_depositoryParticipants ", " dp_dpid ", "  dp_dpid ='" + SqlSafe(newDpId) + "' and  dp_dpid <> '" + SqlSafe(oldDpId) + "' ");
             if (oDataTable.Rows.Count > 0)
             {
                 e.RowError = "Dp ID Already Exists!..";
@@ -413,8 +409,8 @@ public partial class management_depPerticipent : System.Web.UI.Page
         }
         else
         {
-            string DataDP = e.NewValues["dp_dpId"].ToString();
-            DataTable oDataTable = oDBEngine.GetDataTable("tbl_master_depositoryParticipants ", " dp_dpid ", "  dp_dpid ='" + SqlSafe(DataDP) + "'");
+            string newDpId = e.NewValues["dp_dpId"].ToString();
+            DataTable oDataTable = oDBEngine.GetDataTable("tbl_master_depositoryParticipants ", " dp_dpid ", "  dp_dpid ='" + SqlSafe(newDpId) + "'");
             if (oDataTable.Rows.Count > 0)
             {
                 e.RowError = "Dp ID Already Exists!..";

@@ -14,7 +14,7 @@
 <form id="form1" runat="server">
     <h2>Depository participants</h2>
     <p>
-        <asp:Button runat="server" Text="Filter" OnClick="btnSearch" />
+        <asp:Button runat="server" Text="Filter" OnClick="btnSearch_Click" />
         <a href="javascript:void(0)" onclick="DepositoryGrid.PerformCallback('All')">All records</a> |
         Export <dxe:ASPxComboBox ID="cmbExport" runat="server" AutoPostBack="true" OnSelectedIndexChanged="cmbExport_SelectedIndexChanged">
             <Items>
