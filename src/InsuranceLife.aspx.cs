@@ -53,7 +53,7 @@ public partial class management_InsuranceLife : System.Web.UI.Page
             hdUpdate = "n";
         }
     }
-    protected void AvailableRidersGrid_D(object sender, EventArgs e)
+    protected void AssetsGrid_DataBinding(object sender, EventArgs e)
     {
         if (count == 0)
         {
@@ -61,7 +61,7 @@ public partial class management_InsuranceLife : System.Web.UI.Page
             BindGrid();
         }
     }
-    protected void btnSearch(object sender, EventArgs e)
+    protected void btnSearch_Click(object sender, EventArgs e)
     {
         InsuranceRiderGrid.Settings.ShowFilterRow = true;
 
@@ -181,7 +181,7 @@ public partial class management_InsuranceLife : System.Web.UI.Page
         {
             count = 1;
             DataTable dt = new DataTable();
-            DataTable dtdoc = new DataTable();
+            DataTable dtdoc;
             DataColumn Id = new DataColumn("Id");
             DataColumn Type = new DataColumn("Type");
             DataColumn FileName = new DataColumn("FileName");
@@ -212,8 +212,7 @@ public partial class management_InsuranceLife : System.Web.UI.Page
                         dr["Src"] = dtdoc.Rows[d][3].ToString();
                         if (dtdoc.Rows[d][4].ToString() == "0")
                         {
-                            string cab = "N/A";
-                            dr["FilePath"] = cab;
+                            dr["FilePath"] = "N/A";
                         }
 
                         dt.Rows.Add(dr);
@@ -225,15 +224,15 @@ public partial class management_InsuranceLife : System.Web.UI.Page
                         dr["Type"] = dtdoc.Rows[d][1].ToString();
                         dr["FileName"] = dtdoc.Rows[d][2].ToString();
                         dr["Src"] = dtdoc.Rows[d][3].ToString();
-                        string Exe = "";
-                        string[,] buildng = oDBEngine.GetFieldValue("tbl_master_building", "bui_name", " bui_id='" + dtdoc.Rows[d][4].ToString().Replace("'", "''") + "'", 1);
-                        if (buildng[0, 0] != "n")
+                        string buildingName = "";
+                        string[,] building = oDBEngine.GetFieldValue("tbl_master_building", "bui_name", " bui_id='" + dtdoc.Rows[d][4].ToString().Replace("'", "''") + "'", 1);
+                        if (building[0, 0] != "n")
                         {
-                            Exe = buildng[0, 0];
+                            buildingName = building[0, 0];
                         }
 
-                        string cab = "Building-  " + Exe + " / Floor No : " + dtdoc.Rows[d][5].ToString() + " / Room No-" + dtdoc.Rows[d][6].ToString() + " / Cabinet No-" + dtdoc.Rows[d][7].ToString() + " / File No-" + dtdoc.Rows[d][8].ToString();
-                        dr["FilePath"] = cab;
+                        string location = "Building-  " + buildingName + " / Floor No : " + dtdoc.Rows[d][5].ToString() + " / Room No-" + dtdoc.Rows[d][6].ToString() + " / Cabinet No-" + dtdoc.Rows[d][7].ToString() + " / File No-" + dtdoc.Rows[d][8].ToString();
+                        dr["FilePath"] = location;
                         dt.Rows.Add(dr);
                     }
 
@@ -242,9 +241,9 @@ public partial class management_InsuranceLife : System.Web.UI.Page
             }
             Session["KeyVal_InternalID"] = Session["KeyVal"].ToString();
             ASPxPageControl control = InsuranceRiderGrid.FindEditFormTemplateControl("pageControl") as ASPxPageControl;
-            ASPxGridView gridLookupGrid = control.FindControl("AssetsGrid") as ASPxGridView;
-            gridLookupGrid.DataSource = dt.DefaultView;
-            gridLookupGrid.DataBind();
+            ASPxGridView assetsGrid = control.FindControl("AssetsGrid") as ASPxGridView;
+            assetsGrid.DataSource = dt.DefaultView;
+            assetsGrid.DataBind();
 
         }
     }

@@ -33,7 +33,7 @@ public partial class management_frmShowBPList : System.Web.UI.Page, System.Web.S
         }
          this.Page.ClientScript.RegisterStartupScript(GetType(), "heightL", "<script>height();</script>");
     }
-    protected void gridEquity_CustomCallback(object sender, DevExpress.Web.ASPxGridView.ASPxGridViewCustomCallbackEventArgs e)
+    protected void gridProduct_CustomCallback(object sender, DevExpress.Web.ASPxGridView.ASPxGridViewCustomCallbackEventArgs e)
     {
         // "s" shows the filter row and "All" clears any filter; any other parameter changes
         // nothing.

@@ -14,7 +14,7 @@
 <form id="form1" runat="server">
     <h2>Life insurance products</h2>
     <p>
-        <asp:Button runat="server" Text="Filter" OnClick="btnSearch" />
+        <asp:Button runat="server" Text="Filter" OnClick="btnSearch_Click" />
         <a href="javascript:void(0)" onclick="InsuranceRiderGrid.PerformCallback('All')">All records</a> |
         Export <dxe:ASPxComboBox ID="cmbExport" runat="server" AutoPostBack="true" OnSelectedIndexChanged="cmbExport_SelectedIndexChanged">
             <Items>
@@ -44,7 +44,7 @@
         <Templates><EditForm>
             <dxtc:ASPxPageControl ID="pageControl" runat="server">
                 <dxtc:TabPage runat="server" Text="Documents"><ContentCollection><dxw:ContentControl runat="server">
-                    <dxwgv:ASPxGridView ID="AssetsGrid" runat="server" KeyFieldName="Id" OnDataBinding="AvailableRidersGrid_D"
+                    <dxwgv:ASPxGridView ID="AssetsGrid" runat="server" KeyFieldName="Id" OnDataBinding="AssetsGrid_DataBinding"
                         OnCustomCallback="AssetsGrid_CustomCallback" OnRowDeleting="AssetsGrid_RowDeleting">
                         <Columns>
                             <dxwgv:GridViewDataTextColumn FieldName="Type" />

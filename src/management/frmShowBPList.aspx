@@ -14,7 +14,7 @@
         <a href="javascript:void(0)" onclick="gridProduct.PerformCallback('All')">All records</a>
     </p>
     <dxwgv:ASPxGridView ID="gridProduct" runat="server" ClientInstanceName="gridProduct" DataSourceID="BPList"
-        KeyFieldName="nsdlbp_bpid" OnCustomCallback="gridEquity_CustomCallback">
+        KeyFieldName="nsdlbp_bpid" OnCustomCallback="gridProduct_CustomCallback">
         <Columns>
             <dxwgv:GridViewDataTextColumn FieldName="nsdlbp_bpid" Caption="BP ID" />
             <dxwgv:GridViewDataTextColumn FieldName="nsdlbp_name" Caption="Name" />
