@@ -62,13 +62,11 @@ public partial class Reports_ClientNetWorth : System.Web.UI.Page, System.Web.UI.
     /// </summary>
     void ICallbackEventHandler.RaiseCallbackEvent(string eventArgument)
     {
-        string args = eventArgument.ToString();
-        string fullinputstring = args;
         string[] typearr, arr;
         string branchid, branchstr;
         int i;
 
-        typearr = fullinputstring.Split('~');
+        typearr = eventArgument.Split('~');
         arr = typearr[1].Split(',');
         branchid = "";
         branchstr = "";
@@ -145,8 +143,7 @@ public partial class Reports_ClientNetWorth : System.Web.UI.Page, System.Web.UI.
     public void BindGroup()
     {
         ddlgrouptype.Items.Clear();
-        DataTable dt = new DataTable();
-        dt = oDBEngine.GetDataTable("tbl_master_groupmaster", "distinct gpm_Type", null);
+        DataTable dt = oDBEngine.GetDataTable("tbl_master_groupmaster", "distinct gpm_Type", null);
         if (dt.Rows.Count > 0)
         {
             ddlgrouptype.DataSource = dt;
@@ -186,7 +183,7 @@ public partial class Reports_ClientNetWorth : System.Web.UI.Page, System.Web.UI.
     {
         if (ddlGroup.SelectedItem.Text == "Branch Group")
         {
-            DataTable DT = new DataTable();
+            DataTable DT;
             string strbranch = null;
             if (rdbranchAll.Checked == true)
             {
@@ -227,7 +224,7 @@ public partial class Reports_ClientNetWorth : System.Web.UI.Page, System.Web.UI.
     private void fn_Segment()
     {
         string strClient = null;
-        DataTable DT = new DataTable();
+        DataTable DT;
         if (rdbSegmentAll.Checked == true)
         {
             DT = oDBEngine.GetDataTable("tbl_master_companyExchange", "exch_internalId", "exch_compId='" + Session["LastCompany"].ToString() + "' AND ((exch_exchid in('EXN0000002','EXB0000001') and exch_segmentid in('CM','FO')) OR EXCH_MEMBERSHIPTYPE IN('NSDL','CDSL'))");
@@ -279,8 +276,7 @@ public partial class Reports_ClientNetWorth : System.Web.UI.Page, System.Web.UI.
     private void date()
     {
         ToDate.Date = oDBEngine.GetDate();
-        DataTable DT = new DataTable();
-        DT = oDBEngine.GetDataTable("(select exch_internalId,isnull((select exh_shortName from tbl_master_Exchange where exh_cntId=tbl_master_companyExchange.exch_exchId)+'-'+exch_segmentId,exch_membershiptype) as Comp from tbl_master_companyExchange where exch_compid='" + Session["LastCompany"].ToString() + "') as D", "*", "Comp in(select seg_name from tbl_master_segment where seg_id=" + Session["userlastsegment"].ToString() + ")");
+        DataTable DT = oDBEngine.GetDataTable("(select exch_internalId,isnull((select exh_shortName from tbl_master_Exchange where exh_cntId=tbl_master_companyExchange.exch_exchId)+'-'+exch_segmentId,exch_membershiptype) as Comp from tbl_master_companyExchange where exch_compid='" + Session["LastCompany"].ToString() + "') as D", "*", "Comp in(select seg_name from tbl_master_segment where seg_id=" + Session["userlastsegment"].ToString() + ")");
         if (DT.Rows.Count > 0)
         {
             litSegmentMain.InnerText = '[' + DT.Rows[0][1].ToString() + ']';
@@ -307,14 +303,13 @@ public partial class Reports_ClientNetWorth : System.Web.UI.Page, System.Web.UI.
     /// </summary>
     protected void GridCntNetWrth_CustomCallback(object sender, DevExpress.Web.ASPxGridView.ASPxGridViewCustomCallbackEventArgs e)
     {
-        ((System.Collections.Generic.Dictionary<string, object>)GridCntNetWrth.JSProperties)["cpExcel"] = null;
+        GridCntNetWrth.JSProperties["cpExcel"] = null;
         string[] arrparms = e.Parameters.Split('~');
 
         string strRcType = arrparms[0];
         DataSet dataset = null;
         if (strRcType == "Show")
         {
-            dataset = new DataSet();
             dataset = GetData();
             if (dataset != null)
             {
@@ -326,12 +321,11 @@ public partial class Reports_ClientNetWorth : System.Web.UI.Page, System.Web.UI.
         // through cpExcel. The file itself is written later by btnExport_Click.
         if (strRcType == "Excel")
         {
-            dataset = new DataSet();
             dataset = GetData();
             if (dataset != null)
             {
                 Session["dtExport"] = dataset.Tables[0];
-                ((System.Collections.Generic.Dictionary<string, object>)GridCntNetWrth.JSProperties)["cpExcel"] = "Continue";
+                GridCntNetWrth.JSProperties["cpExcel"] = "Continue";
             }
         }
     }
@@ -433,9 +427,8 @@ public partial class Reports_ClientNetWorth : System.Web.UI.Page, System.Web.UI.
 
         GenericStoreProcedure oproc = new GenericStoreProcedure();
         oGenericMethod = new GenericMethod();
-        DataSet ds = new DataSet();
         oproc.PrepareExecuteSpContent(spParaName, "ClientNetworth_INT");
-        ds = oproc.Procedure_DataSet(spParaName, "ClientNetworth_INT");
+        DataSet ds = oproc.Procedure_DataSet(spParaName, "ClientNetworth_INT");
         // Returns null when isObjNull rejects the result, and callers skip binding in that case.
         if (oGenericMethod.isObjNull("DS", ds))
         {

@@ -34,7 +34,7 @@ public partial class management_DDPITransferForSale : System.Web.UI.Page, System
             DtTransferDate.Value = Convert.ToDateTime(oDBEngine.GetDate().ToShortDateString());
             SettlementBind();
             Session["ClientsIDs"] = null;
-            DpDetailsFecth();
+            DpDetailsFetch();
             AccountFetch();
         }
         String cbReference = Page.ClientScript.GetCallbackEventReference(this, "arg", "ReceiveServerData", "context");
@@ -44,8 +44,7 @@ public partial class management_DDPITransferForSale : System.Web.UI.Page, System
     }
     public void SettlementBind()
     {
-        DataTable dt = new DataTable();
-        dt = oDBEngine.GetDataTable("Master_Settlements ", "RTRIM(settlements_Number)+RTRIM(settlements_TypeSuffix)+'  ' + REPLACE(CONVERT(VARCHAR(9), settlements_StartDateTime, 6), ' ', '-') AS [DD-Mon-YY],RTRIM(settlements_Number)+RTRIM(settlements_TypeSuffix)", "settlements_exchangesegmentid='" + System.Web.HttpContext.Current.Session["ExchangeSegmentID"].ToString().Trim() + "' and  Settlements_FinYear='" + System.Web.HttpContext.Current.Session["LastFinYear"].ToString().Trim() + "' and RTRIM(settlements_Number)='" + Session["LastSettNo"].ToString().Substring(0, 7).ToString().Trim() + "' and RTRIM(settlements_TypeSuffix)='" + Session["LastSettNo"].ToString().Substring(7, 1).ToString().Trim() + "'");
+        DataTable dt = oDBEngine.GetDataTable("Master_Settlements ", "RTRIM(settlements_Number)+RTRIM(settlements_TypeSuffix)+'  ' + REPLACE(CONVERT(VARCHAR(9), settlements_StartDateTime, 6), ' ', '-') AS [DD-Mon-YY],RTRIM(settlements_Number)+RTRIM(settlements_TypeSuffix)", "settlements_exchangesegmentid='" + System.Web.HttpContext.Current.Session["ExchangeSegmentID"].ToString().Trim() + "' and  Settlements_FinYear='" + System.Web.HttpContext.Current.Session["LastFinYear"].ToString().Trim() + "' and RTRIM(settlements_Number)='" + Session["LastSettNo"].ToString().Substring(0, 7).ToString().Trim() + "' and RTRIM(settlements_TypeSuffix)='" + Session["LastSettNo"].ToString().Substring(7, 1).ToString().Trim() + "'");
         if (dt.Rows.Count > 0)
         {
             txtPendingPostion.Text = dt.Rows[0][0].ToString().Trim();
@@ -55,49 +54,48 @@ public partial class management_DDPITransferForSale : System.Web.UI.Page, System
     #region Callback_Function
     void System.Web.UI.ICallbackEventHandler.RaiseCallbackEvent(string eventArgument)
     {
-        string args = eventArgument.ToString();
-        string[] data1 = args.Split('~');
-        string[] groupdata = data1[1].Split(',');
+        string[] typearr = eventArgument.Split('~');
+        string[] items = typearr[1].Split(',');
         String UniqueId = "";
         String UniqueIdName = "";
-        for (int i = 0; i < groupdata.Length; i++)
+        for (int i = 0; i < items.Length; i++)
         {
-            if (data1[0] != "Clients")
+            if (typearr[0] != "Clients")
             {
-                string[] data2 = groupdata[i].Split(';');
+                string[] idAndName = items[i].Split(';');
                 if (UniqueId == "")
                 {
-                    UniqueId = data2[0];
-                    UniqueIdName = data2[0] + ";" + data2[1];
+                    UniqueId = idAndName[0];
+                    UniqueIdName = idAndName[0] + ";" + idAndName[1];
                 }
                 else
                 {
-                    UniqueId = UniqueId + "," + data2[0];
-                    UniqueIdName = UniqueIdName + "," + data2[0] + ";" + data2[1];
+                    UniqueId = UniqueId + "," + idAndName[0];
+                    UniqueIdName = UniqueIdName + "," + idAndName[0] + ";" + idAndName[1];
                 }
             }
             else
             {
-                string[] data2 = groupdata[i].Split(';');
-                string[] data3 = data2[0].Split('-');
+                string[] idAndName = items[i].Split(';');
+                string[] idParts = idAndName[0].Split('-');
                 if (UniqueId == "")
                 {
-                    UniqueId = "'" + data3[0] + "'";
-                    UniqueIdName = "'" + data3[0] + "';" + data2[1];
+                    UniqueId = "'" + idParts[0] + "'";
+                    UniqueIdName = "'" + idParts[0] + "';" + idAndName[1];
                 }
                 else
                 {
-                    UniqueId = UniqueId + ",'" + data3[0] + "'";
-                    UniqueIdName = UniqueIdName + ",'" + data3[0] + "';" + data2[1];
+                    UniqueId = UniqueId + ",'" + idParts[0] + "'";
+                    UniqueIdName = UniqueIdName + ",'" + idParts[0] + "';" + idAndName[1];
                 }
             }
 
         }
-        if (data1[0] == "Clients")
+        if (typearr[0] == "Clients")
         {
             data = "Clients~" + UniqueId;
         }
-        else if (data1[0] == "Group")
+        else if (typearr[0] == "Group")
         {
             data = "Group~" + UniqueId;
             string sqlIds = "'" + UniqueId.Replace("'", "''").Replace(",", "','") + "'";
@@ -115,7 +113,7 @@ public partial class management_DDPITransferForSale : System.Web.UI.Page, System
             }
             Session["ClientsIDs"] = ClientsIDs.TrimStart(',');
         }
-        else if (data1[0] == "Branch")
+        else if (typearr[0] == "Branch")
         {
             data = "Branch~" + UniqueId;
             string sqlIds = "'" + UniqueId.Replace("'", "''").Replace(",", "','") + "'";
@@ -164,7 +162,7 @@ public partial class management_DDPITransferForSale : System.Web.UI.Page, System
             ddlgrouptype.Items.Insert(0, new System.Web.UI.WebControls.ListItem("Select GroupType", "0"));
         }
     }
-    public void DpDetailsFecth()
+    public void DpDetailsFetch()
     {
         ddlDp.Items.Clear();
         DataTable dt = oDBEngine.GetDataTable("tbl_master_companyexchange", "rtrim(exch_membershiptype)+' - '+rtrim(exch_tmcode) as TextFeild,rtrim(exch_tmcode) as ValueFeild", "isnull(exch_exchid,'')='' ", "exch_membershiptype");
@@ -379,7 +377,7 @@ public partial class management_DDPITransferForSale : System.Web.UI.Page, System
     }
     private void Processing_DDPITransferForSale()
     {
-        int j = 0;
+        int rowsAffected = 0;
         string[] TargetAC = ddlTargetAc.SelectedItem.Value.Split('~');
         DataTable OtherDetailsforClients = new DataTable();
         OtherDetailsforClients.Columns.Add(new DataColumn("CustomerID", typeof(string)));
@@ -445,8 +443,8 @@ public partial class management_DDPITransferForSale : System.Web.UI.Page, System
                     cmd.Parameters.AddWithValue("@TargetAC", TargetAC[0].ToString().Trim());
                     cmd.Parameters.AddWithValue("@SlipNumber", txtSlipNo.Text.ToString().Trim());
                     cmd.CommandTimeout = 0;
-                    j = cmd.ExecuteNonQuery();
-                    if (j > 0)
+                    rowsAffected = cmd.ExecuteNonQuery();
+                    if (rowsAffected > 0)
                     {
                         ScriptManager.RegisterStartupScript(this, this.GetType(), "RecordDisplay", "RecordDisplay('3');", true);
                     }
@@ -461,8 +459,7 @@ public partial class management_DDPITransferForSale : System.Web.UI.Page, System
     private void export()
     {
         ds = (DataSet)ViewState["datasetexport"];
-        DataTable ExportTable = new DataTable();
-        ExportTable = ds.Tables[0].Copy();
+        DataTable ExportTable = ds.Tables[0].Copy();
         ExportTable.Clear();
         ExportTable.Columns[0].ColumnName = "Client Name";
         ExportTable.Columns[1].ColumnName = "ClientId";
