@@ -97,8 +97,7 @@ public partial class management_GeneratePayout_FO : System.Web.UI.Page, System.W
     }
     public void BindBankName()
     {
-        DataTable dt = new DataTable();
-        dt = oDBEngine.GetDataTable("Master_MainAccount", "MainAccount_AccountCode,MainAccount_Name+' ['+MainAccount_BankAcNumber+']'  as MainAccount_Name", " MainAccount_BankCashType='Bank' and MainAccount_BankAccountType='Client' and MainAccount_BankCompany='" + Session["LastCompany"].ToString() + "' and MainAccount_ExchangeSegment='" + Session["usersegid"].ToString() + "'");
+        DataTable dt = oDBEngine.GetDataTable("Master_MainAccount", "MainAccount_AccountCode,MainAccount_Name+' ['+MainAccount_BankAcNumber+']'  as MainAccount_Name", " MainAccount_BankCashType='Bank' and MainAccount_BankAccountType='Client' and MainAccount_BankCompany='" + Session["LastCompany"].ToString() + "' and MainAccount_ExchangeSegment='" + Session["usersegid"].ToString() + "'");
 
         ddlBankName.DataTextField = "MainAccount_Name";
         ddlBankName.DataValueField = "MainAccount_AccountCode";
@@ -117,80 +116,79 @@ public partial class management_GeneratePayout_FO : System.Web.UI.Page, System.W
     }
     void ICallbackEventHandler.RaiseCallbackEvent(string eventArgument)
     {
-        string param = eventArgument.ToString();
         string[] arr;
-        string arr1, selectedValue;
-        string[] arr2;
-        arr = param.Split('~');
-        arr1 = "";
+        string idList, selectedValue;
+        string[] items;
+        arr = eventArgument.Split('~');
+        idList = "";
         selectedValue = "";
-        arr2 = arr[1].Split(',');
-        for (int i = 0; i < arr2.Length; i++)
+        items = arr[1].Split(',');
+        for (int i = 0; i < items.Length; i++)
         {
             if (arr[0] != "Clients")
             {
-                string[] split = arr2[i].Split(';');
-                if (arr1 == "")
+                string[] split = items[i].Split(';');
+                if (idList == "")
                 {
-                    arr1 = split[0];
+                    idList = split[0];
                     selectedValue = split[0] +";"+ split[1];
                 }
                 else
                 {
-                    arr1 = arr1 + "," + split[0];
+                    idList = idList + "," + split[0];
                     selectedValue = selectedValue + ','+split[0]+';'+split[1];
                 }
             }
             else
             {
-                string[] split = arr2[i].Split(';');
-                string[] split2 = split[0].Split('-');
-                if (arr1 == "")
+                string[] split = items[i].Split(';');
+                string[] idParts = split[0].Split('-');
+                if (idList == "")
                 {
                     if (arr[0] == "EM")
                     {
-                        arr1 = split2[0];
-                        selectedValue = "'" + split2[0] + "';" + split[1];
+                        idList = idParts[0];
+                        selectedValue = "'" + idParts[0] + "';" + split[1];
                     }
                     else
                     {
-                        arr1 = "'" + split2[0].Replace("'", "''") + "'";
-                        selectedValue = "'" + split2[0] + "';" + split[1];
+                        idList = "'" + idParts[0].Replace("'", "''") + "'";
+                        selectedValue = "'" + idParts[0] + "';" + split[1];
                     }
                 }
                 else
                 {
                     if (arr[0] == "EM")
                     {
-                        arr1 = arr1 + "," + split2[0];
-                        selectedValue = selectedValue + ',' + "'" + split2[0] + "'" + ';' + split[1];
+                        idList = idList + "," + idParts[0];
+                        selectedValue = selectedValue + ',' + "'" + idParts[0] + "'" + ';' + split[1];
                     }
                     else
                     {
-                        arr1 = arr1 + "," + "'" + split2[0].Replace("'", "''") + "'";
-                        selectedValue = selectedValue + ',' + "'" + split2[0] + "'" + ';' + split[1];
+                        idList = idList + "," + "'" + idParts[0].Replace("'", "''") + "'";
+                        selectedValue = selectedValue + ',' + "'" + idParts[0] + "'" + ';' + split[1];
                     }
                 }
             }
         }
         if (arr[0] == "Clients")
         {
-            Client = arr1;
+            Client = idList;
             data = "Clients~" + selectedValue;
         }
         else if (arr[0] == "Group")
         {
-            Group = arr1;
-            data = "Group~" + arr1;
+            Group = idList;
+            data = "Group~" + idList;
         }
         else if (arr[0] == "Branch")
         {
-            Branch = arr1;
-            data = "Branch~" + arr1;
+            Branch = idList;
+            data = "Branch~" + idList;
         }
         else if (arr[0] == "EM")
         {
-            SubClients = arr1;
+            SubClients = idList;
         }
 
     }
@@ -265,8 +263,7 @@ public partial class management_GeneratePayout_FO : System.Web.UI.Page, System.W
                 {
                     if (ddlgrouptype.SelectedItem.Value.ToString() != "0")
                     {
-                        DataTable dt = new DataTable();
-                        dt = oDBEngine.GetDataTable("tbl_master_contact", "cnt_internalID", " cnt_internalId like 'CL%' and cnt_internalid in(select grp_contactid from tbl_trans_group where  grp_groupmaster in(select gpm_id from tbl_master_groupmaster where gpm_type='" + ddlgrouptype.SelectedItem.Text.ToString().Replace("'", "''") + "'))");
+                        DataTable dt = oDBEngine.GetDataTable("tbl_master_contact", "cnt_internalID", " cnt_internalId like 'CL%' and cnt_internalid in(select grp_contactid from tbl_trans_group where  grp_groupmaster in(select gpm_id from tbl_master_groupmaster where gpm_type='" + ddlgrouptype.SelectedItem.Text.ToString().Replace("'", "''") + "'))");
                         if (dt.Rows.Count > 0)
                         {
                             for (int i = 0; i < dt.Rows.Count; i++)
@@ -285,8 +282,7 @@ public partial class management_GeneratePayout_FO : System.Web.UI.Page, System.W
                 }
                 else
                 {
-                    DataTable dt = new DataTable();
-                    dt = oDBEngine.GetDataTable("tbl_master_contact", "cnt_internalID", " cnt_internalId like 'CL%' and cnt_internalid in(select grp_contactid from tbl_trans_group where grp_groupmaster in(" + SafeIdList(Group) + "))");
+                    DataTable dt = oDBEngine.GetDataTable("tbl_master_contact", "cnt_internalID", " cnt_internalId like 'CL%' and cnt_internalid in(select grp_contactid from tbl_trans_group where grp_groupmaster in(" + SafeIdList(Group) + "))");
                     if (dt.Rows.Count > 0)
                     {
                         for (int i = 0; i < dt.Rows.Count; i++)
@@ -305,8 +301,7 @@ public partial class management_GeneratePayout_FO : System.Web.UI.Page, System.W
             }
             else if (rdbranchAll.Checked == true)
             {
-                DataTable dt = new DataTable();
-                dt = oDBEngine.GetDataTable("tbl_master_contact", "cnt_internalID", " cnt_internalId like 'CL%'  and cnt_branchid in(" + Session["userbranchHierarchy"].ToString() + ")");
+                DataTable dt = oDBEngine.GetDataTable("tbl_master_contact", "cnt_internalID", " cnt_internalId like 'CL%'  and cnt_branchid in(" + Session["userbranchHierarchy"].ToString() + ")");
                 if (dt.Rows.Count > 0)
                 {
                     for (int i = 0; i < dt.Rows.Count; i++)
@@ -325,8 +320,7 @@ public partial class management_GeneratePayout_FO : System.Web.UI.Page, System.W
             }
             else
             {
-                DataTable dt = new DataTable();
-                dt = oDBEngine.GetDataTable("tbl_master_contact", "cnt_internalID", " cnt_internalId like 'CL%' and cnt_branchid in(" + SafeIdList(Branch) + ")");
+                DataTable dt = oDBEngine.GetDataTable("tbl_master_contact", "cnt_internalID", " cnt_internalId like 'CL%' and cnt_branchid in(" + SafeIdList(Branch) + ")");
                 if (dt.Rows.Count > 0)
                 {
                     for (int i = 0; i < dt.Rows.Count; i++)
@@ -352,8 +346,7 @@ public partial class management_GeneratePayout_FO : System.Web.UI.Page, System.W
                 {
                     if (ddlgrouptype.SelectedItem.Value.ToString() != "0")
                     {
-                        DataTable dt = new DataTable();
-                        dt = oDBEngine.GetDataTable("tbl_master_contact", "cnt_internalID", " cnt_internalId like 'CL%' and cnt_internalid in (select dpd_cntID from tbl_master_contactdpdetails where dpd_POA=1) and cnt_internalid in(select grp_contactid from tbl_trans_group where  grp_groupmaster in(select gpm_id from tbl_master_groupmaster where gpm_type='" + ddlgrouptype.SelectedItem.Text.ToString().Replace("'", "''") + "'))");
+                        DataTable dt = oDBEngine.GetDataTable("tbl_master_contact", "cnt_internalID", " cnt_internalId like 'CL%' and cnt_internalid in (select dpd_cntID from tbl_master_contactdpdetails where dpd_POA=1) and cnt_internalid in(select grp_contactid from tbl_trans_group where  grp_groupmaster in(select gpm_id from tbl_master_groupmaster where gpm_type='" + ddlgrouptype.SelectedItem.Text.ToString().Replace("'", "''") + "'))");
                         if (dt.Rows.Count > 0)
                         {
                             for (int i = 0; i < dt.Rows.Count; i++)
@@ -373,8 +366,7 @@ public partial class management_GeneratePayout_FO : System.Web.UI.Page, System.W
                 }
                 else
                 {
-                    DataTable dt = new DataTable();
-                    dt = oDBEngine.GetDataTable("tbl_master_contact", "cnt_internalID", " cnt_internalId like 'CL%' and cnt_internalid in (select dpd_cntID from tbl_master_contactdpdetails where dpd_POA=1) and cnt_internalid in(select grp_contactid from tbl_trans_group where grp_groupmaster in(" + SafeIdList(Group) + "))");
+                    DataTable dt = oDBEngine.GetDataTable("tbl_master_contact", "cnt_internalID", " cnt_internalId like 'CL%' and cnt_internalid in (select dpd_cntID from tbl_master_contactdpdetails where dpd_POA=1) and cnt_internalid in(select grp_contactid from tbl_trans_group where grp_groupmaster in(" + SafeIdList(Group) + "))");
                     if (dt.Rows.Count > 0)
                     {
                         for (int i = 0; i < dt.Rows.Count; i++)
@@ -393,8 +385,7 @@ public partial class management_GeneratePayout_FO : System.Web.UI.Page, System.W
             }
             else if (rdbranchAll.Checked == true)
             {
-                DataTable dt = new DataTable();
-                dt = oDBEngine.GetDataTable("tbl_master_contact", "cnt_internalID", " cnt_internalId like 'CL%'  and cnt_internalid in (select dpd_cntID from tbl_master_contactdpdetails where dpd_POA=1) and cnt_branchid in(" + Session["userbranchHierarchy"].ToString() + ")");
+                DataTable dt = oDBEngine.GetDataTable("tbl_master_contact", "cnt_internalID", " cnt_internalId like 'CL%'  and cnt_internalid in (select dpd_cntID from tbl_master_contactdpdetails where dpd_POA=1) and cnt_branchid in(" + Session["userbranchHierarchy"].ToString() + ")");
                 if (dt.Rows.Count > 0)
                 {
                     for (int i = 0; i < dt.Rows.Count; i++)
@@ -412,8 +403,7 @@ public partial class management_GeneratePayout_FO : System.Web.UI.Page, System.W
             }
             else
             {
-                DataTable dt = new DataTable();
-                dt = oDBEngine.GetDataTable("tbl_master_contact", "cnt_internalID", " cnt_internalId like 'CL%' and cnt_internalid in (select dpd_cntID from tbl_master_contactdpdetails where dpd_POA=1) and cnt_branchid in(" + SafeIdList(Branch) + ")");
+                DataTable dt = oDBEngine.GetDataTable("tbl_master_contact", "cnt_internalID", " cnt_internalId like 'CL%' and cnt_internalid in (select dpd_cntID from tbl_master_contactdpdetails where dpd_POA=1) and cnt_branchid in(" + SafeIdList(Branch) + ")");
                 if (dt.Rows.Count > 0)
                 {
                     for (int i = 0; i < dt.Rows.Count; i++)
@@ -482,7 +472,7 @@ public partial class management_GeneratePayout_FO : System.Web.UI.Page, System.W
             return;
         }
         ddlbandforgroup();
-        othercalculculation();
+        othercalculation();
         gridbind();
         ScriptManager.RegisterStartupScript(this, this.GetType(), "JScript16", "SendmailFilter();", true);
 
@@ -516,11 +506,10 @@ public partial class management_GeneratePayout_FO : System.Web.UI.Page, System.W
         ScriptManager.RegisterStartupScript(this, this.GetType(), "line", "line();", true);
 
     }
-    private void othercalculculation()
+    private void othercalculation()
     {
-        decimal netPayble = 0, excessAmount = 0, closingAmount = 0;
+        decimal netPayable = 0, excessAmount = 0, closingAmount = 0;
         ds = (DataSet)ViewState["bill"];
-        dt = new DataTable();
         dt = ds.Tables[0];
         DtGrid = new DataTable();
         DtGrid.Columns.Add("customerid", typeof(string));
@@ -532,11 +521,9 @@ public partial class management_GeneratePayout_FO : System.Web.UI.Page, System.W
         DtGrid.Columns.Add("NetPayable1", typeof(decimal));
         for (int i = 0; i < dt.Rows.Count; i++)
         {
-            DataTable dtn = new DataTable();
-            DataTable dtOpeningBal = new DataTable();
-            dtn = oDBEngine.NetFundAdjustment("'SYSTM00001'", dt.Rows[i]["customerid"].ToString(), Session["usersegid"].ToString(), Session["LastCompany"].ToString(), Convert.ToDateTime(dtFor.Value));
-            dtOpeningBal = oDBEngine.OpeningBalanceOnlyJournal("'SYSTM00001'", dt.Rows[i]["customerid"].ToString(), Convert.ToDateTime(dtFor.Value), Session["usersegid"].ToString(), Session["LastCompany"].ToString(), Convert.ToDateTime(dtFor.Value));
-            dt.Rows[i]["NetAdj"] = dtn.Rows[0][0].ToString();
+            DataTable dtNetAdjustment = oDBEngine.NetFundAdjustment("'SYSTM00001'", dt.Rows[i]["customerid"].ToString(), Session["usersegid"].ToString(), Session["LastCompany"].ToString(), Convert.ToDateTime(dtFor.Value));
+            DataTable dtOpeningBal = oDBEngine.OpeningBalanceOnlyJournal("'SYSTM00001'", dt.Rows[i]["customerid"].ToString(), Convert.ToDateTime(dtFor.Value), Session["usersegid"].ToString(), Session["LastCompany"].ToString(), Convert.ToDateTime(dtFor.Value));
+            dt.Rows[i]["NetAdj"] = dtNetAdjustment.Rows[0][0].ToString();
             dt.Rows[i]["OpeningBal"] = dtOpeningBal.Rows[0][1].ToString();
             dt.Rows[i]["ClosingBal"] = dtOpeningBal.Rows[0][0].ToString();
             dt.Rows[i]["EffecTiveDeposit"] = Convert.ToDecimal(dt.Rows[i]["CashMarnDeposit"].ToString()) + Convert.ToDecimal(dt.Rows[i]["ColeteralVal"].ToString()) + Convert.ToDecimal(dtOpeningBal.Rows[0][0].ToString());
@@ -571,9 +558,9 @@ public partial class management_GeneratePayout_FO : System.Web.UI.Page, System.W
                     dt.Rows[i]["ExcessShortage"] = DBNull.Value;
                 }
                 dr["ExcessShortage"] = dt.Rows[i]["ExcessShortage"];
-                netPayble = Math.Min(closingAmount, excessAmount);
-                dr["NetPayable"] = oconverter.getFormattedvaluewithoriginalsign(Convert.ToDecimal(netPayble));
-                dr["NetPayable1"] = Math.Round(netPayble, 2);
+                netPayable = Math.Min(closingAmount, excessAmount);
+                dr["NetPayable"] = oconverter.getFormattedvaluewithoriginalsign(netPayable);
+                dr["NetPayable1"] = Math.Round(netPayable, 2);
                 DtGrid.Rows.Add(dr);
             }
         }
@@ -598,13 +585,13 @@ public partial class management_GeneratePayout_FO : System.Web.UI.Page, System.W
 
         if (System.Web.HttpContext.Current.Session["userlastsegment"].ToString() == "4")
         {
-            string[,] Dum = { { "EM", "Employees" } };
-            oDBEngine.AddDataToDropDownList(Dum, cmbsearch);
+            string[,] searchOptions = { { "EM", "Employees" } };
+            oDBEngine.AddDataToDropDownList(searchOptions, cmbsearch);
         }
         else
         {
-            string[,] Dum = { { "EM", "Employees" } };
-            oDBEngine.AddDataToDropDownList(Dum, cmbsearch);
+            string[,] searchOptions = { { "EM", "Employees" } };
+            oDBEngine.AddDataToDropDownList(searchOptions, cmbsearch);
         }
 
     }
@@ -615,12 +602,11 @@ public partial class management_GeneratePayout_FO : System.Web.UI.Page, System.W
     }
     protected void grdBilling_RowDataBound(object sender, GridViewRowEventArgs e)
     {
-        GridViewRow rw = e.Row;
         if (e.Row.RowType == DataControlRowType.DataRow)
         {
-            TextBox txt1 = (TextBox)rw.FindControl("txtStock");
-            Label lbl1 = (Label)rw.FindControl("lblNetPayable1");
-            txt1.Attributes.Add("onBlur", "javascript:DeliverableValue(" + txt1.ClientID + ",'" + lbl1.Text + "')");
+            TextBox txtStock = (TextBox)e.Row.FindControl("txtStock");
+            Label lblNetPayable1 = (Label)e.Row.FindControl("lblNetPayable1");
+            txtStock.Attributes.Add("onBlur", "javascript:DeliverableValue(" + txtStock.ClientID + ",'" + lblNetPayable1.Text + "')");
 
         }
         if (e.Row.RowType == DataControlRowType.Header)
@@ -633,7 +619,6 @@ public partial class management_GeneratePayout_FO : System.Web.UI.Page, System.W
     [System.Web.Services.WebMethod(EnableSession = true)]
     public static string GetContactName(string custid)
     {
-        string Clt = null;
         DBEngine oDBEngine = new DBEngine(ConfigurationManager.AppSettings["DBConnectionDefault"]);
         oDBEngine.Call_CheckPageaccessebility(new Uri(HttpContext.Current.Request.Url, HttpContext.Current.Request.FilePath).ToString());
         Converter oConverter = new Converter();
@@ -641,15 +626,13 @@ public partial class management_GeneratePayout_FO : System.Web.UI.Page, System.W
         arr = custid.Split('~');
         DataTable dt = oDBEngine.OpeningBalance(arr[1], null, Convert.ToDateTime(arr[0]), HttpContext.Current.Session["usersegid"].ToString(), HttpContext.Current.Session["LastCompany"].ToString());
         decimal amount = Convert.ToDecimal(dt.Rows[0][0].ToString()) * -1;
-        Clt = oConverter.getFormattedvalue(amount);
-        return Clt;
+        return oConverter.getFormattedvalue(amount);
     }
     protected void btnGenerate_Click(object sender, EventArgs e)
     {
         int count = 0;
-        string BranchHead = null;
         DataTable dt = oDBEngine.GetDataTable("Master_MainAccount", "MainAccount_ReferenceID", " MainAccount_AccountCode='SYSTM00001'");
-        BranchHead = dt.Rows[0][0].ToString();
+        string BranchHead = dt.Rows[0][0].ToString();
 
         DataTable dt_pay = new DataTable();
         dt_pay.Columns.Add(new DataColumn("CashReportID", typeof(int)));
@@ -689,14 +672,14 @@ public partial class management_GeneratePayout_FO : System.Web.UI.Page, System.W
         foreach (GridViewRow row in grdBilling.Rows)
         {
             Label Customerid = (Label)row.FindControl("lblCusid");
-            TextBox tbWidth = (TextBox)row.FindControl("txtStock");
-            TextBox txtBill = (TextBox)row.FindControl("txtChqNo");
+            TextBox txtAmount = (TextBox)row.FindControl("txtStock");
+            TextBox txtChequeNo = (TextBox)row.FindControl("txtChqNo");
 
 
-            CheckBox del = (CheckBox)row.FindControl("ChkDelivery");
-            if (del.Checked == true)
+            CheckBox chkDelivery = (CheckBox)row.FindControl("ChkDelivery");
+            if (chkDelivery.Checked == true)
             {
-                if (tbWidth.Text != "0")
+                if (txtAmount.Text != "0")
                 {
 
                     DataRow dr_pay = dt_pay.NewRow();
@@ -712,7 +695,7 @@ public partial class management_GeneratePayout_FO : System.Web.UI.Page, System.W
 
                     dr_pay[4] = BranchHead;
                     dr_pay[5] = Customerid.Text;
-                    if (txtBill.Text == "")
+                    if (txtChequeNo.Text == "")
                     {
                         dr_pay[6] = "0";
                         dr_pay[7] = DBNull.Value;
@@ -720,12 +703,12 @@ public partial class management_GeneratePayout_FO : System.Web.UI.Page, System.W
                     else
                     {
                         dr_pay[6] = "C";
-                        dr_pay[7] = txtBill.Text;
+                        dr_pay[7] = txtChequeNo.Text;
                     }
 
                     dr_pay[8] = dtFor.Value.ToString();
 
-                    dr_pay[9] = tbWidth.Text;
+                    dr_pay[9] = txtAmount.Text;
                     dr_pay[10] = "0.00";
                     dr_pay[11] = txtMainNarration.Text;
                     dr_pay[12] = "0";
@@ -787,11 +770,11 @@ public partial class management_GeneratePayout_FO : System.Web.UI.Page, System.W
     }
     protected void ddlExport_SelectedIndexChanged(object sender, EventArgs e)
     {
-        DataTable dtb = oDBEngine.GetDataTable("tbl_master_company", "cmp_Name", " cmp_internalId='" + Session["LastCompany"].ToString() + "'");
+        DataTable dtCompany = oDBEngine.GetDataTable("tbl_master_company", "cmp_Name", " cmp_internalId='" + Session["LastCompany"].ToString() + "'");
         DataTable Header = new DataTable();
         Header.Columns.Add(new DataColumn("Header", typeof(string)));
         DataRow dr = Header.NewRow();
-        dr[0] = dtb.Rows[0][0].ToString();
+        dr[0] = dtCompany.Rows[0][0].ToString();
         Header.Rows.Add(dr);
 
         dr = Header.NewRow();
@@ -813,8 +796,7 @@ public partial class management_GeneratePayout_FO : System.Web.UI.Page, System.W
         dr = Footer.NewRow();
         dr[0] = "* * *  End Of Report * * *   ";
         Footer.Rows.Add(dr);
-        DataTable FinalDtGrid = new DataTable();
-        FinalDtGrid = (DataTable)ViewState["DtGrid"];
+        DataTable FinalDtGrid = (DataTable)ViewState["DtGrid"];
         FinalDtGrid.Columns.Remove("customerid");
         FinalDtGrid.Columns.Remove("NetPayable1");
         FinalDtGrid.AcceptChanges();
