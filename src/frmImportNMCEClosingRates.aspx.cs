@@ -61,21 +61,17 @@ public partial class management_frmImportNMCEClosingRates : System.Web.UI.Page, 
 
                     fullSourceFilePath = Server.MapPath(ConfigurationManager.AppSettings["SaveCSV"].ToString() + FileName);
                     ProductFile.PostedFile.SaveAs(fullSourceFilePath);
-                    System.IO.FileInfo lod = new System.IO.FileInfo(fullSourceFilePath);
 
                     // The procedure receives this SaveCSVsql copy as FilePath, not the web copy.
                     path = System.IO.Path.Combine(ConfigurationManager.AppSettings["SaveCSVsql"], FileName);
                     System.IO.File.Copy(fullSourceFilePath, path, true);
 
 
-                    string BillFrm;
+                    string BillFrm = ReadBillFile(path);
 
-                    BillFrm = ReadBillFile(path);
-
-                    string resultdt = BillFrm.ToString();
                     // date[0] is the third line and date[1] the eighth. A '#' inside the third
                     // line would put the wrong text into RowOne.
-                    string[] date = resultdt.Split('#');
+                    string[] date = BillFrm.Split('#');
                     string RowOne = date[1].ToString().Trim();
                     string datename = date[0].ToString();
                     string[] ArrDate = datename.Split('/');
@@ -152,30 +148,26 @@ public partial class management_frmImportNMCEClosingRates : System.Web.UI.Page, 
         /// </summary>
         public string ReadBillFile(string Filename)
         {
-            string resultAgl = "";
+            string result = "";
             string RowOne = "";
             try
             {
-                System.IO.StreamReader objNextLine = null;
-                int i = 0;
-
-                objNextLine = System.IO.File.OpenText(Filename);
+                System.IO.StreamReader objNextLine = System.IO.File.OpenText(Filename);
                 ArrayList arrLines = new ArrayList();
                 while (objNextLine.EndOfStream != true)
                 {
-                    i = i + 1;
                     arrLines.Add(objNextLine.ReadLine());
                 }
                 objNextLine.Close();
 
                 RowOne = arrLines[7].ToString().Trim();
-                resultAgl = arrLines[2].ToString() + "#" + RowOne.ToString().Trim();
+                result = arrLines[2].ToString() + "#" + RowOne.ToString().Trim();
 
             }
             catch (System.IO.IOException)
             {
             }
             // After an IOException the result is empty, so the caller's date[1] lookup throws.
-            return resultAgl;
+            return result;
         }
     }

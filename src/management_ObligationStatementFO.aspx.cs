@@ -176,7 +176,7 @@ public partial class management_ObligationStatementFO : System.Web.UI.Page, Syst
             ds.Tables[0].Columns.Add("adjustshortagetxtCr", System.Type.GetType("System.String"));
             decimal openbal = 0;
             decimal fundbal = 0;
-            decimal resulttxt = 0;
+            decimal netresult = 0;
             decimal cashdeposit = 0;
             decimal totalshortage = 0;
             // Each row of the first table is one client. Fund balance and cash deposit are reset
@@ -189,113 +189,113 @@ public partial class management_ObligationStatementFO : System.Web.UI.Page, Syst
                 // The client list variable is reused here to hold just this row's client id for
                 // the per-client lookups.
                 clientids = ds.Tables[0].Rows[k]["clientsid"].ToString();
-                System.Data.DataTable ds1 = new System.Data.DataTable();
+                System.Data.DataTable dtOpening;
                 if (ddldate.SelectedItem.Value == "0")
                 {
-                    ds1 = oDBEngine.OpeningBalanceOnlyJournal("'SYSTM00001'", clientids, Convert.ToDateTime(dtfor.Value), Session["usersegid"].ToString()
+                    dtOpening = oDBEngine.OpeningBalanceOnlyJournal("'SYSTM00001'", clientids, Convert.ToDateTime(dtfor.Value), Session["usersegid"].ToString()
                    , Session["LastCompany"].ToString(), Convert.ToDateTime(dtfor.Value));
                 }
                 else
                 {
-                    ds1 = oDBEngine.OpeningBalanceOnlyJournal("'SYSTM00001'", clientids, Convert.ToDateTime(dtfrom.Value), Session["usersegid"].ToString()
+                    dtOpening = oDBEngine.OpeningBalanceOnlyJournal("'SYSTM00001'", clientids, Convert.ToDateTime(dtfrom.Value), Session["usersegid"].ToString()
                   , Session["LastCompany"].ToString(), Convert.ToDateTime(dtto.Value));
                 }
                 // The opening-balance lookup must return at least one row; the balance is read
                 // from its second column.
-                openbal = Convert.ToDecimal(ds1.Rows[0][1].ToString());
+                openbal = Convert.ToDecimal(dtOpening.Rows[0][1].ToString());
                 // A negative balance is shown on the debit side as its absolute value. Zero or
                 // positive goes to credit, so a zero balance prints as credit.
                 if (openbal < 0)
                 {
-                    ds.Tables[0].Rows[k]["openingbalanceDr"] = oconverter.getFormattedvaluecheckorginaldecimaltwoorfour(Math.Abs(Convert.ToDecimal(openbal)));
+                    ds.Tables[0].Rows[k]["openingbalanceDr"] = oconverter.getFormattedvaluecheckorginaldecimaltwoorfour(Math.Abs(openbal));
                 }
                 else
                 {
-                    ds.Tables[0].Rows[k]["openingbalanceCr"] = oconverter.getFormattedvaluecheckorginaldecimaltwoorfour(Convert.ToDecimal(openbal));
+                    ds.Tables[0].Rows[k]["openingbalanceCr"] = oconverter.getFormattedvaluecheckorginaldecimaltwoorfour(openbal);
                 }
-                ds1.Clear();
-                ds1.Dispose();
-                System.Data.DataTable ds2 = new System.Data.DataTable();
+                dtOpening.Clear();
+                dtOpening.Dispose();
+                System.Data.DataTable dtFund;
                 if (ddldate.SelectedItem.Value == "0")
                 {
-                    ds2 = oDBEngine.NetFundAdjustment("'SYSTM00001'", clientids, Session["usersegid"].ToString()
+                    dtFund = oDBEngine.NetFundAdjustment("'SYSTM00001'", clientids, Session["usersegid"].ToString()
                   , Session["LastCompany"].ToString(), Convert.ToDateTime(dtfor.Value));
                 }
                 else
                 {
-                    ds2 = oDBEngine.NetFundAdjustment("'SYSTM00001'", clientids, Session["usersegid"].ToString()
+                    dtFund = oDBEngine.NetFundAdjustment("'SYSTM00001'", clientids, Session["usersegid"].ToString()
                   , Session["LastCompany"].ToString(), Convert.ToDateTime(dtfrom.Value), Convert.ToDateTime(dtto.Value));
                 }
                 // When the fund lookup returns no rows, fundbal stays 0 and neither fund column is
                 // set.
-                if (ds2.Rows.Count > 0)
+                if (dtFund.Rows.Count > 0)
                 {
-                    fundbal = Convert.ToDecimal(ds2.Rows[0][0].ToString());
+                    fundbal = Convert.ToDecimal(dtFund.Rows[0][0].ToString());
                     if (fundbal < 0)
                     {
-                        ds.Tables[0].Rows[k]["fundDr"] = oconverter.getFormattedvaluecheckorginaldecimaltwoorfour(Math.Abs(Convert.ToDecimal(fundbal)));
+                        ds.Tables[0].Rows[k]["fundDr"] = oconverter.getFormattedvaluecheckorginaldecimaltwoorfour(Math.Abs(fundbal));
                     }
                     else
                     {
-                        ds.Tables[0].Rows[k]["fundCr"] = oconverter.getFormattedvaluecheckorginaldecimaltwoorfour(Convert.ToDecimal(fundbal));
+                        ds.Tables[0].Rows[k]["fundCr"] = oconverter.getFormattedvaluecheckorginaldecimaltwoorfour(fundbal);
                     }
                 }
-                ds2.Clear();
-                ds2.Dispose();
+                dtFund.Clear();
+                dtFund.Dispose();
                 // Net position is the bill plus the opening and fund balances. For example,
                 // netbill -5000, opening 2000 and fund 1000 give -2000, shown as 2000 receivable.
                 // The amount is read straight from the raw "netbill" column, not from the
                 // netbillDr/netbillCr columns formatted later.
-                resulttxt = Convert.ToDecimal(ds.Tables[0].Rows[k]["netbill"]) + Convert.ToDecimal(openbal) + Convert.ToDecimal(fundbal);
+                netresult = Convert.ToDecimal(ds.Tables[0].Rows[k]["netbill"]) + openbal + fundbal;
                 // Negative means the client owes; zero or positive is printed as payable to the
                 // client.
-                if (resulttxt < 0)
+                if (netresult < 0)
                 {
-                    ds.Tables[0].Rows[k]["resultDr"] = oconverter.getFormattedvaluecheckorginaldecimaltwoorfour(Math.Abs(Convert.ToDecimal(resulttxt)));
+                    ds.Tables[0].Rows[k]["resultDr"] = oconverter.getFormattedvaluecheckorginaldecimaltwoorfour(Math.Abs(netresult));
                     ds.Tables[0].Rows[k]["resulttxtDr"] = "Net Amount Receivable By Us:";
                 }
                 else
                 {
-                    ds.Tables[0].Rows[k]["resultCr"] = oconverter.getFormattedvaluecheckorginaldecimaltwoorfour(Convert.ToDecimal(resulttxt));
+                    ds.Tables[0].Rows[k]["resultCr"] = oconverter.getFormattedvaluecheckorginaldecimaltwoorfour(netresult);
                     ds.Tables[0].Rows[k]["resulttxtCr"] = "Net Amount Payable To You :";
                 }
-                System.Data.DataTable ds3 = new System.Data.DataTable();
+                System.Data.DataTable dtCashDeposit;
                 if (ddldate.SelectedItem.Value == "0")
                 {
-                    ds3 = oDBEngine.OpeningBalanceOnlyJournal("'SYSTM00002','SYSTM00003'", clientids, Convert.ToDateTime(dtfor.Value), Session["usersegid"].ToString()
+                    dtCashDeposit = oDBEngine.OpeningBalanceOnlyJournal("'SYSTM00002','SYSTM00003'", clientids, Convert.ToDateTime(dtfor.Value), Session["usersegid"].ToString()
                    , Session["LastCompany"].ToString(), Convert.ToDateTime(dtfor.Value));
                 }
                 else
                 {
-                    ds3 = oDBEngine.OpeningBalanceOnlyJournal("'SYSTM00002','SYSTM00003'", clientids, Convert.ToDateTime(dtfrom.Value), Session["usersegid"].ToString()
+                    dtCashDeposit = oDBEngine.OpeningBalanceOnlyJournal("'SYSTM00002','SYSTM00003'", clientids, Convert.ToDateTime(dtfrom.Value), Session["usersegid"].ToString()
                    , Session["LastCompany"].ToString(), Convert.ToDateTime(dtto.Value));
                 }
                 // With no rows, "cashdep" stays empty and the total deposit is the collateral
                 // alone.
-                if (ds3.Rows.Count > 0)
+                if (dtCashDeposit.Rows.Count > 0)
                 {
-                    ds.Tables[0].Rows[k]["cashdep"] = oconverter.getFormattedvaluecheckorginaldecimaltwoorfour(Convert.ToDecimal(ds3.Rows[0][0].ToString()));
+                    ds.Tables[0].Rows[k]["cashdep"] = oconverter.getFormattedvaluecheckorginaldecimaltwoorfour(Convert.ToDecimal(dtCashDeposit.Rows[0][0].ToString()));
                     // Collateral is read here as a raw number. The formatting loop later
                     // overwrites "coleteral" with display text, so this calculation has to stay
                     // before that loop.
                     if (ds.Tables[0].Rows[k]["coleteral"] != System.DBNull.Value)
                     {
-                        cashdeposit = Convert.ToDecimal(ds3.Rows[0][0].ToString()) + Convert.ToDecimal(ds.Tables[0].Rows[k]["coleteral"]);
+                        cashdeposit = Convert.ToDecimal(dtCashDeposit.Rows[0][0].ToString()) + Convert.ToDecimal(ds.Tables[0].Rows[k]["coleteral"]);
                     }
                     else
                     {
-                        cashdeposit = Convert.ToDecimal(ds3.Rows[0][0].ToString()) + Convert.ToDecimal(0);
+                        cashdeposit = Convert.ToDecimal(dtCashDeposit.Rows[0][0].ToString());
                     }
                 }
                 else if (ds.Tables[0].Rows[k]["coleteral"] != System.DBNull.Value)
                 {
                     cashdeposit = Convert.ToDecimal(ds.Tables[0].Rows[k]["coleteral"]);
                 }
-                ds3.Clear();
-                ds3.Dispose();
+                dtCashDeposit.Clear();
+                dtCashDeposit.Dispose();
                 // Total deposit is cash plus collateral. For example, cash 3000 and collateral
                 // 1000 give 4000.
-                ds.Tables[0].Rows[k]["totaldeposit"] = oconverter.getFormattedvaluecheckorginaldecimaltwoorfour(Convert.ToDecimal(cashdeposit));
+                ds.Tables[0].Rows[k]["totaldeposit"] = oconverter.getFormattedvaluecheckorginaldecimaltwoorfour(cashdeposit);
             
                 // Margin is read raw for the same reason as collateral: it is formatted only in
                 // the later loop. A missing margin counts as zero, which makes the whole deposit
@@ -308,16 +308,16 @@ public partial class management_ObligationStatementFO : System.Web.UI.Page, Syst
                 }
                 else
                 {
-                    totalshortage = Convert.ToDecimal(cashdeposit) - Convert.ToDecimal(0);
+                    totalshortage = cashdeposit;
                 }
                 // Zero is printed as an excess of zero.
                 if (totalshortage < 0)
                 {
-                    ds.Tables[0].Rows[k]["shortage"] = oconverter.getFormattedvaluecheckorginaldecimaltwoorfour(Math.Abs(Convert.ToDecimal(totalshortage)));
+                    ds.Tables[0].Rows[k]["shortage"] = oconverter.getFormattedvaluecheckorginaldecimaltwoorfour(Math.Abs(totalshortage));
                 }
                 else
                 {
-                    ds.Tables[0].Rows[k]["excess"] = oconverter.getFormattedvaluecheckorginaldecimaltwoorfour(Convert.ToDecimal(totalshortage));
+                    ds.Tables[0].Rows[k]["excess"] = oconverter.getFormattedvaluecheckorginaldecimaltwoorfour(totalshortage);
                 }
                 // Only a shortage reduces the net position; an excess is not added to it.
                 if(totalshortage < 0)
@@ -325,14 +325,14 @@ public partial class management_ObligationStatementFO : System.Web.UI.Page, Syst
                     // Shortage case: net result 4000 with shortage -1000 gives 3000 payable. Net
                     // result 500 with the same shortage gives -500, shown as 500 receivable. An
                     // exact zero goes to the receivable side.
-                    if(resulttxt+totalshortage > 0)
+                    if(netresult+totalshortage > 0)
                     {
-                        ds.Tables[0].Rows[k]["adjustshortageCr"] = oconverter.getFormattedvaluecheckorginaldecimaltwoorfour(Math.Abs(Convert.ToDecimal(resulttxt + totalshortage)));
+                        ds.Tables[0].Rows[k]["adjustshortageCr"] = oconverter.getFormattedvaluecheckorginaldecimaltwoorfour(Math.Abs(netresult + totalshortage));
                         ds.Tables[0].Rows[k]["adjustshortagetxtCr"] = "Net Amount Payable  After Adjusting Margin Shortage :";
                     }
                     else
                     {
-                        ds.Tables[0].Rows[k]["adjustshortageDr"] = oconverter.getFormattedvaluecheckorginaldecimaltwoorfour(Math.Abs(Convert.ToDecimal(resulttxt + totalshortage)));
+                        ds.Tables[0].Rows[k]["adjustshortageDr"] = oconverter.getFormattedvaluecheckorginaldecimaltwoorfour(Math.Abs(netresult + totalshortage));
                         ds.Tables[0].Rows[k]["adjustshortagetxtDr"] = "Net Amount Receivable By Us After Adjusting Margin Shortage :";
                     }
                 }
@@ -341,14 +341,14 @@ public partial class management_ObligationStatementFO : System.Web.UI.Page, Syst
                     // No shortage: the net result is shown unchanged. Because the test is strictly
                     // greater than zero, a zero result is labelled receivable here, while the
                     // earlier result line labels zero as payable.
-                    if (resulttxt> 0)
+                    if (netresult> 0)
                     {
-                        ds.Tables[0].Rows[k]["adjustshortageCr"] = oconverter.getFormattedvaluecheckorginaldecimaltwoorfour(Math.Abs(Convert.ToDecimal(resulttxt)));
+                        ds.Tables[0].Rows[k]["adjustshortageCr"] = oconverter.getFormattedvaluecheckorginaldecimaltwoorfour(Math.Abs(netresult));
                         ds.Tables[0].Rows[k]["adjustshortagetxtCr"] = "Net Amount Payable  After Adjusting Margin Shortage :";
                     }
                     else
                     {
-                        ds.Tables[0].Rows[k]["adjustshortageDr"] = oconverter.getFormattedvaluecheckorginaldecimaltwoorfour(Math.Abs(Convert.ToDecimal(resulttxt)));
+                        ds.Tables[0].Rows[k]["adjustshortageDr"] = oconverter.getFormattedvaluecheckorginaldecimaltwoorfour(Math.Abs(netresult));
                         ds.Tables[0].Rows[k]["adjustshortagetxtDr"] = "Net Amount Receivable By Us After Adjusting Margin Shortage :";
                     }
                 }
@@ -362,7 +362,7 @@ public partial class management_ObligationStatementFO : System.Web.UI.Page, Syst
             // produced at all.
             if (oconverter.getLogoImage(System.Web.HttpContext.Current.Server.MapPath("..\\images\\logo.jpg"), ref Imagebyte) != 1)
             {
-                System.Web.UI.ScriptManager.RegisterStartupScript((System.Web.HttpContext.Current.Handler as System.Web.UI.Page), System.Web.HttpContext.Current.GetType(), "logo", "alert('Logo not Found.');", true);
+                System.Web.UI.ScriptManager.RegisterStartupScript(this, System.Web.HttpContext.Current.GetType(), "logo", "alert('Logo not Found.');", true);
                 return;
             }
 
@@ -675,8 +675,7 @@ public partial class management_ObligationStatementFO : System.Web.UI.Page, Syst
             // data.
             CrystalDecisions.CrystalReports.Engine.ReportDocument rptDoc;
             {
-                string reportPath = string.Empty;
-                reportPath = System.Web.HttpContext.Current.Server.MapPath("..\\management\\ObligationFoReport.rpt"); 
+                string reportPath = System.Web.HttpContext.Current.Server.MapPath("..\\management\\ObligationFoReport.rpt"); 
                 rptDoc = new CrystalDecisions.CrystalReports.Engine.ReportDocument();
                 // The .rpt file is resolved relative to the page folder through MapPath and must
                 // sit under the management folder.
